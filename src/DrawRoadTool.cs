@@ -1,0 +1,52 @@
+namespace SongsOfConquest.LevelEditor
+{
+
+using SongsOfConquest.Client.InputManagement;
+using UnityEngine;
+using Common.Map;
+
+/// <summary>
+/// Road brush: reads and renders road values, records strokes as DrawRoadCommand.
+/// </summary>
+public class DrawRoadTool : DrawValueTool, IDrawRoadTool
+{
+    private readonly ILevelEditorFacade _facade;
+    private readonly IMapManager _mapManager;
+
+    public DrawRoadTool(
+        ILevelEditorFacade facade,
+        IInputManager input,
+        IMirrorMode mirrorMode,
+        IMapManager mapManager)
+        :base(facade, input, mirrorMode)
+    {
+        _facade = facade;
+        _mapManager = mapManager;
+    }
+
+    public override bool CanFurtherVariations { get { return false; } }
+
+    protected override int GetValue(Vector2Int point)
+    {
+        return _mapManager.GetRoad(point);
+    }
+
+    protected override void Draw(Vector2Int point, int value)
+    {
+        // Render only; the map is written by the command built from the stroke.
+        _facade.Render.DrawRoad(point, value, Size);
+    }
+
+    protected override void Erase(Vector2Int point)
+    {
+        // Erasing paints road 0 across the brush size.
+        _facade.Render.DrawRoad(point, 0, Size);
+    }
+
+    protected override Utils.IEditorCommand CreateCommand(System.Collections.Generic.Dictionary<Vector2Int, ValuePair> list)
+    {
+        return new DrawRoadCommand(_mapManager, list);
+    }
+}
+
+}

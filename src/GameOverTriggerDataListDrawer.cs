@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using SongsOfConquest.Common.Entities.Adventure;
+
+namespace SongsOfConquest.LevelEditor
+{
+    /// <summary>
+    /// Draws List&lt;GameOverTriggerData&gt;, each entry through the field factory; Preserve keeps
+    /// it.
+    /// </summary>
+    [UnityEngine.Scripting.Preserve]
+    public class GameOverTriggerDataListDrawer : AbstractListDrawer
+    {
+        public GameOverTriggerDataListDrawer(ILevelEditorFieldFactory fieldFactory) : base(fieldFactory)
+        { }
+
+        public override bool CanInstantiateFor(Type type)
+        {
+            return type != null && type == typeof(List<GameOverTriggerData>);
+        }
+
+        protected override IListDrawerHandler CreateDrawerHandler()
+        {
+            return new ListDrawerHandler<GameOverTriggerData>();
+        }
+    }
+}

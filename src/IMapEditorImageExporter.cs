@@ -1,0 +1,10 @@
+namespace SongsOfConquest.LevelEditor
+{
+    /// <summary>
+    /// scale sets the output size; withIcons adds entity icons.
+    /// </summary>
+    public interface IMapEditorImageExporter
+    {
+        void ExportMinimap(string name, float scale, bool withIcons);
+    }
+}

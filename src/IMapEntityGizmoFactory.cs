@@ -1,0 +1,13 @@
+using SongsOfConquest.Common.Entities;
+
+namespace SongsOfConquest.LevelEditor
+{
+    /// <summary>
+    /// Call HasGizmo before CreateGizmo for a blueprint.
+    /// </summary>
+    public interface IMapEntityGizmoFactory
+    {
+        bool HasGizmo(IMapEntityComponentBlueprint blueprint);
+        AbtractMapEntityGizmo CreateGizmo(IMapEntityComponentBlueprint blueprint);
+    }
+}

@@ -1,0 +1,23 @@
+namespace SongsOfConquest.LevelEditor
+{
+    using System;
+    using SongsOfConquest.Common.Entities.Adventure;
+
+    /// <summary>
+    /// Preserve keeps this drawer from being stripped from the build, as nothing shown names it
+    /// directly.
+    /// </summary>
+    [UnityEngine.Scripting.Preserve]
+    public class StoryObjectiveTriggerDataDrawer : AbstractCustomClassDrawer {
+
+        public StoryObjectiveTriggerDataDrawer(ILevelEditorFieldFactory fieldFactory)
+            : base(typeof(StoryObjectiveTriggerData), fieldFactory) { }
+
+        /// <summary>
+        /// Exact type equality, so subclasses of StoryObjectiveTriggerData are not drawn by this
+        /// class.
+        /// </summary>
+        public override bool CanInstantiateFor(Type type) => 
+            type == typeof(StoryObjectiveTriggerData);
+    }
+}

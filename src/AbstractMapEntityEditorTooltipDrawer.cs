@@ -53,8 +53,13 @@ namespace SongsOfConquest.LevelEditor
 
 		protected CommanderState TempCommanderState = new CommanderState(34);
 
-		public abstract void AddInformation(LevelEditorMapEntityDetails details, ILevelEditorMapEntity entity,
-			IMapEntityComponentBlueprint component);
+		public virtual void AddInformation(LevelEditorMapEntityDetails details, ILevelEditorMapEntity entity,
+			IMapEntityComponentBlueprint component)
+		{
+			var componentData = component.CreateOverridableData();
+			entity.Format.PopulateOverridableData(ObjectSerializer, componentData);
+			AddDataFromReflection(details, componentData, true, "");
+		}
 
 		/// <summary>
 		/// Appends one tooltip line per shown field of reflectionObject, recursing into nested

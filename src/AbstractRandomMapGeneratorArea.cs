@@ -4,6 +4,7 @@ using System.Linq;
 using Drawing;
 using Fennelia.Cartography;
 using Fennelia.Utilities;
+using SongsOfConquest.Client.Settings;
 using SongsOfConquest.Common.Entities;
 using SongsOfConquest.Common.Entities.Adventure;
 using SongsOfConquest.Common.Map;

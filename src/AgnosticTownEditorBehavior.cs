@@ -171,7 +171,7 @@ namespace SongsOfConquest.LevelEditor
                 return data.ForcedFaction.FactionIndex;
             }
 
-            if (data.StartingTeam.Team == Common.Map.MapFormat.AdventureMapMetadata.TeamType.Neutral)
+            if (data.StartingTeam.Team == StartingTeamType.Neutral)
             {
                 isPositionBased = true;
                 // Theme index is offset by one, e.g. theme 0 gives faction index 1.

@@ -13,7 +13,7 @@ namespace SongsOfConquest.LevelEditor
     /// Repairs the currently loaded map in place, once at initialization and again each time a map
     /// is loaded.
     /// </summary>
-    public class BandaidTool : IBandaidTool 
+    public class BandaidTool : IBandaidTool, IInitializable
     {
         private readonly ILevelEditorFacade _facade;
         private readonly ILog _log;

@@ -29,7 +29,7 @@ namespace SongsOfConquest.LevelEditor
         /// both are set. The drawer is refreshed either way, and the result is returned so that
         /// children can use it as their parent state.
         /// </summary>
-        public bool RefreshVisibility(bool shouldShowParent)
+        public bool RefreshVisibility(bool shouldShowParent = true)
         {
             bool shouldBeVisible = shouldShowParent;
             if (shouldShowParent)

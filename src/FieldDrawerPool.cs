@@ -62,6 +62,18 @@ namespace SongsOfConquest.LevelEditor
             dropdown.MonoTransform.gameObject.SetActive(false);
         }
         
+        public IUITextMeshInputField SpawnTextMeshInputField(IMenuFactoryCollection menuFactory, IUITransform parent, string text, string tooltip, string value, Action<IUITextMeshInputField> callback)
+        {
+            IUITextMeshInputField spawnedInputField = _inactiveInputFields.Count > 0 ? _inactiveInputFields.Dequeue() : menuFactory.CreateTextMeshInputField(parent, text, tooltip, value, null);
+            spawnedInputField.Parent = parent;
+            spawnedInputField.Text = text;
+            spawnedInputField.Tooltip = new Client.Menu.Tooltip.TooltipDescription(tooltip);
+            spawnedInputField.InputFieldValue = value;
+            spawnedInputField.OnInputFieldChanged = callback;
+            spawnedInputField.MonoTransform.gameObject.SetActive(true);
+            return spawnedInputField;
+        }
+
         public void DespawnTextMeshInputField(IUITextMeshInputField inputField)
         {
             if ( _inactiveObjectParent == null || inputField == null)

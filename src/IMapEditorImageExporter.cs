@@ -5,6 +5,6 @@ namespace SongsOfConquest.LevelEditor
     /// </summary>
     public interface IMapEditorImageExporter
     {
-        void ExportMinimap(string name, float scale, bool withIcons);
+        void ExportMinimap(string name, float scale = 1f, bool withIcons = false);
     }
 }

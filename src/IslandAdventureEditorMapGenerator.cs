@@ -73,7 +73,7 @@ namespace SongsOfConquest.LevelEditor
             // throw.
             _settings = settings as WorldMapGeneratorSettings;
             
-            Random.InitState(_settings.RandomSeed);
+            Random.InitState((int)_settings.RandomSeed);
         }
 
         private IEnumerator SetupMap(Vector2Int size, MapFormat format)

@@ -54,7 +54,7 @@ namespace SongsOfConquest.LevelEditor
             // failure is only logged.
             _facade.Serialization.SaveLevel(mapName + "_autosave", true).Wait(error =>
             {
-                if (error != FileErrorCodes.NoError)
+                if (error != FileErrorCodes.Success)
                 {
                     Debug.Log($"Failed to auto save {mapName}: {error}");
                 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Fennelia.Selection;
-using SongsOfConquest.Application;
 using SongsOfConquest.Client;
 using SongsOfConquest.Client.Adventure;
 using UnityEngine;

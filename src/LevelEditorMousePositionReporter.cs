@@ -40,7 +40,7 @@ namespace SongsOfConquest.LevelEditor
             
             // Overlays are excluded from the hit test, so the reported coordinate is always the
             // ground tile.
-            if(_facade.Render.ScreenToWorldPoint(_inputManager.Screen.Primary.Position, out var gridCoord, selectOverlays: false))
+            if(_facade.Render.ScreenToWorldPoint(_inputManager.Screen.Primary.Position, out var gridCoord, useObjectRaycaster: false))
             {
                 var _elevationAt = _facade.Render.GetElevationAt(gridCoord);
                 _mousePositionText.Text = $"({gridCoord.x} , {gridCoord.y}, {_elevationAt})";

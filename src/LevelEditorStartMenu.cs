@@ -41,7 +41,7 @@ namespace SongsOfConquest.LevelEditor
 			_settings.CreateAdventureMapButton.OnClicked += HandleCreateAdventureMap;
 			_settings.CreateBattleMapButton.OnClicked += HandleCreateBattleMap;
 			// Registered with this as owner, so the Unregister(this) in Dispose removes it.
-			_inputManager.AddInputCallback(InputActions.UI.ExitMenu, Cancel);
+			_inputManager.AddInputCallback(Client.InputManagement.InputActions.UI.ExitMenu, Cancel);
 			_settings.BackButton.OnClicked += HandleBackClicked;
 
 			Show();
@@ -53,7 +53,7 @@ namespace SongsOfConquest.LevelEditor
 
 			// With the Debug50 or Debug75 content profile, the menu is skipped and an adventure
 			// map opens right away.
-			if (_clientSettings.Debug.ContentProfile == Fennelia.Utilities.ContentProfileType.Debug50 || _clientSettings.Debug.ContentProfile == Fennelia.Utilities.ContentProfileType.Debug75)
+			if (_clientSettings.Debug.ContentProfile == Client.Settings.ContentProfileType.Debug50 || _clientSettings.Debug.ContentProfile == Client.Settings.ContentProfileType.Debug75)
 			{
 				SwitchContextAndLoadScene(ContextIdentifier.Adventure);
 			}

@@ -13,7 +13,7 @@ using Zenject;
 
 namespace SongsOfConquest.LevelEditor
 {
-	public class LoadTool : AbstractTool, ILoadTool
+	public class LoadTool : AbstractTool, ILoadTool, IInitializable
 	{
 		private ILevelEditorFacade _facade;
 		private ILocalLevelSerializer _serializer;
@@ -110,8 +110,8 @@ namespace SongsOfConquest.LevelEditor
 
 				FileInfo fileInfo = await _fileSystemManager.GetFileInfo(file, cancellationToken);
 				// Every entry from the local serializer is a file entry with
-				// ContentProfileType.Random, so IsInternal is always false here.
-				mapData.Add(new MapData(_facade.Serialization.GetLevelType(), file, map, ContentProfileType.Random, fileInfo.LastWriteTime));
+				// ContentProfileType.Releasable, so IsInternal is always false here.
+				mapData.Add(new MapData(_facade.Serialization.GetLevelType(), file, map, ContentProfileType.Releasable, fileInfo.LastWriteTime));
 			}
 
 			// Newest first; on equal write times internal maps come before files, then names sort

@@ -32,14 +32,14 @@ namespace SongsOfConquest.LevelEditor
         {
             // Settings has no hotkey, so its tooltip is the localized text alone.
             SetupButton(_btnSettings, "LevelEditor/Window/Settings", null, ()=>_windowManger.Open<MapSettingsToolUI>());
-            SetupButton(_btnNew, "LevelEditor/File/New", _inputManager.GetMappedButtonName(Client.InputActions.MapEditor.New, true), () => _windowManger.Open<NewWindow>());
-            SetupButton(_btnLoad, "LevelEditor/File/Load", _inputManager.GetMappedButtonName(Client.InputActions.MapEditor.Load, true), () => OpenSaveLoad(SaveLoadWindow.Mode.Load));
+            SetupButton(_btnNew, "LevelEditor/File/New", _inputManager.GetMappedButtonName(InputActions.MapEditor.New, true), () => _windowManger.Open<NewWindow>());
+            SetupButton(_btnLoad, "LevelEditor/File/Load", _inputManager.GetMappedButtonName(InputActions.MapEditor.Load, true), () => OpenSaveLoad(SaveLoadWindow.Mode.Load));
             // Quick save goes through the SaveLoadWindow instance without opening it, so the file
             // dialog is not shown.
-            SetupButton(_btnQuickSave, "LevelEditor/File/Save", _inputManager.GetMappedButtonName(Client.InputActions.MapEditor.Save, true), () => _windowManger.Get<SaveLoadWindow>().QuickSave());
-            SetupButton(_btnSaveAs, "LevelEditor/File/SaveAs", _inputManager.GetMappedButtonName(Client.InputActions.MapEditor.SaveAs, true), () => OpenSaveLoad(SaveLoadWindow.Mode.SaveAs));
-            SetupButton(_btnUndo, "LevelEditor/Edit/Undo", _inputManager.GetMappedButtonName(Client.InputActions.MapEditor.Undo, true), () => _editorFacade.Commands.Undo());
-            SetupButton(_btnRedo, "LevelEditor/Edit/Redo", _inputManager.GetMappedButtonName(Client.InputActions.MapEditor.Redo, true), () => _editorFacade.Commands.Redo());
+            SetupButton(_btnQuickSave, "LevelEditor/File/Save", _inputManager.GetMappedButtonName(InputActions.MapEditor.Save, true), () => _windowManger.Get<SaveLoadWindow>().QuickSave());
+            SetupButton(_btnSaveAs, "LevelEditor/File/SaveAs", _inputManager.GetMappedButtonName(InputActions.MapEditor.SaveAs, true), () => OpenSaveLoad(SaveLoadWindow.Mode.SaveAs));
+            SetupButton(_btnUndo, "LevelEditor/Edit/Undo", _inputManager.GetMappedButtonName(InputActions.MapEditor.Undo, true), () => _editorFacade.Commands.Undo());
+            SetupButton(_btnRedo, "LevelEditor/Edit/Redo", _inputManager.GetMappedButtonName(InputActions.MapEditor.Redo, true), () => _editorFacade.Commands.Redo());
         }
 
         private void OnDestroy()

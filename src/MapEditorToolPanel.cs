@@ -223,7 +223,7 @@ namespace SongsOfConquest.LevelEditor
             // entity.
             _currentSubToolIndex = 0;
 
-            var isDevelopmentMode = _clientSettings.Debug.ContentProfile.IsIncludedInProfile(Fennelia.Utilities.ContentProfileType.Development);
+            var isDevelopmentMode = _clientSettings.Debug.ContentProfile.IsIncludedInProfile(ContentProfileType.Development);
             switch (tool)
             {
                 case Tool.DrawTile:
@@ -303,7 +303,7 @@ namespace SongsOfConquest.LevelEditor
                 return true;
             }
 
-            return _clientSettings.Debug.ContentProfile.IsIncludedInProfile(Fennelia.Utilities.ContentProfileType.Development);
+            return _clientSettings.Debug.ContentProfile.IsIncludedInProfile(ContentProfileType.Development);
         }
 
         /// <summary>

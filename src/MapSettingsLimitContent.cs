@@ -7,7 +7,7 @@ using SongsOfConquest.Common;
 using SongsOfConquest.Common.Ai;
 using SongsOfConquest.Common.Gamestate;
 using SongsOfConquest.Common.Localization;
-using SongsOfConquest.Common.Map.MapFormat;
+using static SongsOfConquest.Common.Map.MapFormat;
 
 using AiDifficulty = SongsOfConquest.Common.Ai.AiDifficulty;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SongsOfConquest.Client.Settings;
 using SongsOfConquest.Client.UI;
-using SongsOfConquest.Common.Map.MapFormat;
+using static SongsOfConquest.Common.Map.MapFormat;
 
 namespace SongsOfConquest.LevelEditor
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using SongsOfConquest.Client.UI;
 using SongsOfConquest.Common.Economy;
-using SongsOfConquest.Common.Map.MapFormat;
+using static SongsOfConquest.Common.Map.MapFormat;
 
 namespace SongsOfConquest.LevelEditor
 {

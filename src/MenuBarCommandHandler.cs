@@ -133,7 +133,7 @@ namespace SongsOfConquest.LevelEditor
 		/// </summary>
 		private bool GetTool(string command, out Tool tool)
 		{
-			tool = Tool.Bandaid;
+			tool = Tool.None;
 
 			try
 			{

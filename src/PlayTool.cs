@@ -114,7 +114,7 @@ namespace SongsOfConquest.LevelEditor
         if (forcedAi.IsForced)
         {
           QuickPlaySettings.Player player = settings.GetPlayer(forcedAi.Team);
-          player.AiMode = forcedAi.Difficulty;
+          player.AiMode = (QuickPlaySettings.AiMode)forcedAi.Difficulty;
 
           // An unknown difficulty value falls back to Off, which makes that team human.
           if (!Enum.IsDefined(typeof(QuickPlaySettings.AiMode), player.AiMode))
@@ -124,8 +124,8 @@ namespace SongsOfConquest.LevelEditor
 
       foreach (MapFormat.AdventureMapMetadata.ForcedPartnership forcedPartnership in map.Metadata.ForcedPartnerships)
       {
-        // None is skipped so that it doesn't overwrite a saved partnership.
-        if (forcedPartnership.Partnership != Partnership.None)
+        // Undefined is skipped so that it doesn't overwrite a saved partnership.
+        if (forcedPartnership.Partnership != ForcedPartnershipSetting.Undefined)
         {
           settings.GetPlayer(forcedPartnership.Team).PartnershipIndex = (int)forcedPartnership.Partnership;
         }

@@ -245,15 +245,15 @@ namespace SongsOfConquest.LevelEditor
 			);
 			if(container.ValueType == typeof(string))
 			{
-				_inputField.SetContentType(InputFieldContentType.String);
+				_inputField.SetContentType(InputFieldContentType.Standard);
 			}
 			if (container.ValueType == typeof(int))
 			{
-				_inputField.SetContentType(InputFieldContentType.Integer);
+				_inputField.SetContentType(InputFieldContentType.IntegerNumber);
 			}
 			if (container.ValueType == typeof(float))
 			{
-				_inputField.SetContentType(InputFieldContentType.Decimal);
+				_inputField.SetContentType(InputFieldContentType.DecimalNumber);
 			}
 			_inputField.Interactable = container.IsActive;
 		}

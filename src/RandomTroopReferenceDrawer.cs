@@ -81,12 +81,12 @@ namespace SongsOfConquest.LevelEditor
 
 			// The enum value is used as the dropdown index, so this relies on the option list
 			// following the enum order starting at zero.
-			_tierDropdown = menuFactory.CreateTextMeshDropdown(_layoutParent, localizationHandler.GetText("LevelEditor/TroopReferenceDrawer/Tier"), localizationHandler.GetText("LevelEditor/TroopReferenceDrawer/Tier/Tooltip"), FieldDrawerUtils.GetEnumDropdownOptions<TroopTier>((int)reference.tier, out int tierIndex, enumLocalizer), tierIndex, (x) => { reference.tier = (TroopTier)x; container.SetValue(reference); });
-			_upgradeDropdown = menuFactory.CreateTextMeshDropdown(_layoutParent, localizationHandler.GetText("LevelEditor/TroopReferenceDrawer/Upgrade"), localizationHandler.GetText("LevelEditor/TroopReferenceDrawer/Upgrade/Tooltip"), FieldDrawerUtils.GetEnumDropdownOptions<TroopUpgradeType>((int)reference.upgrade, out int upgradeIndex, enumLocalizer), upgradeIndex, (x) => { reference.upgrade = (TroopUpgradeType)x; container.SetValue(reference); });
+			_tierDropdown = menuFactory.CreateTextMeshDropdown(_layoutParent, localizationHandler.GetText("LevelEditor/TroopReferenceDrawer/Tier"), localizationHandler.GetText("LevelEditor/TroopReferenceDrawer/Tier/Tooltip"), FieldDrawerUtils.GetEnumDropdownOptions<TroopTier>(reference.tier, out int tierIndex, enumLocalizer), tierIndex, (x) => { reference.tier = (TroopTier)x; container.SetValue(reference); });
+			_upgradeDropdown = menuFactory.CreateTextMeshDropdown(_layoutParent, localizationHandler.GetText("LevelEditor/TroopReferenceDrawer/Upgrade"), localizationHandler.GetText("LevelEditor/TroopReferenceDrawer/Upgrade/Tooltip"), FieldDrawerUtils.GetEnumDropdownOptions<TroopUpgradeType>(reference.upgrade, out int upgradeIndex, enumLocalizer), upgradeIndex, (x) => { reference.upgrade = (TroopUpgradeType)x; container.SetValue(reference); });
 			// Gold is clamped to 1..999999; for example, 0 becomes 1. The six-character limit
 			// below matches this upper bound.
 			_goldValue = menuFactory.CreateTextMeshInputField(_layoutParent, localizationHandler.GetText("LevelEditor/TroopReferenceDrawer/Gold"), localizationHandler.GetText("LevelEditor/TroopReferenceDrawer/Gold/Tooltip"), reference.goldValue.ToString(), (x) => { reference.goldValue = math.max(1,math.min(999999, x.InputFieldValueInt)); container.SetValue(reference); });
-			_goldValue.SetContentType(InputFieldContentType.Integer);
+			_goldValue.SetContentType(InputFieldContentType.IntegerNumber);
 			_goldValue.CharacterLimit = 6;
 
 			// Troop count ranges from 1 to 9 in whole steps. The cast drops the fraction, which is

@@ -186,7 +186,7 @@ namespace SongsOfConquest.LevelEditor {
         .Wait(error => {
           HideSaveProgress();
 
-          if (error == FileErrorCodes.None) {
+          if (error == FileErrorCodes.Success) {
             // A failed quick save does not complete here. Control passes to the SaveAs dialog,
             // which completes the same Async.
             _quickSaveAsync?.Complete(true);
@@ -228,7 +228,7 @@ namespace SongsOfConquest.LevelEditor {
     /// <summary>
     /// Builds keys of the form "LevelEditor/SaveLoadToolUI/&lt;key&gt;".
     /// </summary>
-    private string GetText(string textKey) => _localization.GetText($"{nameof(LevelEditor)}/{nameof(SaveLoadToolUI)}/{textKey}");
+    private string GetText(string textKey) => _localization.GetText($"{nameof(LevelEditor)}/SaveLoadToolUI/{textKey}");
 
     private void HandleCloseButtonClicked() {
       // Cancelling the fallback dialog reports a failed quick save. When no quick save is pending,
@@ -400,7 +400,7 @@ namespace SongsOfConquest.LevelEditor {
         .Wait(error => {
           HideSaveProgress();
 
-          if (error != FileErrorCodes.None) {
+          if (error != FileErrorCodes.Success) {
             _menuSystem.ShowMessage(null,
               _menuSystem.Localization.GetText("LevelEditor/Tool/Save/Error", error.ToString())
               , _menuSystem.Localization.GetText("Common/Confirm"))

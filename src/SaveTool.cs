@@ -68,7 +68,7 @@ namespace SongsOfConquest.LevelEditor {
 
           _facade.Serialization.SaveLevel(Name)
             .Wait(error => {
-              if (error == FileErrorCodes.None) {
+              if (error == FileErrorCodes.Success) {
                 _mapEditorEventManager.MapSaved(map);
                 // After a successful save, the tool reverts to the previous one following a 0.15
                 // second delay. Completion below does not wait for this.

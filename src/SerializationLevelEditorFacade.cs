@@ -301,7 +301,7 @@ namespace SongsOfConquest.LevelEditor
             _state.Clear();
             _commandsFacade.Clear();
 
-            _mapProvider.ReplaceMap(map, trackHistory: false);
+            _mapProvider.ReplaceMap(map, silent: false);
 
             // The cache must know the new map size before Reset and before entities are added to
             // it below.

@@ -16,6 +16,35 @@ namespace SongsOfConquest.LevelEditor
         private IFieldContainer _container;
 
         /// <summary>
+        /// A dropdown of every skill and a whole-number slider for its level, 1 to 3.
+        /// </summary>
+        public SkillReferenceDrawerInstance(IMenuFactoryCollection menuFactory, IFieldContainer container,
+            ILocalizationHandler localizationHandler, ISkillLookup skillLookup, IEnumLocalizer enumLocalizer)
+        {
+            _container = container;
+            var reference = (SkillReference)container.GetValue();
+            var skills = (SkillTypes[])System.Enum.GetValues(typeof(SkillTypes));
+
+            _skillDropdown = menuFactory.CreateTextMeshDropdown(container.Parent, container.LocalizedName, container.LocalizedTooltip,
+                FieldDrawerUtils.GetEnumDropdownOptions(reference.Skill, out int skillIndex, enumLocalizer), skillIndex, x =>
+                {
+                    reference.Skill = skills[x];
+                    container.SetValue(reference);
+                });
+            _levelSlider = menuFactory.CreateSlider(container.Parent, localizationHandler.GetText("LevelEditor/SkillReferenceDrawer/Level"),
+                string.Empty, Mathf.Clamp(reference.Level, 1, 3), 1, 3, x =>
+                {
+                    reference.Level = Mathf.RoundToInt(x);
+                    container.SetValue(reference);
+                });
+            _levelSlider.UseWholeNumbers = true;
+
+            _skillDropdown.Interactable = container.IsActive;
+            _levelSlider.Interactable = container.IsActive;
+            _container.OnActiveChanged += HandleContainerActiveChanged;
+        }
+
+        /// <summary>
         /// Keeps both controls editable only while the container is active.
         /// </summary>
         private void HandleContainerActiveChanged(bool isActive)

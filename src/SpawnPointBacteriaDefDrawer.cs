@@ -83,7 +83,7 @@ namespace SongsOfConquest.LevelEditor
                 containerValue.Duration,
                 typeof(BacteriaDuration),
                 "Duration",
-                "DataTypes/BacteriaDuration/Duration");
+                "DataTypes/BacteriaDuration/Duration", null);
 
             _durationDrawerMapping = _fieldFactory.CreateDrawer(_container.GetValue(), durationFieldContainer);
 

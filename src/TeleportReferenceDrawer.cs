@@ -77,6 +77,43 @@ namespace SongsOfConquest.LevelEditor
         private IUITransform _layoutParent;
         private IUITextMeshDropdown _dropdown;
 
+        /// <summary>
+        /// Offers None, then the name of every named teleport node on the map, each once.
+        /// </summary>
+        public TeleportReferenceDrawerInstance(IMenuFactoryCollection menuFactory, IFieldContainer container,
+            ILocalizationHandler localizationHandler, ILevelEditorFacade levelEditorFacade, IObjectSerializer objectSerializer)
+        {
+            _container = container;
+            var reference = (TeleportReference)container.GetValue();
+            var options = new System.Collections.Generic.List<UITextMeshDropdown.Option> { new UITextMeshDropdown.Option(localizationHandler.GetText("LevelEditor/None"), localizationHandler.TryGetText("LevelEditor/None/Tooltip", string.Empty)) };
+            var values = new System.Collections.Generic.List<string> { string.Empty };
+
+            foreach (ILevelEditorMapEntity entity in levelEditorFacade.MapEntities.All)
+            {
+                if (!entity.Blueprint.TryGetComponentBlueprint(out TeleportNodeComponent node))
+                    continue;
+
+                // The entity's override wins over the blueprint's default name.
+                var data = (TeleportNodeComponentOverridableData)node.CreateOverridableData();
+                string name = entity.GetFieldValue(data.GetType().AssemblyQualifiedName, nameof(data.Name), objectSerializer)?.ToString() ?? data.Name;
+                if (string.IsNullOrEmpty(name) || values.Contains(name))
+                    continue;
+
+                options.Add(new UITextMeshDropdown.Option(name, string.Empty));
+                values.Add(name);
+            }
+
+            _layoutParent = menuFactory.CreateHorizontalLayout(container.Parent);
+            _dropdown = menuFactory.CreateTextMeshDropdown(_layoutParent, container.LocalizedName, container.LocalizedTooltip,
+                options, System.Math.Max(0, values.IndexOf(reference.Identifier)), x =>
+                {
+                    reference.Identifier = values[x];
+                    container.SetValue(reference);
+                });
+            _dropdown.Interactable = container.IsActive;
+            _container.OnActiveChanged += HandleContainerActiveChanged;
+        }
+
         private void HandleContainerActiveChanged(bool isActive)
         {
             // The dropdown follows the container's active state, so a locked field cannot be

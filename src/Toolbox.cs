@@ -5,7 +5,7 @@ using Fennelia.Utilities;
 
 namespace SongsOfConquest.LevelEditor
 {
-    public class Toolbox : IToolbox, ITickable
+    public class Toolbox : IToolbox, ITickable, IInitializable
     {
         private readonly DiContainer _container;
         private Tool _previousTool;

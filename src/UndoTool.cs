@@ -21,7 +21,7 @@ namespace SongsOfConquest.LevelEditor
             _toolbox = toolbox;
         }
 
-        public override void HandleEnter()
+        protected override void HandleEnter()
         {
             _facade.Commands.Undo();
             

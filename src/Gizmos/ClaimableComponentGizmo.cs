@@ -45,7 +45,7 @@ namespace SongsOfConquest.LevelEditor.Gizmos
 			_radiusColor = GetTeamColor(data.StartingTeam);
 
 			// Neutral objects get no label; others only when the ClaimedIndicator setting is on.
-			_text.gameObject.SetActive(data.StartingTeam.Team != PlayerTeam.Neutral && GizmoSettings.IsVisible(GizmoDrawType.ClaimedIndicator));
+			_text.gameObject.SetActive(data.StartingTeam.Team != StartingTeamType.Neutral && GizmoSettings.IsVisible(GizmoDrawType.ClaimedIndicator));
 			_text.color = GetTeamColor(data.StartingTeam);
 			_text.text = Localization.GetText($"LevelEditor/StartingTeam/{data.StartingTeam.Team}");
 		}

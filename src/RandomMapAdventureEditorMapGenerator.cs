@@ -1,0 +1,181 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Fennelia.Cartography;
+using Fennelia.Utilities;
+using SongsOfConquest.Client.MapGenerators;
+using SongsOfConquest.Common.Map;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+namespace SongsOfConquest.LevelEditor
+{
+	/// <summary>
+	/// The RandomMap generator: a flat land map on which areas are laid out, two towns on the left
+	/// and right, two settlements above and below and a treasure area in the middle, each nudged by
+	/// the seed. Every area is a fan of triangles around its centre and places its own entities
+	/// through the random-map cache, so nothing is placed on blocked tiles.
+	/// </summary>
+	public class RandomMapAdventureEditorMapGenerator : IEditorMapGenerator
+	{
+		private const int TrianglesPerArea = 6;
+
+		private readonly IMapEntityLevelEditorFacade _mapEntityFacade;
+		private readonly ICartographyManifest _cartographyManifest;
+		private readonly ICartographyConverter _converter;
+
+		public LevelEditorMapGeneratorType Type => LevelEditorMapGeneratorType.RandomMap;
+
+		public RandomMapAdventureEditorMapGenerator(IMapEntityLevelEditorFacade mapEntityFacade, ICartographyManifest cartographyManifest, ICartographyConverter converter)
+		{
+			_mapEntityFacade = mapEntityFacade;
+			_cartographyManifest = cartographyManifest;
+			_converter = converter;
+		}
+
+		public Async<AsyncResponse<MapFormat>> Generate(Vector2Int size, ILevelEditorMapGeneratorSettings settings)
+		{
+			return Async<AsyncResponse<MapFormat>>.MakePrecompleted(new AsyncResponse<MapFormat>(true, GenerateSync(size, settings), ""));
+		}
+
+		public MapFormat GenerateSync(Vector2Int size, ILevelEditorMapGeneratorSettings settings)
+		{
+			// Seeding makes a run repeat for the same seed.
+			var randomMapSettings = settings as RandomMapGeneratorSettings;
+			Random.InitState(unchecked((int)(randomMapSettings?.RandomSeed ?? 0u)));
+
+			MapFormat mapFormat = CreateLand(size);
+
+			var mapCache = new RandomMapGeneratorMapCache(mapFormat, _cartographyManifest, _converter);
+			try
+			{
+				foreach (IRandomMapGeneratorArea area in CreateAreas(size))
+				{
+					IEnumerator placement = area.PlaceObjects(_mapEntityFacade, mapCache, mapFormat);
+					while (placement.MoveNext()) {}
+				}
+			}
+			finally
+			{
+				mapCache.Dispose();
+			}
+
+			return mapFormat;
+		}
+
+		private static MapFormat CreateLand(Vector2Int size)
+		{
+			var mapFormat = new MapFormat(size.x, size.y);
+			mapFormat.Metadata.Name = "new map";
+			mapFormat.Metadata.PathName = "new_map";
+
+			int tileCount = size.x * size.y;
+			for (int i = 0; i < tileCount; i++)
+			{
+				mapFormat.Contents.Types[i] = (byte)TileType.Land3;
+				mapFormat.Contents.Elevations[i] = 2;
+			}
+
+			return mapFormat;
+		}
+
+		/// <summary>
+		/// Centres are placed on fractions of the map size and moved up to a tenth of the radius at
+		/// random; the radius is an eighth of the shorter side, at least 3 tiles.
+		/// </summary>
+		private static List<IRandomMapGeneratorArea> CreateAreas(Vector2Int size)
+		{
+			int radius = Mathf.Max(3, Mathf.Min(size.x, size.y) / 8);
+
+			var areas = new List<(AbstractRandomMapGeneratorArea area, Vector2 relativeCenter)>
+			{
+				(new RandomMapGeneratorTownArea(radius), new Vector2(0.25f, 0.5f)),
+				(new RandomMapGeneratorTownArea(radius), new Vector2(0.75f, 0.5f)),
+				(new RandomMapGeneratorSettlementArea(radius), new Vector2(0.5f, 0.2f)),
+				(new RandomMapGeneratorSettlementArea(radius), new Vector2(0.5f, 0.8f)),
+				(new RandomMapGeneratorTreasureArea(radius), new Vector2(0.5f, 0.5f)),
+			};
+
+			var result = new List<IRandomMapGeneratorArea>();
+			foreach ((AbstractRandomMapGeneratorArea area, Vector2 relativeCenter) in areas)
+			{
+				int jitter = Mathf.Max(1, radius / 10);
+				area.Center = new Vector2Int(
+					Mathf.Clamp(Mathf.RoundToInt(relativeCenter.x * (size.x - 1)) + Random.Range(-jitter, jitter + 1), 0, size.x - 1),
+					Mathf.Clamp(Mathf.RoundToInt(relativeCenter.y * (size.y - 1)) + Random.Range(-jitter, jitter + 1), 0, size.y - 1));
+				area.AreaTriangles = CreateTriangles(area.Center, area.RadiusInTiles, size);
+				area.CalculateTiles();
+				result.Add(area);
+			}
+
+			return result;
+		}
+
+		/// <summary>
+		/// A fan of triangles from the centre to points on the circle, turned by a random angle;
+		/// each triangle holds the map tiles inside it.
+		/// </summary>
+		private static List<RandomMapGeneratorAreaTriangle> CreateTriangles(Vector2Int center, int radius, Vector2Int size)
+		{
+			float startAngle = Random.Range(0f, 2f * Mathf.PI);
+			var rim = new Vector2Int[TrianglesPerArea];
+			for (int i = 0; i < TrianglesPerArea; i++)
+			{
+				float angle = startAngle + 2f * Mathf.PI * i / TrianglesPerArea;
+				rim[i] = center + new Vector2Int(Mathf.RoundToInt(Mathf.Cos(angle) * radius), Mathf.RoundToInt(Mathf.Sin(angle) * radius));
+			}
+
+			var triangles = new List<RandomMapGeneratorAreaTriangle>();
+			for (int i = 0; i < TrianglesPerArea; i++)
+			{
+				var triangle = new RandomMapGeneratorAreaTriangle();
+				triangle.EdgePoints.Add(center);
+				triangle.EdgePoints.Add(rim[i]);
+				triangle.EdgePoints.Add(rim[(i + 1) % TrianglesPerArea]);
+				triangle.RecalculateCenter();
+				FillContainingPoints(triangle, size);
+				triangles.Add(triangle);
+			}
+
+			return triangles;
+		}
+
+		/// <summary>
+		/// Adds the tiles inside the triangle or on its edges, leaving out the map's outer ring.
+		/// </summary>
+		private static void FillContainingPoints(RandomMapGeneratorAreaTriangle triangle, Vector2Int size)
+		{
+			Vector2Int a = triangle.EdgePoints[0];
+			Vector2Int b = triangle.EdgePoints[1];
+			Vector2Int c = triangle.EdgePoints[2];
+
+			int minX = Mathf.Max(1, Mathf.Min(a.x, Mathf.Min(b.x, c.x)));
+			int maxX = Mathf.Min(size.x - 2, Mathf.Max(a.x, Mathf.Max(b.x, c.x)));
+			int minY = Mathf.Max(1, Mathf.Min(a.y, Mathf.Min(b.y, c.y)));
+			int maxY = Mathf.Min(size.y - 2, Mathf.Max(a.y, Mathf.Max(b.y, c.y)));
+
+			for (int x = minX; x <= maxX; x++)
+			{
+				for (int y = minY; y <= maxY; y++)
+				{
+					var p = new Vector2Int(x, y);
+					long d1 = Cross(a, b, p);
+					long d2 = Cross(b, c, p);
+					long d3 = Cross(c, a, p);
+					bool hasNegative = d1 < 0 || d2 < 0 || d3 < 0;
+					bool hasPositive = d1 > 0 || d2 > 0 || d3 > 0;
+					if (!(hasNegative && hasPositive))
+					{
+						triangle.ContainingPoints.Add(p);
+					}
+				}
+			}
+		}
+
+		private static long Cross(Vector2Int a, Vector2Int b, Vector2Int p)
+		{
+			return (long)(b.x - a.x) * (p.y - a.y) - (long)(b.y - a.y) * (p.x - a.x);
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Client.Settings;
+
+namespace SongsOfConquest
+{
+	/// <summary>
+	/// Marks a field or enum value as used on battle maps only.
+	/// </summary>
+	[Serializable]
+	public class BattleAttribute : Attribute
+	{
+	}
+}

@@ -1,0 +1,13 @@
+namespace SongsOfConquest.Client.UI
+{
+    /// <summary>
+    /// The text colours of the interface.
+    /// </summary>
+    public enum FontColor
+    {
+        Default,
+        Text,
+        LightGray,
+        Yellow,
+    }
+}

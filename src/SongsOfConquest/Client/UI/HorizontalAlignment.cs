@@ -1,0 +1,13 @@
+namespace SongsOfConquest.Client.UI
+{
+    /// <summary>
+    /// Horizontal alignment of a text.
+    /// </summary>
+    public enum HorizontalAlignment
+    {
+        Left,
+        Center,
+        Right,
+        Flush,
+    }
+}

@@ -1,0 +1,9 @@
+namespace SongsOfConquest.Client.UI
+{
+    using System;
+
+    public interface IUIButton : IUITransform
+    {
+        Action OnClicked { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace SongsOfConquest.Client.UI
+{
+    using System;
+
+    public interface IUIToggle : IUITransform
+    {
+        string Text { get; set; }
+
+        bool ToggleValue { get; set; }
+
+        Action OnToggleValueChanged { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Adventure
+{
+	/// <summary>
+	/// How an adventure game is started.
+	/// </summary>
+	public enum AdventureGameMode
+	{
+		Local_QuickPlay,
+	}
+}

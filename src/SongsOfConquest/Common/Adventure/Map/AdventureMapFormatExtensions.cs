@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using SongsOfConquest.Common.Details;
+using SongsOfConquest.Common.Entities;
+using SongsOfConquest.Common.Entities.Adventure;
+using SongsOfConquest.Common.Gamestate;
+using SongsOfConquest.Common.Map;
+
+namespace SongsOfConquest.Common.Adventure.Map
+{
+    /// <summary>
+    /// What an adventure map says about its players.
+    /// </summary>
+    public static class AdventureMapFormatExtensions
+    {
+        /// <summary>
+        /// A team's starting point: the team and the commander it starts with.
+        /// </summary>
+        public struct AdventureSpawnPointEntry
+        {
+            public int teamId;
+            public CommanderReference commander;
+        }
+
+        /// <summary>
+        /// One entry for each commander spawn point that stands on a starting team's entity: an
+        /// entity with a commander spawn point component whose claimable data names a starting
+        /// team. Entities of blueprints that no longer exist are skipped.
+        /// </summary>
+        public static List<AdventureSpawnPointEntry> GetAdventureSpawnPoints(this MapFormat map, IObjectSerializer objectSerializer, IMapEntityManifestRetriever manifestRetriever)
+        {
+            List<AdventureSpawnPointEntry> entries = new List<AdventureSpawnPointEntry>();
+
+            foreach (MapEntityFormat format in map.Contents.MapEntities)
+            {
+                IMapEntityBlueprint blueprint = manifestRetriever.GetAdventureBlueprint((AdventureMapEntities)format.Id);
+
+                if (blueprint == null)
+                {
+                    continue;
+                }
+
+                CommanderSpawnpointComponent spawnpoint = blueprint.GetComponentBlueprint<CommanderSpawnpointComponent>();
+                ClaimableComponent claimable = blueprint.GetComponentBlueprint<ClaimableComponent>();
+
+                if (spawnpoint == null || claimable == null)
+                {
+                    continue;
+                }
+
+                var spawnpointData = spawnpoint.CreateOverridableData() as CommanderSpawnpointComponentOverridableData;
+                var claimableData = claimable.CreateOverridableData() as ClaimableComponentOverridableData;
+
+                if (spawnpointData == null || claimableData == null)
+                {
+                    continue;
+                }
+
+                format.PopulateOverridableData(objectSerializer, spawnpointData);
+                format.PopulateOverridableData(objectSerializer, claimableData);
+
+                if (claimableData.StartingTeam.Team == StartingTeamType.None)
+                {
+                    continue;
+                }
+
+                entries.Add(new AdventureSpawnPointEntry
+                {
+                    teamId = claimableData.StartingTeam.Team.GetTeamId(),
+                    commander = spawnpointData.Commander
+                });
+            }
+
+            return entries;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Entities.Adventure;
+using SongsOfConquest.Common.Details;
+using UnityEngine;
+
+namespace SongsOfConquest.Common.Artifacts
+{
+	/// <summary>
+	/// An artifact read from Data/Artifacts.json.
+	/// </summary>
+	[Serializable]
+	public class ArtifactDefinition
+	{
+		public ArtifactTypes Type;
+		public string NameKey;
+		public ArtifactTier Tier;
+		public ArtifactCategory Category;
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Artifacts
+{
+	/// <summary>
+	/// An artifact by type.
+	/// </summary>
+	[Serializable]
+	public struct ArtifactReference
+	{
+		public ArtifactTypes type;
+	}
+}

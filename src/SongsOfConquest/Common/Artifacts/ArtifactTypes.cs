@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Artifacts
+{
+	public enum ArtifactTypes
+	{
+		None,
+		SwordOfValor,
+		ShieldOfDawn,
+		CrownOfEmbers,
+		BootsOfHaste,
+		TomeOfSecrets,
+		AmuletOfTides,
+	}
+}

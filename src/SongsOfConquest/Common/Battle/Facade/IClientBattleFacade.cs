@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Gamestate.Facade;
+
+namespace SongsOfConquest.Common.Battle.Facade
+{
+	/// <summary>
+	/// The client side of a running battle.
+	/// </summary>
+	public interface IClientBattleFacade
+	{
+		ITeamStateCollection Teams { get; }
+	}
+}

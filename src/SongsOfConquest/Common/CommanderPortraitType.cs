@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common
+{
+	/// <summary>
+	/// Which portrait of a commander to load.
+	/// </summary>
+	public enum CommanderPortraitType
+	{
+		CAMPAIGN,
+	}
+}

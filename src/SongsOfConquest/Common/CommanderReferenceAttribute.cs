@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Gamestate.Unit;
+using SongsOfConquest.Common.Details;
+
+namespace SongsOfConquest.Common
+{
+	/// <summary>
+	/// Which special entries a commander field offers.
+	/// </summary>
+	[Serializable]
+	public class CommanderReferenceAttribute : Attribute
+	{
+		public bool ShowRandom { get; set; } = true;
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Dialogue
+{
+	/// <summary>
+	/// A persona that speaks in dialogues.
+	/// </summary>
+	[Serializable]
+	public class DialoguePersona
+	{
+		public ushort Id;
+		public string NameKey;
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Economy
+{
+	/// <summary>
+	/// Why a team gains resources.
+	/// </summary>
+	public enum ResourceOrigin
+	{
+		Reward,
+	}
+}

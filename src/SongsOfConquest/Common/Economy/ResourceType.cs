@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Economy
+{
+	public enum ResourceType
+	{
+		Gold,
+		Wood,
+		Stone,
+		Glimmerweave,
+		AncientAmber,
+		CelestialOre,
+		Metal,
+		Water,
+		Gas,
+		Diamond,
+		Bauxite,
+	}
+}

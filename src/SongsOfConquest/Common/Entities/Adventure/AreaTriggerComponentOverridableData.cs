@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Map;
+using SongsOfConquest.Common.Artifacts;
+using SongsOfConquest.Common.Rewards;
+using SongsOfConquest.Common.Penalties;
+using SongsOfConquest.Common.Bacterias;
+using SongsOfConquest.Common.Gamestate;
+using UnityEngine;
+
+namespace SongsOfConquest.Common.Entities.Adventure
+{
+	/// <summary>
+	/// Fires its triggers when a commander enters the area.
+	/// </summary>
+	[Serializable]
+	public class AreaTriggerComponentOverridableData : IMapEntityComponentOverridableData
+	{
+		[LevelEditor] public bool Enabled = true;
+		[LevelEditor] public float Distance = 3;
+		[LevelEditor] public string TriggerIdentifier = string.Empty;
+		[LevelEditor] public List<TriggerData> TriggerData = new List<TriggerData>();
+	}
+}

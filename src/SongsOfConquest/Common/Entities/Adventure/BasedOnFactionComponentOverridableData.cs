@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Map;
+using SongsOfConquest.Common.Artifacts;
+using SongsOfConquest.Common.Rewards;
+using SongsOfConquest.Common.Penalties;
+using SongsOfConquest.Common.Bacterias;
+using SongsOfConquest.Common.Gamestate;
+using UnityEngine;
+
+namespace SongsOfConquest.Common.Entities.Adventure
+{
+	/// <summary>
+	/// Which faction's version of a building is shown, and at which level.
+	/// </summary>
+	[Serializable]
+	public class BasedOnFactionComponentOverridableData : IMapEntityComponentOverridableData
+	{
+		[LevelEditor] public BasedOnFactionComponentType Type;
+		[LevelEditor] public StartingTeamInfo StartingTeam = new StartingTeamInfo();
+		[LevelEditor] public int StartingLevel;
+		public List<int> FactionBlueprintIds = new List<int>();
+
+		/// <summary>
+		/// The blueprint of the given faction's version; faction 1 is the first entry.
+		/// </summary>
+		public bool TryGetFactionBlueprintId(int factionIndex, out ushort blueprintId)
+		{
+			int index = factionIndex - 1;
+			blueprintId = 0;
+
+			if (FactionBlueprintIds == null || index < 0 || index >= FactionBlueprintIds.Count)
+			{
+				return false;
+			}
+
+			blueprintId = (ushort)FactionBlueprintIds[index];
+			return true;
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Map;
+using SongsOfConquest.Common.Artifacts;
+using SongsOfConquest.Common.Rewards;
+using SongsOfConquest.Common.Penalties;
+using SongsOfConquest.Common.Bacterias;
+using SongsOfConquest.Common.Gamestate;
+using UnityEngine;
+
+namespace SongsOfConquest.Common.Entities.Adventure
+{
+	/// <summary>
+	/// Which side's troops spawn here in battle.
+	/// </summary>
+	[Serializable]
+	public class BattleTroopSpawnpointComponentOverridableData : IMapEntityComponentOverridableData
+	{
+		[LevelEditor] public TroopSpawnPointType Type;
+	}
+}

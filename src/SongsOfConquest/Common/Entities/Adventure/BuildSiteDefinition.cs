@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Map;
+using SongsOfConquest.Common.Dialogue;
+using UnityEngine;
+
+namespace SongsOfConquest.Common.Entities.Adventure
+{
+	/// <summary>
+	/// A build site of a town: its size and its tile relative to the town.
+	/// </summary>
+	[Serializable]
+	public class BuildSiteDefinition
+	{
+		public BuildSiteSize Size = BuildSiteSize.Small;
+		public Vector2Int LocalPosition;
+	}
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Map;
+using SongsOfConquest.Common.Artifacts;
+using SongsOfConquest.Common.Rewards;
+using SongsOfConquest.Common.Penalties;
+using SongsOfConquest.Common.Bacterias;
+using SongsOfConquest.Common.Gamestate;
+using UnityEngine;
+
+namespace SongsOfConquest.Common.Entities.Adventure
+{
+	/// <summary>
+	/// The commander that spawns here, its team, army and triggers.
+	/// </summary>
+	[Serializable]
+	public class CommanderSpawnpointComponentOverridableData : IMapEntityComponentOverridableData
+	{
+		[LevelEditor]
+		public CommanderReference Commander = CommanderReference.Random;
+		[LevelEditor]
+		public StartingTeamInfo StartingTeam = new StartingTeamInfo();
+		[LevelEditor]
+		public CommanderSpawnPointType SpawnPointType;
+		[LevelEditor]
+		public List<TroopReference> StartingArmy = new List<TroopReference>();
+		[LevelEditor]
+		public CommanderTriggerData AreaTrigger = new CommanderTriggerData();
+		[LevelEditor]
+		public CommanderTriggerData PreBattleTrigger = new CommanderTriggerData();
+		[LevelEditor]
+		public CommanderTriggerData PostBattleTrigger = new CommanderTriggerData();
+		[LevelEditor]
+		public List<CommanderTriggerData> Triggers = new List<CommanderTriggerData>();
+	}
+}

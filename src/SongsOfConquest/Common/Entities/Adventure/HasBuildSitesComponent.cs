@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Map;
+using SongsOfConquest.Common.Dialogue;
+using UnityEngine;
+
+namespace SongsOfConquest.Common.Entities.Adventure
+{
+	/// <summary>
+	/// A town with build sites.
+	/// </summary>
+	[Serializable]
+	public class HasBuildSitesComponent : AbstractMapEntityComponentBlueprint<HasBuildSitesComponentOverridableData>
+	{
+	}
+}

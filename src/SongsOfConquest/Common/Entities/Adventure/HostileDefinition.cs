@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Map;
+using SongsOfConquest.Common.Dialogue;
+using UnityEngine;
+
+namespace SongsOfConquest.Common.Entities.Adventure
+{
+	/// <summary>
+	/// A hostile army definition: the faction index its troops come from and how many there are.
+	/// </summary>
+	[Serializable]
+	public class HostileDefinition
+	{
+		public int TroopFaction;
+		public int NumberOfTroops;
+	}
+}

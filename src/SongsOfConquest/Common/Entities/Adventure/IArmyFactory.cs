@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Entities.Adventure
+{
+	/// <summary>
+	/// Builds armies of a running game.
+	/// </summary>
+	public interface IArmyFactory
+	{
+	}
+}

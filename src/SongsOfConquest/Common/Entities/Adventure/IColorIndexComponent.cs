@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Entities.Adventure
+{
+	/// <summary>
+	/// The team colour of a running map entity.
+	/// </summary>
+	public interface IColorIndexComponent
+	{
+		TeamColor Color { get; }
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Map;
+using SongsOfConquest.Common.Dialogue;
+using UnityEngine;
+
+namespace SongsOfConquest.Common.Entities.Adventure
+{
+	/// <summary>
+	/// The build site size a building needs and its faction.
+	/// </summary>
+	[Serializable]
+	public class IsBuildingComponentStaticData
+	{
+		public BuildSiteSize Size = BuildSiteSize.Small;
+		public FactionTypes Faction;
+	}
+}

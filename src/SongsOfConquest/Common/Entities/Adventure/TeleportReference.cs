@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Map;
+using SongsOfConquest.Common.Dialogue;
+using UnityEngine;
+
+namespace SongsOfConquest.Common.Entities.Adventure
+{
+	/// <summary>
+	/// A teleport node by identifier.
+	/// </summary>
+	[Serializable]
+	public class TeleportReference
+	{
+		public string Identifier = string.Empty;
+	}
+}

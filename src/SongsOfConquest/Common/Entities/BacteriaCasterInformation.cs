@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Entities
+{
+	/// <summary>
+	/// Who cast an effect; UNDEFINED when unknown.
+	/// </summary>
+	[Serializable]
+	public class BacteriaCasterInformation
+	{
+		public static readonly BacteriaCasterInformation UNDEFINED = new BacteriaCasterInformation();
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Entities
+{
+	/// <summary>
+	/// The state of a commander used when describing rewards.
+	/// </summary>
+	[Serializable]
+	public class CommanderState
+	{
+		public int Seed;
+		public object Stats = new object();
+
+		public CommanderState(int seed)
+		{
+			Seed = seed;
+		}
+	}
+}

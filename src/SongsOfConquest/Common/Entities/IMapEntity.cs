@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Map;
+using UnityEngine;
+
+namespace SongsOfConquest.Common.Entities
+{
+	/// <summary>
+	/// A map entity of a running game.
+	/// </summary>
+	public interface IMapEntity
+	{
+		Vector2Int Position { get; }
+
+		T GetComponent<T>() where T : class;
+
+		bool TryGetComponent<T>(out T component) where T : class;
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Entities
+{
+	/// <summary>
+	/// Switches a map entity's art between its variants.
+	/// </summary>
+	public interface IVariantController
+	{
+		void SetVariant(int variant);
+	}
+}

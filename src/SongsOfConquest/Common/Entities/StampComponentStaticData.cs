@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Map;
+using UnityEngine;
+
+namespace SongsOfConquest.Common.Entities
+{
+	/// <summary>
+	/// The stamps of each level and the wall stamps of a town.
+	/// </summary>
+	[Serializable]
+	public class StampComponentStaticData
+	{
+		public StampEntry[] levels = Array.Empty<StampEntry>();
+		public StampEntry[] walls = Array.Empty<StampEntry>();
+	}
+}

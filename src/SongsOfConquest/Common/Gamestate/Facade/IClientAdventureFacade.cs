@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Entities.Adventure;
+
+namespace SongsOfConquest.Common.Gamestate.Facade
+{
+	/// <summary>
+	/// The client side of a running adventure game.
+	/// </summary>
+	public interface IClientAdventureFacade
+	{
+		ITeamStateCollection Teams { get; }
+	}
+}

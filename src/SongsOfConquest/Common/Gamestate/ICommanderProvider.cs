@@ -1,0 +1,15 @@
+// Stand-in contract of the adventure game session's commander list (the session Play starts does not run).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Gamestate
+{
+	/// <summary>
+	/// The commanders of a running adventure game.
+	/// </summary>
+	public interface ICommanderProvider
+	{
+		IEnumerable<ICommanderState> Commanders { get; }
+	}
+}

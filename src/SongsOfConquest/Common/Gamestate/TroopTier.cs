@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Gamestate
+{
+	public enum TroopTier
+	{
+		Tier1 = 1,
+		Tier2 = 2,
+		Tier3 = 3,
+		Tier4 = 4,
+		Tier5 = 5,
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Entities.Adventure;
+
+namespace SongsOfConquest.Common.Gamestate.Unit
+{
+	/// <summary>
+	/// Unit definitions by troop reference.
+	/// </summary>
+	public interface ITroopLookup
+	{
+		IUnitDefinition GetDefinition(TroopReference reference);
+	}
+}

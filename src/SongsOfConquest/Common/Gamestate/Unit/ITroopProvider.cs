@@ -1,0 +1,15 @@
+// Stand-in contract of the adventure game session's troop list (the session Play starts does not run).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Gamestate.Unit
+{
+	/// <summary>
+	/// The troops of a running adventure game.
+	/// </summary>
+	public interface ITroopProvider
+	{
+		IEnumerable<ITroopState> Troops { get; }
+	}
+}

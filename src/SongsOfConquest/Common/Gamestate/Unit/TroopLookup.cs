@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Entities.Adventure;
+
+namespace SongsOfConquest.Common.Gamestate.Unit
+{
+	/// <summary>
+	/// Unit definitions from the faction lookup.
+	/// </summary>
+	[Serializable]
+	public class TroopLookup : ITroopLookup
+	{
+		private readonly IFactionLookup _factionLookup;
+
+		public TroopLookup(IFactionLookup factionLookup)
+		{
+			_factionLookup = factionLookup;
+		}
+
+		public IUnitDefinition GetDefinition(TroopReference reference) => _factionLookup.GetUnit(reference);
+	}
+}

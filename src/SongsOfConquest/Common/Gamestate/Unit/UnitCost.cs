@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest.Common.Gamestate.Unit
+{
+	/// <summary>
+	/// The gold cost of one unit.
+	/// </summary>
+	[Serializable]
+	public class UnitCost
+	{
+		public int Gold = 100;
+
+		public int GetNormalizedValue() => Gold;
+	}
+}

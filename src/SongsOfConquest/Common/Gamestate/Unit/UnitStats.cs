@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Client.Settings;
+
+namespace SongsOfConquest.Common.Gamestate.Unit
+{
+	/// <summary>
+	/// The stats of a unit.
+	/// </summary>
+	[Serializable]
+	public class UnitStats
+	{
+		public Stat MaxTroopSize = new Stat { Value = 20 };
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Details;
+
+namespace SongsOfConquest.Common.Research
+{
+	/// <summary>
+	/// The research of the game.
+	/// </summary>
+	public interface IResearchLookup
+	{
+		ResearchDefinition GetDefinition(ResearchTypes type);
+		IDetails GetDetails(ResearchTypes type);
+		IEnumerable<ResearchDefinition> GetAll();
+	}
+}

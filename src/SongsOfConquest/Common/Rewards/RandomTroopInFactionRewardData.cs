@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Entities.Adventure;
+using SongsOfConquest.Common.Gamestate;
+
+namespace SongsOfConquest.Common.Rewards
+{
+	/// <summary>
+	/// A random troop of a faction by cost and tier.
+	/// </summary>
+	[Serializable]
+	public class RandomTroopInFactionRewardData
+	{
+		public MinMax CostMinMax = new MinMax(0, 1000);
+		public MinMax TierMinMax = new MinMax(1, 3);
+		public TroopUpgradeType UpgradeType;
+	}
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Entities.Adventure;
+using SongsOfConquest.Common.Gamestate;
+
+namespace SongsOfConquest.Common.Rewards
+{
+	/// <summary>
+	/// One reward; the fields of its type are used.
+	/// </summary>
+	[Serializable]
+	public class RuntimeRewardData
+	{
+		public RuntimeRewardType RewardType;
+		public Resource Resource = new Resource();
+		public int Amount;
+		public RandomTroopInFactionRewardData RandomTroopInFactionReward = new RandomTroopInFactionRewardData();
+		public RandomArtifactRewardData RandomArtifact = new RandomArtifactRewardData();
+		public StoryObjectiveData StoryObjective = new StoryObjectiveData();
+
+		public RuntimeRewardDataContainer ExtractReward(int seed) => new RuntimeRewardDataContainer(this);
+	}
+}

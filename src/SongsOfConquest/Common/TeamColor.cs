@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Gamestate.Unit;
+using SongsOfConquest.Common.Details;
+
+namespace SongsOfConquest.Common
+{
+	public enum TeamColor
+	{
+		None = 0,
+		Red = 1,
+		Blue = 2,
+		Green = 3,
+		Yellow = 4,
+		Purple = 5,
+		Orange = 6,
+		Teal = 7,
+		Pink = 8,
+		Gray = 9,
+		Neutral = 10,
+		NotSelected = 11,
+	}
+}

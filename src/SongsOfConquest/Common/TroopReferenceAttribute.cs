@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common.Gamestate.Unit;
+using SongsOfConquest.Common.Details;
+
+namespace SongsOfConquest.Common
+{
+	/// <summary>
+	/// Which special entries a troop field offers.
+	/// </summary>
+	[Serializable]
+	public class TroopReferenceAttribute : Attribute
+	{
+		public bool ShowRandom { get; set; } = true;
+		public bool ShowSize { get; set; } = true;
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Common;
+using SongsOfConquest.Common.Map;
+using SongsOfConquest.Common.Entities;
+using SongsOfConquest.Common.Entities.Adventure;
+using SongsOfConquest.Common.Rewards;
+using SongsOfConquest.Common.Penalties;
+using SongsOfConquest.Common.Dialogue;
+using SongsOfConquest.Common.Economy;
+
+namespace SongsOfConquest
+{
+	/// <summary>
+	/// Shows the popup of a landscaper.
+	/// </summary>
+	[Serializable]
+	public class LandscaperTriggerData
+	{
+		public string Identifier = string.Empty;
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Client.Settings;
+
+namespace SongsOfConquest
+{
+	/// <summary>
+	/// A header text drawn above the field in the property panel.
+	/// </summary>
+	[Serializable]
+	public class LevelEditorHeaderAttribute : Attribute
+	{
+		public string HeaderKey { get; }
+
+		public LevelEditorHeaderAttribute(string headerKey)
+		{
+			HeaderKey = headerKey;
+		}
+	}
+}

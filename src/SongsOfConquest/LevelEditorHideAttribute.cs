@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Client.Settings;
+
+namespace SongsOfConquest
+{
+	/// <summary>
+	/// Keeps a field or enum value out of the level editor.
+	/// </summary>
+	[Serializable]
+	public class LevelEditorHideAttribute : Attribute
+	{
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SongsOfConquest.Client.Settings;
+
+namespace SongsOfConquest
+{
+	/// <summary>
+	/// Shows the field only while the named field or method has the given value.
+	/// </summary>
+	[Serializable]
+	public class LevelEditorShowIfAttribute : Attribute
+	{
+		public string Condition { get; }
+		public object Value { get; }
+
+		public LevelEditorShowIfAttribute(string condition, object value = null)
+		{
+			Condition = condition;
+			Value = value ?? true;
+		}
+	}
+}

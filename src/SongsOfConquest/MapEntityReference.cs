@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SongsOfConquest
+{
+	/// <summary>
+	/// A placed map entity by its editor name.
+	/// </summary>
+	[Serializable]
+	public class MapEntityReference
+	{
+		public string name = string.Empty;
+	}
+}

@@ -1,0 +1,52 @@
+// The start program: boots the level editor and runs frames at a fixed time step until the
+// application quits. Lines typed on standard input go to the debug console.
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Threading;
+using QFSW.QC;
+using UnityEngine;
+
+namespace LevelEditorStart
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string dataFolder = Path.GetFullPath(args.Length > 0 ? args[0] : "userdata");
+            LevelEditorHost.Boot(dataFolder);
+
+            ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
+            bool inputClosed = false;
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.In.ReadLine()) != null)
+                {
+                    lines.Enqueue(line);
+                }
+                inputClosed = true;
+            }) { IsBackground = true };
+            reader.Start();
+
+            while (!EngineHost.QuitRequested)
+            {
+                while (lines.TryDequeue(out string line))
+                {
+                    if (line.Trim().Length > 0)
+                    {
+                        QuantumConsole.Submit(line);
+                    }
+                }
+                LevelEditorHost.RunFrame();
+                // Closed input ends the program once the queued lines have run.
+                if (inputClosed && lines.IsEmpty)
+                {
+                    Application.Quit();
+                }
+                Thread.Sleep((int)(LevelEditorHost.FrameTime * 1000));
+            }
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for Battlehub's MenuItemValidationArgs: a validation request for one item's command.
+namespace Battlehub.UIControls.MenuControl
+{
+    public class MenuItemValidationArgs
+    {
+        public MenuItemValidationArgs(string command)
+        {
+            Command = command;
+            IsValid = true;
+        }
+
+        public string Command { get; }
+
+        public bool IsValid { get; set; }
+    }
+}

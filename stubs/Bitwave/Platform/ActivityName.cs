@@ -1,0 +1,9 @@
+// Replacement for the maker's platform layer activity names.
+namespace Bitwave.Platform
+{
+    public enum ActivityName
+    {
+        None,
+        LevelEditor,
+    }
+}

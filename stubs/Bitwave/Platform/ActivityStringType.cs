@@ -1,0 +1,9 @@
+// Replacement for the maker's platform layer activity text kinds.
+namespace Bitwave.Platform
+{
+    public enum ActivityStringType
+    {
+        Plain,
+        Localized,
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for DynamicPanels' Direction: the side a panel docks or resizes towards.
+namespace DynamicPanels
+{
+    public enum Direction
+    {
+        Left = 0,
+        Top = 1,
+        Right = 2,
+        Bottom = 3,
+    }
+}

@@ -1,0 +1,9 @@
+// Replacement for the maker's framework decoration entry of a theme.
+namespace Fennelia.Cartography
+{
+    public class CartographyDecoration
+    {
+        public string Name { get; set; }
+        public bool ShowInEditor { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+// Replacement for the maker's framework custom tile type visuals entry.
+namespace Fennelia.Cartography
+{
+    public class CustomTypeVisual
+    {
+        public string Name;
+        public string SpecialEffectKey;
+    }
+}

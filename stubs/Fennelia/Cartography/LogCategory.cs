@@ -1,0 +1,9 @@
+// Replacement for the maker's framework log categories.
+namespace Fennelia.Cartography
+{
+    public enum LogCategory
+    {
+        General,
+        Faulty,
+    }
+}

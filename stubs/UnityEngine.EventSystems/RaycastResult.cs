@@ -1,0 +1,10 @@
+// Stand-in for Unity's RaycastResult: one UI object found under the pointer.
+namespace UnityEngine.EventSystems
+{
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+        public int index;
+        public Vector2 screenPosition;
+    }
+}

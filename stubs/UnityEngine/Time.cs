@@ -1,0 +1,39 @@
+// Stand-in for UnityEngine's Time: the clock that EngineHost.RunFrame advances by a fixed step.
+namespace UnityEngine
+{
+    using System.Diagnostics;
+
+    public static class Time
+    {
+        private static readonly Stopwatch _stopwatch = Stopwatch.StartNew();
+
+        public static float deltaTime { get; private set; }
+
+        public static float unscaledDeltaTime { get; private set; }
+
+        public static float time { get; private set; }
+
+        public static int frameCount { get; private set; }
+
+        public static float realtimeSinceStartup
+        {
+            get { return (float)_stopwatch.Elapsed.TotalSeconds; }
+        }
+
+        internal static void Reset()
+        {
+            deltaTime = 0f;
+            unscaledDeltaTime = 0f;
+            time = 0f;
+            frameCount = 0;
+        }
+
+        internal static void Advance(float step)
+        {
+            deltaTime = step;
+            unscaledDeltaTime = step;
+            time += step;
+            frameCount++;
+        }
+    }
+}

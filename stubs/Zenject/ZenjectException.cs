@@ -1,0 +1,16 @@
+// Replacement for Zenject's ZenjectException: thrown when a binding or an injection cannot be met.
+using System;
+
+namespace Zenject
+{
+    public class ZenjectException : Exception
+    {
+        public ZenjectException(string message) : base(message)
+        {
+        }
+
+        public ZenjectException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
+    }
+}

@@ -101,6 +101,7 @@ namespace SongsOfConquest.LevelEditor
                 Container.BindInterfacesTo<AdventureGridProvider>().AsSingle().NonLazy();
                 Container.BindInterfacesTo<EmptyAdventureEditorMapGenerator>().AsSingle();
                 Container.BindInterfacesAndSelfTo<RandomMapAdventureEditorMapGenerator>().AsSingle();
+                Container.BindInterfacesTo<IslandAdventureEditorMapGenerator>().AsSingle();
             }
             else
             {
@@ -238,6 +239,9 @@ namespace SongsOfConquest.LevelEditor
             // consumer asking for it.
             Container.BindInterfacesAndSelfTo<HumanLevelEditorController>().AsSingle().NonLazy();
             
+            // Enum names
+            Container.BindInterfacesTo<EnumLocalizer>().AsSingle();
+
             // Tooltip Utility
             Container.BindInterfacesAndSelfTo<LevelEditorTooltipUtility>().AsSingle();
             
@@ -246,6 +250,9 @@ namespace SongsOfConquest.LevelEditor
             
             // Value Pool
             Container.BindInterfacesAndSelfTo<FieldDrawerPool>().AsSingle().NonLazy();
+
+            // Debug console
+            Container.BindInterfacesTo<LevelEditorDebugConsoleInstaller>().AsSingle().WithArguments(LevelEditorConsoleCommandsPrefab);
         }
 
         private void InstallToolbox()

@@ -10,6 +10,7 @@ using LevelEditor.UI.StatusBar;
 using SongsOfConquest.Client;
 using SongsOfConquest.Client.Debugging;
 using SongsOfConquest.Client.Menu.Loading;
+using SongsOfConquest.Client.UI;
 using SongsOfConquest.Common.Entities;
 using SongsOfConquest.LevelEditor;
 using SongsOfConquest.LevelEditor.LanguageBrowser;
@@ -100,22 +101,34 @@ namespace LevelEditorStart
                          typeof(LevelEditorMousePositionReporter),
                      })
             {
-                new GameObject(window.Name, window).transform.SetParent(root.transform);
+                AddWindow(root, window);
             }
 
             AddWindowContext<PropertyPanelInstaller>(root, typeof(MapEditorPropertiesPanelController));
             AddWindowContext<HierarchyPanelInstaller>(root, typeof(MapEditorHierarchyPanelController));
-            AddWindowContext<MapSettingsToolUIInstaller>(root);
-            AddWindowContext<RandomEventsWindowInstaller>(root);
-            AddWindowContext<UploadToModIOWindowInstaller>(root);
+            AddWindowContext<MapSettingsToolUIInstaller>(root, typeof(UITransform));
+            AddWindowContext<RandomEventsWindowInstaller>(root, typeof(UITransform));
+            AddWindowContext<UploadToModIOWindowInstaller>(root, typeof(UITransform));
         }
 
-        private static void AddWindowContext<TInstaller>(GameObject root, params Type[] components) where TInstaller : MonoInstaller
+        /// <summary>A UI window object: the window's component on a UI transform under the scene root.</summary>
+        private static GameObject AddWindow(GameObject root, Type window)
         {
-            GameObject window = new GameObject(typeof(TInstaller).Name, components);
-            window.transform.SetParent(root.transform);
-            GameObjectContext context = window.AddComponent<GameObjectContext>();
-            context.Installers.Add(window.AddComponent<TInstaller>());
+            GameObject gameObject = new GameObject(window.Name, typeof(RectTransform));
+            gameObject.transform.SetParent(root.transform);
+            if (!typeof(UITransform).IsAssignableFrom(window))
+            {
+                gameObject.AddComponent<UITransform>();
+            }
+            gameObject.AddComponent(window);
+            return gameObject;
+        }
+
+        private static void AddWindowContext<TInstaller>(GameObject root, Type window) where TInstaller : MonoInstaller
+        {
+            GameObject gameObject = AddWindow(root, window);
+            GameObjectContext context = gameObject.AddComponent<GameObjectContext>();
+            context.Installers.Add(gameObject.AddComponent<TInstaller>());
         }
 
         /// <summary>Sets a serialized field the way a scene file's data would.</summary>

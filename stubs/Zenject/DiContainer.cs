@@ -581,6 +581,19 @@ namespace Zenject
                 return value;
             }
 
+            // A List<T> member without a binding of its own gets every T, as Zenject gives it.
+            if (member.MemberType.IsGenericType && member.MemberType.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                Type elementType = member.MemberType.GetGenericArguments()[0];
+                var list = (System.Collections.IList)Activator.CreateInstance(member.MemberType);
+                foreach (object item in ResolveAllInternal(new InjectContext(elementType, member.Id, objectType, true, member.Name), false))
+                {
+                    list.Add(item);
+                }
+                found = true;
+                return list;
+            }
+
             found = false;
             if (!member.Optional)
             {

@@ -1,4 +1,5 @@
 using Bitwave.Platform;
+using SongsOfConquest.Adventure.Map;
 using Fennelia.Cartography;
 using Fennelia.GameConfig;
 using Fennelia.Utilities;
@@ -19,6 +20,7 @@ using SongsOfConquest.Common.Localization;
 using SongsOfConquest.Common.Map;
 using SongsOfConquest.Common.Research;
 using SongsOfConquest.Common.Skills;
+using SongsOfConquest.LevelEditor;
 using SongsOfConquest.LevelEditor.CompositionRoot;
 using SongsOfConquest.Server.Adventure.Map.Provider;
 using SongsOfConquest.Utilities;
@@ -75,9 +77,10 @@ namespace SongsOfConquest.Client
             Container.BindInterfacesTo<TeamColorManifest>().AsSingle();
             Container.BindInterfacesTo<ConvertTownTable>().AsSingle();
             Container.BindInterfacesTo<MapEntityManifestRetriever>().AsSingle();
+            Container.BindInterfacesTo<RandomMapGeneratorLayoutManifest>().AsSingle();
 
             // Analytics (stand-in: sends nothing)
-            Container.BindInterfacesTo<SongsOfConquest.LevelEditor.MapEditorEventManager>().AsSingle();
+            Container.BindInterfacesTo<MapEditorEventManager>().AsSingle();
         }
     }
 }

@@ -31,7 +31,7 @@ namespace SongsOfConquest.LevelEditor
 		private readonly LevelEditorTooltipUtility _tooltipUtility;
 		private int _defaultLayer = LayerMask.NameToLayer("Default");
 		private bool _showTooltip = true;
-		private PlainTextDetails _tooltip;
+		private PlainTextDetails _tooltip = new PlainTextDetails();
 		private RuntimeSceneTooltipBehavior _tooltipBehavior;
 		private readonly IMenuSystem _menuSystem;
 		private Vector2Int _previousPosition;

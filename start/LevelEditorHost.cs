@@ -8,6 +8,7 @@ using LevelEditor;
 using LevelEditor.UI;
 using LevelEditor.UI.StatusBar;
 using SongsOfConquest.Client;
+using SongsOfConquest.Client.Adventure.UI;
 using SongsOfConquest.Client.Debugging;
 using SongsOfConquest.Client.Menu.Loading;
 using SongsOfConquest.Client.UI;
@@ -65,15 +66,29 @@ namespace LevelEditorStart
             GameObject camera = new GameObject("Main Camera");
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
+            camera.AddComponent<Cinemachine.CinemachineBrain>();
 
             GameObject root = new GameObject("MapEditor");
             root.AddComponent<Canvas>();
             SceneContext context = root.AddComponent<SceneContext>();
 
             LevelEditorInstaller editorInstaller = root.AddComponent<LevelEditorInstaller>();
-            SetField(editorInstaller, "_adventureMapEntityManifest", MapEntityManifest.Create(MapEntityManifest.AdventureDataFile));
+            MapEntityManifest adventureManifest = MapEntityManifest.Create(MapEntityManifest.AdventureDataFile);
+            SetEditorPrefabs(adventureManifest);
+            SetField(editorInstaller, "_adventureMapEntityManifest", adventureManifest);
             SetField(editorInstaller, "_battleMapEntityManifest", MapEntityManifest.Create(MapEntityManifest.BattleDataFile));
             editorInstaller.LevelEditorConsoleCommandsPrefab = EngineHost.CreatePrefab("LevelEditorConsoleCommands", typeof(LevelEditorDebugConsoleCommands));
+            // The selection marker is saved hidden: it shows once an entity is marked.
+            GameObject selectionMarker = EngineHost.CreatePrefab("MapEntitySelectionMarker", typeof(MapEntitySelectionMarker));
+            selectionMarker.SetActive(false);
+            SetField(editorInstaller, "_highlightUtilitySettings", new LevelEditorMapEntityHighlightUtility.Settings
+            {
+                MapEntitySelectionMarker = selectionMarker.GetComponent<MapEntitySelectionMarker>(),
+            });
+            SetField(editorInstaller, "_highlightManagerSettings", new LevelEditorHighlightManager.Settings
+            {
+                TileSelectionMarker = EngineHost.CreatePrefab("LevelEditorTileMarker", typeof(LevelEditorTileMarker)).GetComponent<LevelEditorTileMarker>(),
+            });
             context.Installers.Add(editorInstaller);
             context.Installers.Add(root.AddComponent<MapEditorWindowInstaller>());
             context.Installers.Add(root.AddComponent<LevelEditorContextSwitcherInstaller>());
@@ -97,18 +112,46 @@ namespace LevelEditorStart
                          typeof(MapEditorToolHeaderController), typeof(MapEditorMiniMapWindow), typeof(MiniTutorialWindow),
                          typeof(MapEditorProgressOverlay), typeof(LanguageBrowserWindow), typeof(PadCropWindow),
                          typeof(MapEditorStatisticsWindow), typeof(PlayToolSettingsUI), typeof(MapEditorFileMenu),
-                         typeof(MapEditorMenuHandler), typeof(MapEditorMirrorButtonHandler), typeof(MapEditorStatusBarMapName),
+                         typeof(MapEditorMenuHandler), typeof(MapEditorStatusBarMapName),
                          typeof(LevelEditorMousePositionReporter),
                      })
             {
                 AddWindow(root, window);
             }
 
+            // Windows whose rows are cloned from a hidden template row under the window. The
+            // quick-play rows set their colour and faction controllers; that window is bound by its
+            // interfaces (its Initialize builds the row pool).
+            AddRowTemplate(root.GetComponentInChildren<LanguageBrowserWindow>(true), typeof(LanguageBrowserEntry));
+            AddRowTemplate(root.GetComponentInChildren<MiniTutorialWindow>(true), typeof(MiniTutorialEntry));
+            PlayToolSettingsUI playSettings = root.GetComponentInChildren<PlayToolSettingsUI>(true);
+            AddRowTemplate(playSettings, typeof(PlayerToolSettingsEntry), typeof(TeamColorController), typeof(FactionUIController));
+            SceneComponentBindings bindings = root.AddComponent<SceneComponentBindings>();
+            bindings.Components.Add(playSettings);
+            context.Installers.Insert(0, bindings);
+
             AddWindowContext<PropertyPanelInstaller>(root, typeof(MapEditorPropertiesPanelController));
             AddWindowContext<HierarchyPanelInstaller>(root, typeof(MapEditorHierarchyPanelController));
             AddWindowContext<MapSettingsToolUIInstaller>(root, typeof(UITransform));
             AddWindowContext<RandomEventsWindowInstaller>(root, typeof(UITransform));
             AddWindowContext<UploadToModIOWindowInstaller>(root, typeof(UITransform));
+
+            // The mirror button and its popup menu (hidden until the button opens it), which holds
+            // one button per mirror mode.
+            GameObject mirrorButton = AddWindow(root, typeof(MapEditorMirrorButtonHandler));
+            GameObject mirrorMenu = new GameObject("MirrorModeMenu", typeof(RectTransform));
+            mirrorMenu.transform.SetParent(mirrorButton.transform);
+            mirrorMenu.SetActive(false);
+            SetField(mirrorButton.GetComponent<MapEditorMirrorButtonHandler>(), "_mirrorModeMenu", mirrorMenu);
+            MirrorModeMenuInstaller mirrorInstaller = mirrorMenu.AddComponent<MirrorModeMenuInstaller>();
+            mirrorInstaller.Settings.MirrorButton = mirrorButton.GetComponent<MapEditorMirrorButtonHandler>();
+            context.Installers.Add(mirrorInstaller);
+
+            // The gizmo menu: its button, the foldout of gizmo toggles and the toggle prefab are
+            // blank serialized references of its installer's settings.
+            GameObject gizmoMenu = new GameObject("GizmoMenu", typeof(RectTransform));
+            gizmoMenu.transform.SetParent(root.transform);
+            context.Installers.Add(gizmoMenu.AddComponent<GizmoMenuInstaller>());
         }
 
         /// <summary>A UI window object: the window's component on a UI transform under the scene root.</summary>
@@ -129,6 +172,37 @@ namespace LevelEditorStart
             GameObject gameObject = AddWindow(root, window);
             GameObjectContext context = gameObject.AddComponent<GameObjectContext>();
             context.Installers.Add(gameObject.AddComponent<TInstaller>());
+        }
+
+        /// <summary>
+        /// A window's hidden row template: a child of the window whose first component is set as
+        /// the window's <c>_entryPrefab</c>.
+        /// </summary>
+        private static void AddRowTemplate(Component window, params Type[] components)
+        {
+            GameObject row = new GameObject(components[0].Name, typeof(RectTransform));
+            row.transform.SetParent(window.transform);
+            foreach (Type component in components)
+            {
+                row.AddComponent(component);
+            }
+            SetField(window, "_entryPrefab", row.GetComponent(components[0]));
+        }
+
+        /// <summary>
+        /// The editor prefabs that the blueprints' view components hold, with the editor behaviours
+        /// the entity views get injected: the gold pile shows one of its variants.
+        /// </summary>
+        private static void SetEditorPrefabs(MapEntityManifest manifest)
+        {
+            GameObject goldPile = EngineHost.CreatePrefab("GoldPileEditor", typeof(SongsOfConquest.Client.MapEntities.VariantController));
+            GameObject[] variants = Enumerable.Range(0, 3).Select(i => EngineHost.CreatePrefab("Variant" + i)).ToArray();
+            foreach (GameObject variant in variants)
+            {
+                variant.transform.SetParent(goldPile.transform);
+            }
+            SetField(goldPile.GetComponent<SongsOfConquest.Client.MapEntities.VariantController>(), "_variants", variants);
+            manifest.GetBlueprint(69).GetComponentBlueprint<ViewComponent>()._editorPrefab = goldPile;
         }
 
         /// <summary>Sets a serialized field the way a scene file's data would.</summary>

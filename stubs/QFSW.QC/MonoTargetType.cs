@@ -3,7 +3,7 @@ namespace QFSW.QC
 {
     public enum MonoTargetType
     {
-        /// <summary>The first live object of the declaring type.</summary>
+        /// <summary>The newest live object of the declaring type.</summary>
         Single = 0,
         /// <summary>Every live object of the declaring type.</summary>
         All = 1,

@@ -15,7 +15,8 @@ namespace QFSW.QC
     /// (<c>[CommandPrefix("editor-")]</c> + <c>LowerTerrain</c> = <c>editor-lower-terrain</c>).
     /// Typed names match without regard to case, hyphens or underscores, so <c>editor-LowerTerrain</c>
     /// works too. Overloads are told apart by how many arguments are typed. An instance command runs
-    /// on the first live object of its class (<see cref="MonoTargetType.Single"/>) or on all of them
+    /// on the newest live object of its class (<see cref="MonoTargetType.Single"/>; an object kept
+    /// across scene loads gives way to the one the reloaded scene made) or on all of them
     /// (<see cref="MonoTargetType.All"/>), found with <c>Object.FindObjectsOfType</c>.
     /// </summary>
     public static class QuantumConsoleProcessor
@@ -30,7 +31,7 @@ namespace QFSW.QC
             var commands = new List<CommandData>();
             const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.DeclaredOnly;
 
-            foreach (Type type in GetTypes(typeof(QuantumConsoleProcessor).Assembly))
+            foreach (Type type in CommandAssemblies().SelectMany(GetTypes))
             {
                 string prefix = type.GetCustomAttribute<CommandPrefixAttribute>()?.Prefix ?? string.Empty;
                 foreach (MethodInfo method in type.GetMethods(flags))
@@ -145,7 +146,7 @@ namespace QFSW.QC
 
             if (command.MonoTarget == MonoTargetType.Single)
             {
-                return Call(command.MethodData, targets[0], values);
+                return Call(command.MethodData, targets[targets.Length - 1], values);
             }
 
             var results = new List<object>();
@@ -175,6 +176,14 @@ namespace QFSW.QC
             {
                 GenerateCommandTable();
             }
+        }
+
+        /// <summary>The console's own assembly and every loaded assembly that refers to it.</summary>
+        private static IEnumerable<Assembly> CommandAssemblies()
+        {
+            Assembly own = typeof(QuantumConsoleProcessor).Assembly;
+            return AppDomain.CurrentDomain.GetAssemblies()
+                .Where(x => x == own || x.GetReferencedAssemblies().Any(r => r.Name == own.GetName().Name));
         }
 
         private static IEnumerable<Type> GetTypes(Assembly assembly)

@@ -167,7 +167,7 @@ namespace LevelEditor.UI
         private T GetPanel<T>()
             where T : class
         {
-            var bindingContext = GetComponentInChildren<GameObjectContext>();
+            var bindingContext = GetComponentInChildren<GameObjectContext>(true);
             if (bindingContext != null)
             {
                 var container = bindingContext.Container;

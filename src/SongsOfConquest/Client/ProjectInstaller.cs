@@ -14,6 +14,7 @@ using SongsOfConquest.Common.Artifacts;
 using SongsOfConquest.Common.Bacterias;
 using SongsOfConquest.Common.Details;
 using SongsOfConquest.Common.Entities;
+using SongsOfConquest.Common.Entities.Adventure;
 using SongsOfConquest.Common.Gamestate;
 using SongsOfConquest.Common.Gamestate.Unit;
 using SongsOfConquest.Common.Localization;
@@ -73,6 +74,7 @@ namespace SongsOfConquest.Client
             Container.BindInterfacesTo<SkillLookup>().AsSingle();
             Container.BindInterfacesTo<ResearchLookup>().AsSingle();
             Container.BindInterfacesTo<BacteriaLookup>().AsSingle();
+            Container.BindInterfacesTo<ArmyFactory>().AsSingle();
             Container.BindInterfacesTo<BattleSurroundingLookup>().AsSingle();
             Container.BindInterfacesTo<TeamColorManifest>().AsSingle();
             Container.BindInterfacesTo<ConvertTownTable>().AsSingle();

@@ -12,7 +12,7 @@ namespace Fennelia.Utilities
     /// <summary>
     /// JSON through Newtonsoft.Json. Like the engine's serializer it writes public fields and
     /// [SerializeField] private fields; engine and math value types (vectors, colours...) are
-    /// written by their public fields only.
+    /// written by their public fields, or by their public read-write properties when they have none.
     /// </summary>
     public class JsonNetSerializer : IJsonSerializer
     {
@@ -45,7 +45,14 @@ namespace Fennelia.Utilities
                 string ns = objectType.Namespace ?? string.Empty;
                 if (objectType.IsValueType && (ns.StartsWith("UnityEngine") || ns.StartsWith("Unity.Mathematics")))
                 {
-                    return objectType.GetFields(BindingFlags.Public | BindingFlags.Instance).Cast<MemberInfo>().ToList();
+                    List<MemberInfo> fields = objectType.GetFields(BindingFlags.Public | BindingFlags.Instance).Cast<MemberInfo>().ToList();
+                    // A type that keeps its state behind properties (Vector2Int) is written by its
+                    // public read-write properties.
+                    return fields.Count > 0
+                        ? fields
+                        : objectType.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                                    .Where(x => x.CanRead && x.CanWrite && x.GetIndexParameters().Length == 0)
+                                    .Cast<MemberInfo>().ToList();
                 }
 
                 List<MemberInfo> members = base.GetSerializableMembers(objectType);

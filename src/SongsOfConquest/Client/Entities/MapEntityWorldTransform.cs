@@ -16,8 +16,10 @@ namespace SongsOfConquest.Client.Entities
         private Transform _nameNode;
 
         /// <summary>
-        /// Returns the name node, or null when there is none and <paramref name="forceCreate"/> is
-        /// false. <paramref name="recentlyCreated"/> is true when this call created it.
+        /// The views carry no name node of their own: one is created when <paramref name="forceCreate"/>
+        /// is set and kept for the next forced call, while a call without force gets null, so forced
+        /// names go away once the force ends. <paramref name="recentlyCreated"/> is true when this call
+        /// created the node.
         /// </summary>
         public Transform GetNameNode(bool forceCreate, out bool recentlyCreated)
         {
@@ -30,7 +32,7 @@ namespace SongsOfConquest.Client.Entities
                 recentlyCreated = true;
             }
 
-            return _nameNode;
+            return forceCreate ? _nameNode : null;
         }
     }
 }

@@ -6,10 +6,12 @@ using UnityEngine;
 namespace Fennelia.UI.Menu
 {
     /// <summary>
-    /// Keeps the registered windows. Windows with ShowFromStart open when registered. Opening a
-    /// window of an exclusive kind (Primary, Singleton, Modal, Popup, Overlay, Closeable) first
-    /// closes the other open window of that kind. Focus closes every open window and UnFocus
-    /// opens them again.
+    /// Keeps the registered windows. Windows with ShowFromStart open when registered, the others
+    /// close. Opening a window of an exclusive kind (Primary, Singleton, Modal, Popup, Overlay,
+    /// Closeable) first closes the other open window of that kind and an open Singleton window (a
+    /// Singleton stands alone: it gives way to any exclusive window opened over it, as the new-map
+    /// dialog does to the progress overlay). Focus closes every open window and UnFocus opens them
+    /// again.
     /// </summary>
     public class WindowManager : IWindowManger, IWindowRegister
     {
@@ -40,6 +42,10 @@ namespace Fennelia.UI.Menu
             {
                 window.Open();
             }
+            else if (!window.ShowFromStart && window.IsOpen)
+            {
+                window.Close();
+            }
         }
 
         public T Open<T>() where T : IWindow
@@ -58,7 +64,7 @@ namespace Fennelia.UI.Menu
 
             if (ExclusiveTypes.Contains(window.Type))
             {
-                foreach (IWindow other in _windows.Where(x => !ReferenceEquals(x, window) && x.Type == window.Type && x.IsOpen).ToArray())
+                foreach (IWindow other in _windows.Where(x => !ReferenceEquals(x, window) && (x.Type == window.Type || x.Type == WindowType.Singleton) && x.IsOpen).ToArray())
                 {
                     other.Close();
                 }

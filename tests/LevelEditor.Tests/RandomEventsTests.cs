@@ -1,0 +1,34 @@
+using SongsOfConquest.Client.UI;
+using SongsOfConquest.LevelEditor;
+using Xunit;
+
+namespace LevelEditor.Tests
+{
+    public class RandomEventsTests
+    {
+        [Fact]
+        public void AddedEventIsSelectedEditedAndDeleted()
+        {
+            using var session = new EditorSession();
+            session.EnterEditor();
+            var events = session.Resolve<ILevelEditorFacade>().Serialization.GetMap().Metadata.CustomRandomEvents;
+            var window = UnityEngine.Object.FindObjectOfType<RandomEventsWindowInstaller>(true).GetComponent<UITransform>();
+
+            session.ClickMenu("Window", "Random Events");
+            Assert.True(session.Resolve<Fennelia.UI.Menu.IWindowManger>().Get<RandomEventsWindow>().IsOpen);
+            session.Click("AddNewEventButton");
+            var randomEvent = Assert.Single(events);
+
+            // The event's button in the list selects it and shows its fields.
+            session.Click("EventButtonPrefab(Clone)");
+            session.Find<UITextMeshInputField>("InputField: UniqueName", window).InputFieldValue = "Harvest Festival";
+            session.Find<UITextMeshInputField>("InputField: Turn", window).InputFieldValue = "5";
+            Assert.Equal("Harvest Festival", randomEvent.UniqueName);
+            Assert.Equal(5, randomEvent.Turn);
+
+            session.Click("DeleteEventButton");
+            Assert.Empty(events);
+            Assert.False(session.Find<UIButton>("EventButtonPrefab(Clone)", window).gameObject.activeSelf);
+        }
+    }
+}

@@ -74,7 +74,6 @@ namespace LevelEditorStart
 
             LevelEditorInstaller editorInstaller = root.AddComponent<LevelEditorInstaller>();
             MapEntityManifest adventureManifest = MapEntityManifest.Create(MapEntityManifest.AdventureDataFile);
-            SetEditorPrefabs(adventureManifest);
             SetField(editorInstaller, "_adventureMapEntityManifest", adventureManifest);
             SetField(editorInstaller, "_battleMapEntityManifest", MapEntityManifest.Create(MapEntityManifest.BattleDataFile));
             editorInstaller.LevelEditorConsoleCommandsPrefab = EngineHost.CreatePrefab("LevelEditorConsoleCommands", typeof(LevelEditorDebugConsoleCommands));
@@ -187,22 +186,6 @@ namespace LevelEditorStart
                 row.AddComponent(component);
             }
             SetField(window, "_entryPrefab", row.GetComponent(components[0]));
-        }
-
-        /// <summary>
-        /// The editor prefabs that the blueprints' view components hold, with the editor behaviours
-        /// the entity views get injected: the gold pile shows one of its variants.
-        /// </summary>
-        private static void SetEditorPrefabs(MapEntityManifest manifest)
-        {
-            GameObject goldPile = EngineHost.CreatePrefab("GoldPileEditor", typeof(SongsOfConquest.Client.MapEntities.VariantController));
-            GameObject[] variants = Enumerable.Range(0, 3).Select(i => EngineHost.CreatePrefab("Variant" + i)).ToArray();
-            foreach (GameObject variant in variants)
-            {
-                variant.transform.SetParent(goldPile.transform);
-            }
-            SetField(goldPile.GetComponent<SongsOfConquest.Client.MapEntities.VariantController>(), "_variants", variants);
-            manifest.GetBlueprint(69).GetComponentBlueprint<ViewComponent>()._editorPrefab = goldPile;
         }
 
         /// <summary>Sets a serialized field the way a scene file's data would.</summary>

@@ -23,6 +23,11 @@ namespace LevelEditor.Tests
         public EditorSession(string dataFolder = null)
         {
             DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "level-editor-tests", Guid.NewGuid().ToString("N"));
+            // The devices keep their state across boots: each session starts with nothing held.
+            UnityEngine.InputSystem.Keyboard.current.ReleaseAll();
+            UnityEngine.InputSystem.Mouse.current.leftButton.SetPressed(false);
+            UnityEngine.InputSystem.Mouse.current.rightButton.SetPressed(false);
+            UnityEngine.InputSystem.Mouse.current.SetPosition(new Vector2(Screen.width / 2f, Screen.height / 2f));
             LevelEditorHost.Boot(DataFolder);
             Frames(2);
         }
@@ -61,10 +66,14 @@ namespace LevelEditor.Tests
             Frames(3);
         }
 
-        /// <summary>Enters the map editor from the start menu in the given context.</summary>
+        /// <summary>
+        /// Enters the map editor from the start menu in the given context, and waits until the tool
+        /// panel has picked its starting tool (0.1 s after it opens).
+        /// </summary>
         public void EnterEditor(bool battle = false)
         {
             Click(battle ? "CreateBattleMapButton" : "CreateAdventureMapButton");
+            Frames(10);
         }
 
         public T Resolve<T>()

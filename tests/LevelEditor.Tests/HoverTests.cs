@@ -106,7 +106,7 @@ namespace LevelEditor.Tests
             using var session = new EditorSession();
             session.EnterEditor();
             var text = session.Find<UITextMesh>("_mapNameText", Object.FindObjectOfType<MapEditorStatusBarMapName>());
-            Assert.Equal("Map: unnamedlevel", text.Text);
+            Assert.Equal("Map: Unnamed level", text.Text);
 
             session.Resolve<ILevelEditorFacade>().Serialization.NewEmptyLevel("Coastline", MapSize.Small);
             session.Frames(2);

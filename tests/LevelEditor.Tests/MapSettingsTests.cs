@@ -44,10 +44,10 @@ namespace LevelEditor.Tests
             Type(session, "InputField: Name", "Frostfell");
             session.Find<UIToggle>("Toggle: Random Events Enabled", Window()).ToggleValue = !map.Metadata.RandomEventsEnabled;
             SelectTab(session, "Resources");
-            Type(session, "InputField: Common/Resource/Gold", "5000");
+            Type(session, "InputField: Gold", "5000");
             SelectTab(session, "Limitations");
-            Type(session, "InputField: LevelEditor/Limitations/CommanderLevelLimit/Team0", "10");
-            Type(session, "InputField: LevelEditor/Limitations/CommanderLevelLimit/Team1", "0");
+            Type(session, "InputField: Player 1: commander level limit", "10");
+            Type(session, "InputField: Player 2: commander level limit", "0");
             bool randomEvents = !map.Metadata.RandomEventsEnabled;
 
             ClickButton(session, "ConfirmButton");

@@ -14,6 +14,7 @@ namespace LevelEditor.Tests
     public class PropertyPanelTests
     {
         private const ushort CommanderSpawnpoint = 160;
+        private const ushort Teleporter = 180;
 
         /// <summary>The widget of the selected entity's property panel with the given name.</summary>
         private static T Widget<T>(string name) where T : Component
@@ -35,6 +36,29 @@ namespace LevelEditor.Tests
             return data.Commander;
         }
 
+        private static System.Collections.Generic.List<TroopReference> Army(EditorSession session, ILevelEditorMapEntity entity)
+        {
+            Assert.True(entity.TryCreateOverridableDataForComponent<CommanderSpawnpointComponent, CommanderSpawnpointComponentOverridableData>(session.Resolve<IObjectSerializer>(), out var data));
+            return data.StartingArmy;
+        }
+
+        /// <summary>Selects the entity on the tile with the camera tool and opens the panel tab of the given overridable data.</summary>
+        private static void SelectTab(EditorSession session, Vector2Int tile, string dataType)
+        {
+            session.Drag(false, tile);
+            string title = session.Resolve<ILocalizationHandler>().GetText("LevelEditor/" + dataType);
+            Object.FindObjectOfType<MapEditorPropertiesPanelController>(true).GetComponentsInChildren<PropertyPanelTabButton>().Single(x => x.Text == title).Click();
+            session.Frames(2);
+        }
+
+        /// <summary>Clicks the button of the open popup that shows the given text.</summary>
+        private static void AnswerPopup(EditorSession session, string textKey)
+        {
+            string text = session.Resolve<ILocalizationHandler>().GetText(textKey);
+            Object.FindObjectOfType<SongsOfConquest.Client.Menu.Popup.PopupWindow>().Buttons.Single(x => x.Text == text).Click();
+            session.Frames(2);
+        }
+
         [Fact]
         public void OverriddenCommanderIsPickedFromTheShippedOnesAndCopiedToTheNearestTile()
         {
@@ -49,7 +73,7 @@ namespace LevelEditor.Tests
             Assert.Same(spawnpoint, session.Resolve<ICameraTool>().SelectedEntity);
 
             // The commander field lists the shipped commanders; overriding it and picking one writes it to the entity.
-            var dropdown = Widget<UITextMeshDropdown>("Dropdown: DataTypes/CommanderSpawnpointComponentOverridableData/Commander");
+            var dropdown = Widget<UITextMeshDropdown>("Dropdown: Commander");
             string kelsey = session.Resolve<ILocalizationHandler>().GetText("Commanders/Kelsey/Name");
             int index = dropdown.Options.Select(x => x.Text).ToList().IndexOf(kelsey);
             Assert.True(index > 0);
@@ -70,6 +94,65 @@ namespace LevelEditor.Tests
             OverrideToggle(dropdown).ToggleValue = false;
             session.Frames(1);
             Assert.True(Commander(session, spawnpoint).IsRandom);
+        }
+
+        [Fact]
+        public void ArmyEntryAddedToTheListIsPastedOntoAnotherSpawnpointOnlyWhenConfirmed()
+        {
+            using var session = new EditorSession();
+            session.EnterEditor();
+            var facade = session.Resolve<ILevelEditorFacade>();
+            var source = facade.MapEntities.Create(new Vector2Int(40, 40), CommanderSpawnpoint);
+            var target = facade.MapEntities.Create(new Vector2Int(50, 40), CommanderSpawnpoint);
+            facade.MapEntities.Add(source);
+            facade.MapEntities.Add(target);
+            session.Click("CameraButton");
+            session.Drag(false, source.Position);
+
+            // The list's section opens with its expand button; once overridden, the add button appends a troop.
+            var army = Object.FindObjectOfType<MapEditorPropertiesPanelController>(true).GetComponentsInChildren<UIListView>(true).Single(x => x.Header.Text == "Starting Army");
+            army.GetComponentInParent<ToggleOverrideSection>(true).GetComponentsInChildren<UIButton>(true).First(x => x.name == "_expandButton").Click();
+            OverrideToggle(army).ToggleValue = true;
+            session.Frames(1);
+            army.AddButton.Click();
+            Assert.Single(Army(session, source));
+
+            // Pasting asks first: No leaves the other spawnpoint as it was; Yes gives it the copied army on its own tile.
+            session.Click("CopyToClipboardButton");
+            session.Drag(false, target.Position);
+            session.Click("PasteFromClipboardButton");
+            AnswerPopup(session, "Common/No");
+            Assert.Empty(Army(session, target));
+            session.Click("PasteFromClipboardButton");
+            AnswerPopup(session, "Common/Yes");
+            Assert.Single(Army(session, target));
+            Assert.Equal(new Vector2Int(50, 40), target.Position);
+        }
+
+        [Fact]
+        public void TeleporterTargetOffersTheTeleportersNamedOnTheMap()
+        {
+            using var session = new EditorSession();
+            session.EnterEditor();
+            var facade = session.Resolve<ILevelEditorFacade>();
+            var north = facade.MapEntities.Create(new Vector2Int(40, 40), Teleporter);
+            var south = facade.MapEntities.Create(new Vector2Int(50, 40), Teleporter);
+            facade.MapEntities.Add(north);
+            facade.MapEntities.Add(south);
+            session.Click("CameraButton");
+
+            SelectTab(session, north.Position, nameof(TeleportNodeComponentOverridableData));
+            var name = Object.FindObjectOfType<MapEditorPropertiesPanelController>(true).GetComponentsInChildren<UITextMeshInputField>().Single(x => x.Text == "Name");
+            OverrideToggle(name).ToggleValue = true;
+            name.InputFieldValue = "North";
+
+            SelectTab(session, south.Position, nameof(TeleportNodeComponentOverridableData));
+            var target = Widget<UITextMeshDropdown>("Dropdown: Target");
+            Assert.Equal(new[] { session.Resolve<ILocalizationHandler>().GetText("LevelEditor/None"), "North" }, target.Options.Select(x => x.Text));
+            OverrideToggle(target).ToggleValue = true;
+            target.DropdownValue = 1;
+            Assert.True(south.TryCreateOverridableDataForComponent<TeleportNodeComponent, TeleportNodeComponentOverridableData>(session.Resolve<IObjectSerializer>(), out var data));
+            Assert.Equal("North", data.Target.Identifier);
         }
     }
 }

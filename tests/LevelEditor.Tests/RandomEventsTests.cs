@@ -21,7 +21,7 @@ namespace LevelEditor.Tests
 
             // The event's button in the list selects it and shows its fields.
             session.Click("EventButtonPrefab(Clone)");
-            session.Find<UITextMeshInputField>("InputField: UniqueName", window).InputFieldValue = "Harvest Festival";
+            session.Find<UITextMeshInputField>("InputField: Unique Name", window).InputFieldValue = "Harvest Festival";
             session.Find<UITextMeshInputField>("InputField: Turn", window).InputFieldValue = "5";
             Assert.Equal("Harvest Festival", randomEvent.UniqueName);
             Assert.Equal(5, randomEvent.Turn);

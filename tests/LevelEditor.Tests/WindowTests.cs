@@ -31,7 +31,7 @@ namespace LevelEditor.Tests
             Assert.True(window.IsOpen);
             Assert.Equal("Statistics", session.Find<UITextMesh>("_titleText", window).Text);
             var lines = session.Find<UITransform>("_container", window).GetComponentsInChildren<UITextMesh>().Select(x => x.Text).ToArray();
-            Assert.Equal("unnamedlevel", lines[0]);
+            Assert.Equal("Unnamed level", lines[0]);
             Assert.Contains("Hostiles ", lines);
             session.Find<UIButton>("_closeButton", window).Click();
             session.Frames(1);
@@ -70,7 +70,8 @@ namespace LevelEditor.Tests
             Assert.Equal(28, keys.Length);
             Assert.All(keys, x => Assert.Contains("leveleditor", x.ToLower()));
             Assert.Equal(keys.OrderBy(x => x), keys);
-            Assert.Contains("Undo", Texts<LanguageBrowserEntry>("_valueText"));
+            var localization = session.Resolve<SongsOfConquest.Common.Localization.ILocalizationHandler>();
+            Assert.Equal(keys.Select(x => localization.GetText(x)), Texts<LanguageBrowserEntry>("_valueText"));
             string pages = session.Find<UITextMesh>("_pageText", window).Text;
             session.Find<UIButton>("_nextButton", window).Click();
             Assert.Equal("2/" + pages.Split('/')[1], session.Find<UITextMesh>("_pageText", window).Text);
@@ -106,6 +107,7 @@ namespace LevelEditor.Tests
             session.EnterEditor();
 
             Assert.True(Object.FindObjectOfType<MiniTutorialWindow>(true).IsOpen);
+            session.Click("CameraButton");
             Assert.Equal(new[] { "Left Mouse To Pan" }, Texts<MiniTutorialEntry>("_textMesh"));
             session.Click("DrawHeightButton");
             Assert.Equal(new[] { "Left Mouse To Draw", "Right Mouse To Erase" }, Texts<MiniTutorialEntry>("_textMesh"));

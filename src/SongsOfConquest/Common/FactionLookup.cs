@@ -108,6 +108,13 @@ namespace SongsOfConquest.Common
 			return definition;
 		}
 
-		public IDetails GetTroopDetails(int factionIndex, int unitIndex, int size, TroopUpgradeType upgradeType, int maxSize) => null;
+		/// <summary>
+		/// The unit's name over its faction's name; none for a unit the data does not hold.
+		/// </summary>
+		public IDetails GetTroopDetails(int factionIndex, int unitIndex, int size, TroopUpgradeType upgradeType, int maxSize)
+		{
+			IUnitDefinition unit = GetUnit(factionIndex, unitIndex, upgradeType, out _);
+			return unit != null ? new PlainTextDetails { TitleKey = unit.NameKey, TextKey = GetFaction(factionIndex).NameKey } : null;
+		}
 	}
 }

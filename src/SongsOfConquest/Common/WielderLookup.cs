@@ -27,6 +27,9 @@ namespace SongsOfConquest.Common
 
 		public IEnumerable<ICommanderDefinition> GetByFaction(int factionIndex) => GetAll(false).Where(x => factionIndex == FactionReference.RandomIndex || x.DefinitionFactionIndex == factionIndex);
 
-		public IDetails GetDetails(CommanderReference reference, bool showStats, object state) => null;
+		/// <summary>
+		/// The commander's name and description; none for a reference to no shipped commander.
+		/// </summary>
+		public IDetails GetDetails(CommanderReference reference, bool showStats, object state) => Get(reference) is ICommanderDefinition commander ? new PlainTextDetails { TitleKey = commander.NameKey, TextKey = $"Commanders/{commander.UniqueName}/Description" } : null;
 	}
 }

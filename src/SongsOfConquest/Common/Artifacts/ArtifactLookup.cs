@@ -8,7 +8,7 @@ using UnityEngine;
 namespace SongsOfConquest.Common.Artifacts
 {
 	/// <summary>
-	/// The artifacts of Data/Artifacts.json. Artifacts have no art here: each prefab is a blank inactive object.
+	/// The artifacts of Data/Artifacts.json. Artifacts have no art here: each prefab is a blank prefab asset.
 	/// </summary>
 	[Serializable]
 	public class ArtifactLookup : IArtifactLookup
@@ -32,15 +32,16 @@ namespace SongsOfConquest.Common.Artifacts
 
 		public string GetLocalizedName(ArtifactTypes type) => _localization.TryGetText(GetLocalizationNameKey(type), type.ToString());
 
-		public IDetails GetDetails(ArtifactTypes type, object state) => null;
+		/// <summary>
+		/// The artifact's name and description; none for a type the data does not hold.
+		/// </summary>
+		public IDetails GetDetails(ArtifactTypes type, object state) => IsAvailable(type) ? new PlainTextDetails { TitleKey = GetLocalizationNameKey(type), TextKey = $"Artifacts/{type}/Description" } : null;
 
 		public GameObject GetPrefab(ArtifactTypes type)
 		{
 			if (!_prefabs.TryGetValue(type, out GameObject prefab) || prefab == null)
 			{
-				prefab = new GameObject($"Artifact {type} (blank prefab)");
-				prefab.SetActive(false);
-				UnityEngine.Object.DontDestroyOnLoad(prefab);
+				prefab = EngineHost.CreatePrefab($"Artifact {type} (blank prefab)");
 				_prefabs[type] = prefab;
 			}
 

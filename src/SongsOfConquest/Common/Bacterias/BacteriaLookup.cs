@@ -13,6 +13,9 @@ namespace SongsOfConquest.Common.Bacterias
 	{
 		public string GetLocalizationNameKey(BacteriaTypes type) => BacteriaReferenceUtility.GetLocalizationNameKey(type);
 
-		public IDetails GetDetails(BacteriaTypes type, BacteriaDurationType durationType, int duration, params object[] context) => null;
+		/// <summary>
+		/// The effect's name (the first line) and description; none for <see cref="BacteriaTypes.None"/>.
+		/// </summary>
+		public IDetails GetDetails(BacteriaTypes type, BacteriaDurationType durationType, int duration, params object[] context) => type != BacteriaTypes.None ? new PlainTextDetails { TitleKey = GetLocalizationNameKey(type), TextKey = $"Bacterias/{type}/Description" } : null;
 	}
 }

@@ -33,6 +33,12 @@ namespace SongsOfConquest.Common.Details
 
             foreach (var format in map.Contents.MapEntities)
             {
+                // Battle maps hold battle entities, which the adventure manifest lacks and which start no team.
+                if (!manifestRetriever.Adventure.ContainsBlueprint(format.Id))
+                {
+                    continue;
+                }
+
                 var blueprint = manifestRetriever.Adventure.GetBlueprint(format.Id);
                 var claimable = blueprint?.GetComponentBlueprint<ClaimableComponent>();
                 if (claimable == null)

@@ -12,7 +12,11 @@ namespace SongsOfConquest.Common.Entities
 	[Serializable]
 	public class StartingTeamInfo
 	{
-		public StartingTeamType Team = StartingTeamType.Neutral;
+		/// <summary>
+		/// None until set: the enum's first value, which the player count, the start positions and
+		/// the minimap preview all leave out.
+		/// </summary>
+		public StartingTeamType Team = StartingTeamType.None;
 
 		/// <summary>
 		/// The zero-based team index, or -1 when no player team owns the entity.

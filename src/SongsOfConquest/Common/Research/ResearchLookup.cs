@@ -21,7 +21,10 @@ namespace SongsOfConquest.Common.Research
 
 		public ResearchDefinition GetDefinition(ResearchTypes type) => _research.FirstOrDefault(x => x.ResearchType == type) ?? new ResearchDefinition { ResearchType = type, NameKey = $"Research/{type}/Name" };
 
-		public IDetails GetDetails(ResearchTypes type) => null;
+		/// <summary>
+		/// The research's name and description; none for a type the data does not hold.
+		/// </summary>
+		public IDetails GetDetails(ResearchTypes type) => _research.Any(x => x.ResearchType == type) ? new PlainTextDetails { TitleKey = GetDefinition(type).NameKey, TextKey = $"Research/{type}/Description" } : null;
 
 		public IEnumerable<ResearchDefinition> GetAll() => _research;
 	}

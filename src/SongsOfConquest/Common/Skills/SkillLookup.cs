@@ -13,6 +13,9 @@ namespace SongsOfConquest.Common.Skills
 	{
 		public string GetLocalizationNameKey(SkillReference skill) => SkillReferenceUtility.GetLocalizationNameKey(skill);
 
-		public IDetails GetDetails(SkillReference skill, object stats) => null;
+		/// <summary>
+		/// The skill's name and description; none for <see cref="SkillTypes.None"/>.
+		/// </summary>
+		public IDetails GetDetails(SkillReference skill, object stats) => skill.Skill != SkillTypes.None ? new PlainTextDetails { TitleKey = GetLocalizationNameKey(skill), TextKey = $"Skills/{skill.Skill}/Description" } : null;
 	}
 }

@@ -10,8 +10,15 @@ namespace SongsOfConquest.Common.Entities.Adventure
 	[Serializable]
 	public class ColorTintSettings
 	{
+		/// <summary>
+		/// Gives a sprite the tint colour.
+		/// </summary>
 		public void Setup(UnityEngine.Renderer renderer, ColorTintComponentOverridableData data)
 		{
+			if (renderer is UnityEngine.SpriteRenderer sprite)
+			{
+				sprite.color = data.Color;
+			}
 		}
 	}
 }

@@ -14,7 +14,6 @@ namespace SongsOfConquest.Common.Entities.Adventure
 	public enum TroopSpawnPointType
 	{
 		Default,
-		Attacking,
 		Defending,
 	}
 }

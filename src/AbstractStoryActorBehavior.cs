@@ -1,6 +1,5 @@
 // Stand-in for the story actor preview: the shown actor is an empty named object instead of its art.
 using SongsOfConquest.Common;
-using SongsOfConquest.Common.Entities;
 using SongsOfConquest.Common.Entities.Adventure;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using Fennelia.Cartography;
 using Fennelia.Utilities;
 using SongsOfConquest.Client.MapGenerators;

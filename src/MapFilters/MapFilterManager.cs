@@ -38,11 +38,6 @@ namespace SongsOfConquest.LevelEditor.MapFilters
 			}
 		}
 
-		public bool IsActive(LevelEditorMapFilter filter)
-		{
-			return _activeFilters.Contains(filter);
-		}
-
 		/// <summary>
 		/// Draws the filter when turned on and removes what it drew when turned off.
 		/// </summary>

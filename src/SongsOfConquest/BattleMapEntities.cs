@@ -1,8 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using SongsOfConquest.Client.Settings;
-
 namespace SongsOfConquest
 {
 	public enum BattleMapEntities

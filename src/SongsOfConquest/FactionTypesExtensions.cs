@@ -1,7 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using SongsOfConquest.Client.Settings;
 using SongsOfConquest.Common.Gamestate;
 
 namespace SongsOfConquest

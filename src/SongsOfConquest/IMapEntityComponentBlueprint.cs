@@ -3,8 +3,8 @@ using SongsOfConquest.Common.Map;
 namespace SongsOfConquest
 {
 	/// <summary>
-	/// One component of a map entity blueprint: its default (overridable) data, its fixed data and
-	/// how the level editor shows it.
+	/// One component of a map entity blueprint: its default (overridable) data and how the level
+	/// editor shows it.
 	/// </summary>
 	public interface IMapEntityComponentBlueprint
 	{
@@ -18,10 +18,5 @@ namespace SongsOfConquest
 		/// A fresh copy of the component's default data that the entity's overrides can be written into.
 		/// </summary>
 		IMapEntityComponentOverridableData CreateOverridableData();
-
-		/// <summary>
-		/// A fresh copy of the component's fixed data, or null when it has none.
-		/// </summary>
-		object CreateStaticData();
 	}
 }

@@ -1,8 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using SongsOfConquest.Client.Settings;
-
 namespace SongsOfConquest
 {
 	/// <summary>
@@ -18,11 +13,6 @@ namespace SongsOfConquest
 			}
 
 			return -1;
-		}
-
-		public static StartingTeamType GetStartingTeamType(int teamId)
-		{
-			return teamId >= 0 && teamId < 8 ? (StartingTeamType)(teamId + 1) : StartingTeamType.Neutral;
 		}
 	}
 }

@@ -3,12 +3,6 @@ namespace Battlehub.UIControls.MenuControl
 {
     public class MenuItemValidationArgs
     {
-        public MenuItemValidationArgs(string command)
-        {
-            Command = command;
-            IsValid = true;
-        }
-
         public string Command { get; }
 
         public bool IsValid { get; set; }

@@ -1,9 +1,8 @@
-// Stand-in for UniTask's UniTask: an awaitable built on System.Threading.Tasks; its waits and continuations run on the engine frame (see PlayerLoopHelper).
+// Stand-in for UniTask's UniTask: an awaitable built on System.Threading.Tasks; its continuations run on the engine frame (see PlayerLoopHelper).
 namespace Cysharp.Threading.Tasks
 {
     using System;
     using System.Runtime.CompilerServices;
-    using System.Threading;
     using System.Threading.Tasks;
     using Cysharp.Threading.Tasks.CompilerServices;
 
@@ -32,24 +31,6 @@ namespace Cysharp.Threading.Tasks
         public static UniTask<T> FromResult<T>(T value)
         {
             return new UniTask<T>(Task.FromResult(value));
-        }
-
-        /// <summary>Resumes at the next frame's pump.</summary>
-        public static UniTask Yield(PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
-        {
-            return new UniTask(PlayerLoopHelper.WaitFrame(cancellationToken));
-        }
-
-        /// <summary>Resumes at the next frame's pump.</summary>
-        public static UniTask NextFrame(PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
-        {
-            return new UniTask(PlayerLoopHelper.WaitFrame(cancellationToken));
-        }
-
-        /// <summary>Resumes at the first frame pump by which the delay has passed in game time.</summary>
-        public static UniTask Delay(int millisecondsDelay, bool ignoreTimeScale = false, PlayerLoopTiming delayTiming = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
-        {
-            return new UniTask(PlayerLoopHelper.WaitSeconds(millisecondsDelay / 1000f, ignoreTimeScale, cancellationToken));
         }
 
         /// <summary>Continuations always run on the frame thread (see PlayerLoopHelper).</summary>

@@ -1,7 +1,6 @@
 // Stand-in for UniTask's UniTaskCompletionSource: a UniTask completed by hand.
 namespace Cysharp.Threading.Tasks
 {
-    using System;
     using System.Threading;
     using System.Threading.Tasks;
 
@@ -14,11 +13,6 @@ namespace Cysharp.Threading.Tasks
         public bool TrySetResult()
         {
             return _source.TrySetResult(true);
-        }
-
-        public bool TrySetException(Exception exception)
-        {
-            return _source.TrySetException(exception);
         }
 
         public bool TrySetCanceled(CancellationToken cancellationToken = default)

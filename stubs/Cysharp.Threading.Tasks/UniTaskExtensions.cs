@@ -11,12 +11,6 @@ namespace Cysharp.Threading.Tasks
             LogFault(task.AsTask());
         }
 
-        /// <summary>Runs the task without awaiting it; a fault is logged, a cancellation ignored.</summary>
-        public static void Forget<T>(this UniTask<T> task)
-        {
-            LogFault(task.AsTask());
-        }
-
         private static void LogFault(Task task)
         {
             task.ContinueWith(

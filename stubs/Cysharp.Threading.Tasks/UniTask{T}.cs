@@ -26,11 +26,6 @@ namespace Cysharp.Threading.Tasks
             return new Awaiter(AsTask());
         }
 
-        public static implicit operator UniTask(UniTask<T> task)
-        {
-            return new UniTask(task.AsTask());
-        }
-
         /// <summary>Continuations always run on the frame thread (see PlayerLoopHelper).</summary>
         public readonly struct Awaiter : ICriticalNotifyCompletion
         {

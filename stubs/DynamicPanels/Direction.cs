@@ -4,7 +4,6 @@ namespace DynamicPanels
     public enum Direction
     {
         Left = 0,
-        Top = 1,
         Right = 2,
         Bottom = 3,
     }

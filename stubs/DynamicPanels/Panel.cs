@@ -9,16 +9,7 @@ namespace DynamicPanels
         private readonly List<PanelTab> _tabs = new List<PanelTab>();
         private Vector2 _size;
 
-        internal Panel(DynamicPanelsCanvas canvas)
-        {
-            Canvas = canvas;
-        }
-
-        public DynamicPanelsCanvas Canvas { get; }
-
         public PanelTab this[int tabIndex] => _tabs[tabIndex];
-
-        public int NumberOfTabs => _tabs.Count;
 
         /// <summary>The rect of the panel: here the first tab's content.</summary>
         public RectTransform RectTransform => _tabs.Count > 0 ? _tabs[0].Content : null;
@@ -38,8 +29,6 @@ namespace DynamicPanels
         }
 
         public Vector2 Size => _size;
-
-        public bool IsDocked { get; private set; }
 
         public PanelTab AddTab(PanelTab tab)
         {
@@ -61,9 +50,9 @@ namespace DynamicPanels
             return _tabs.IndexOf(tab);
         }
 
+        /// <summary>Would dock the panel at a side of the canvas; nothing is laid out here.</summary>
         public void DockToRoot(Direction direction)
         {
-            IsDocked = true;
         }
 
         public void ResizeTo(Vector2 newSize, Direction horizontalDir = Direction.Right, Direction verticalDir = Direction.Bottom)

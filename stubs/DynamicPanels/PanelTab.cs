@@ -5,8 +5,6 @@ namespace DynamicPanels
 
     public class PanelTab
     {
-        private int _selectedIndex;
-
         internal PanelTab(RectTransform content)
         {
             Content = content;
@@ -22,11 +20,11 @@ namespace DynamicPanels
 
         public Vector2 MinSize { get; set; }
 
-        /// <summary>The tab's place in its panel; setting it selects the tab.</summary>
+        /// <summary>The tab's place in its panel; setting it would select the tab, which shows nothing here.</summary>
         public int Index
         {
             get { return Panel != null ? Panel.GetTabIndex(this) : -1; }
-            set { _selectedIndex = value; }
+            set { }
         }
 
         /// <summary>Takes the tab out of its panel; the content is left as it is.</summary>

@@ -11,7 +11,7 @@ namespace DynamicPanels
         /// <summary>Makes a new panel on the canvas with one tab holding the content.</summary>
         public static Panel CreatePanelFor(this RectTransform content, DynamicPanelsCanvas canvas)
         {
-            var panel = new Panel(canvas);
+            var panel = new Panel();
             var tab = new PanelTab(content);
             panel.AddTab(tab);
             _tabs[content] = tab;

@@ -9,12 +9,10 @@ namespace QFSW.QC
 
     public class CommandData
     {
-        public CommandData(string commandName, MethodInfo method, string description, MonoTargetType monoTarget)
+        public CommandData(string commandName, MethodInfo method)
         {
             CommandName = commandName;
             MethodData = method;
-            CommandDescription = description;
-            MonoTarget = monoTarget;
             ParameterInfo[] parameters = method.GetParameters();
             ParamCount = parameters.Length;
             RequiredParamCount = parameters.Count(p => !p.IsOptional);
@@ -23,11 +21,7 @@ namespace QFSW.QC
         /// <summary>The name typed in the console: prefix, then the alias or the method name in kebab case.</summary>
         public string CommandName { get; }
 
-        public string CommandDescription { get; }
-
         public MethodInfo MethodData { get; }
-
-        public MonoTargetType MonoTarget { get; }
 
         public int ParamCount { get; }
 

@@ -1,4 +1,4 @@
-// Stand-in for Quantum Console's CommandDescriptionAttribute: a command's help text (here it also marks the method as a command).
+// Stand-in for Quantum Console's CommandDescriptionAttribute: a command's help text; here it marks the method as a command (the text is not kept).
 namespace QFSW.QC
 {
     using System;
@@ -8,9 +8,6 @@ namespace QFSW.QC
     {
         public CommandDescriptionAttribute(string description)
         {
-            Description = description ?? string.Empty;
         }
-
-        public string Description { get; }
     }
 }

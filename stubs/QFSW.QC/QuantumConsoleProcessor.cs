@@ -15,15 +15,12 @@ namespace QFSW.QC
     /// (<c>[CommandPrefix("editor-")]</c> + <c>LowerTerrain</c> = <c>editor-lower-terrain</c>).
     /// Typed names match without regard to case, hyphens or underscores, so <c>editor-LowerTerrain</c>
     /// works too. Overloads are told apart by how many arguments are typed. An instance command runs
-    /// on the newest live object of its class (<see cref="MonoTargetType.Single"/>; an object kept
-    /// across scene loads gives way to the one the reloaded scene made) or on all of them
-    /// (<see cref="MonoTargetType.All"/>), found with <c>Object.FindObjectsOfType</c>.
+    /// on the newest live object of its class (an object kept across scene loads gives way to the one
+    /// the reloaded scene made), found with <c>Object.FindObjectsOfType</c>.
     /// </summary>
     public static class QuantumConsoleProcessor
     {
         private static List<CommandData> _commands;
-
-        public static bool TableGenerated => _commands != null;
 
         /// <summary>Scans the program's types for commands; runs by itself on first use.</summary>
         public static void GenerateCommandTable()
@@ -48,28 +45,21 @@ namespace QFSW.QC
                         continue;
                     }
 
-                    string descriptionText = description?.Description ?? string.Empty;
                     if (commandAttributes.Length == 0)
                     {
-                        commands.Add(new CommandData(prefix + ToKebabCase(method.Name), method, descriptionText, MonoTargetType.Single));
+                        commands.Add(new CommandData(prefix + ToKebabCase(method.Name), method));
                         continue;
                     }
 
                     foreach (CommandAttribute attribute in commandAttributes)
                     {
                         string name = string.IsNullOrEmpty(attribute.Alias) ? ToKebabCase(method.Name) : attribute.Alias;
-                        commands.Add(new CommandData(prefix + name, method, descriptionText, attribute.MonoTarget));
+                        commands.Add(new CommandData(prefix + name, method));
                     }
                 }
             }
 
             _commands = commands;
-        }
-
-        public static IEnumerable<CommandData> GetAllCommands()
-        {
-            EnsureTable();
-            return _commands;
         }
 
         /// <summary>
@@ -144,17 +134,7 @@ namespace QFSW.QC
                     $"Could not find any live object of type {command.MethodData.DeclaringType.Name} to run '{command.CommandName}' on.");
             }
 
-            if (command.MonoTarget == MonoTargetType.Single)
-            {
-                return Call(command.MethodData, targets[targets.Length - 1], values);
-            }
-
-            var results = new List<object>();
-            foreach (UnityEngine.Object target in targets)
-            {
-                results.Add(Call(command.MethodData, target, values));
-            }
-            return command.MethodData.ReturnType == typeof(void) ? null : results;
+            return Call(command.MethodData, targets[targets.Length - 1], values);
         }
 
         private static object Call(MethodInfo method, object target, object[] values)

@@ -1,9 +1,8 @@
-// Stand-in for Unity.Mathematics' float2: a real two-component float vector, convertible to and from Vector2.
+// Stand-in for Unity.Mathematics' float2: a real two-component float vector.
 namespace Unity.Mathematics
 {
     using System;
     using System.Globalization;
-    using UnityEngine;
 
     [Serializable]
     public struct float2 : IEquatable<float2>
@@ -27,19 +26,8 @@ namespace Unity.Mathematics
 
         public static implicit operator float2(float v) => new float2(v);
         public static implicit operator float2(int2 v) => new float2(v.x, v.y);
-        public static implicit operator float2(Vector2 v) => new float2(v.x, v.y);
-        public static implicit operator Vector2(float2 v) => new Vector2(v.x, v.y);
 
         public static float2 operator +(float2 a, float2 b) => new float2(a.x + b.x, a.y + b.y);
-        public static float2 operator -(float2 a, float2 b) => new float2(a.x - b.x, a.y - b.y);
-        public static float2 operator *(float2 a, float2 b) => new float2(a.x * b.x, a.y * b.y);
-        public static float2 operator /(float2 a, float2 b) => new float2(a.x / b.x, a.y / b.y);
-        public static float2 operator +(float2 a, float b) => new float2(a.x + b, a.y + b);
-        public static float2 operator -(float2 a, float b) => new float2(a.x - b, a.y - b);
-        public static float2 operator *(float2 a, float b) => new float2(a.x * b, a.y * b);
-        public static float2 operator *(float a, float2 b) => new float2(a * b.x, a * b.y);
-        public static float2 operator /(float2 a, float b) => new float2(a.x / b, a.y / b);
-        public static float2 operator -(float2 a) => new float2(-a.x, -a.y);
 
         public bool Equals(float2 other) => x.Equals(other.x) && y.Equals(other.y);
         public override bool Equals(object obj) => obj is float2 other && Equals(other);

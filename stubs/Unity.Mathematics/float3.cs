@@ -21,34 +21,11 @@ namespace Unity.Mathematics
             this.z = z;
         }
 
-        public float3(float2 xy, float z)
-        {
-            x = xy.x;
-            y = xy.y;
-            this.z = z;
-        }
-
-        public float3(float v)
-        {
-            x = v;
-            y = v;
-            z = v;
-        }
-
-        public static implicit operator float3(float v) => new float3(v);
         public static implicit operator float3(Vector3 v) => new float3(v.x, v.y, v.z);
         public static implicit operator Vector3(float3 v) => new Vector3(v.x, v.y, v.z);
 
         public static float3 operator +(float3 a, float3 b) => new float3(a.x + b.x, a.y + b.y, a.z + b.z);
-        public static float3 operator -(float3 a, float3 b) => new float3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static float3 operator *(float3 a, float3 b) => new float3(a.x * b.x, a.y * b.y, a.z * b.z);
-        public static float3 operator /(float3 a, float3 b) => new float3(a.x / b.x, a.y / b.y, a.z / b.z);
-        public static float3 operator +(float3 a, float b) => new float3(a.x + b, a.y + b, a.z + b);
-        public static float3 operator -(float3 a, float b) => new float3(a.x - b, a.y - b, a.z - b);
         public static float3 operator *(float3 a, float b) => new float3(a.x * b, a.y * b, a.z * b);
-        public static float3 operator *(float a, float3 b) => new float3(a * b.x, a * b.y, a * b.z);
-        public static float3 operator /(float3 a, float b) => new float3(a.x / b, a.y / b, a.z / b);
-        public static float3 operator -(float3 a) => new float3(-a.x, -a.y, -a.z);
 
         public bool Equals(float3 other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z);
         public override bool Equals(object obj) => obj is float3 other && Equals(other);

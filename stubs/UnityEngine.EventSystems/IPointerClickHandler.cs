@@ -1,8 +1,7 @@
-// Stand-in for Unity's IPointerClickHandler: a component implementing it receives that UI event.
+// Stand-in for Unity's IPointerClickHandler: marks a component that takes pointer clicks (no event system sends them here).
 namespace UnityEngine.EventSystems
 {
     public interface IPointerClickHandler : IEventSystemHandler
     {
-        void OnPointerClick(PointerEventData eventData);
     }
 }

@@ -1,8 +1,7 @@
-// Stand-in for Unity's IPointerEnterHandler: a component implementing it receives that UI event.
+// Stand-in for Unity's IPointerEnterHandler: marks a component that takes pointer-enter events (no event system sends them here).
 namespace UnityEngine.EventSystems
 {
     public interface IPointerEnterHandler : IEventSystemHandler
     {
-        void OnPointerEnter(PointerEventData eventData);
     }
 }

@@ -1,8 +1,7 @@
-// Stand-in for Unity's IPointerExitHandler: a component implementing it receives that UI event.
+// Stand-in for Unity's IPointerExitHandler: marks a component that takes pointer-exit events (no event system sends them here).
 namespace UnityEngine.EventSystems
 {
     public interface IPointerExitHandler : IEventSystemHandler
     {
-        void OnPointerExit(PointerEventData eventData);
     }
 }

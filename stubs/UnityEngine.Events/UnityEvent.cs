@@ -1,26 +1,7 @@
-// Stand-in for UnityEngine.Events' UnityEvent: listeners added at run time, called in order by Invoke.
+// Stand-in for UnityEngine.Events' UnityEvent<T0>: keeps the listeners added at run time (nothing here invokes it).
 namespace UnityEngine.Events
 {
     using System;
-
-    [Serializable]
-    public class UnityEvent : UnityEventBase
-    {
-        public void AddListener(UnityAction call)
-        {
-            AddDelegate(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            RemoveDelegate(call);
-        }
-
-        public void Invoke()
-        {
-            InvokeAll(listener => ((UnityAction)listener)());
-        }
-    }
 
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
@@ -33,11 +14,6 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> call)
         {
             RemoveDelegate(call);
-        }
-
-        public void Invoke(T0 arg0)
-        {
-            InvokeAll(listener => ((UnityAction<T0>)listener)(arg0));
         }
     }
 }

@@ -10,11 +10,6 @@ namespace UnityEngine.Events
         [NonSerialized]
         private List<Delegate> _listeners = new List<Delegate>();
 
-        public void RemoveAllListeners()
-        {
-            Listeners.Clear();
-        }
-
         internal List<Delegate> Listeners
         {
             get { return _listeners ??= new List<Delegate>(); }
@@ -28,14 +23,6 @@ namespace UnityEngine.Events
         internal void RemoveDelegate(Delegate listener)
         {
             Listeners.Remove(listener);
-        }
-
-        internal void InvokeAll(Action<Delegate> call)
-        {
-            foreach (Delegate listener in Listeners.ToArray())
-            {
-                call(listener);
-            }
         }
     }
 }

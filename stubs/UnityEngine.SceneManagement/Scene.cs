@@ -13,24 +13,9 @@ namespace UnityEngine.SceneManagement
             _handle = handle;
         }
 
-        public int handle
-        {
-            get { return _handle; }
-        }
-
         public string name
         {
             get { return SceneManager.GetSceneName(_handle); }
-        }
-
-        public bool isLoaded
-        {
-            get { return _handle != 0; }
-        }
-
-        public bool IsValid()
-        {
-            return _handle != 0;
         }
 
         public GameObject[] GetRootGameObjects()
@@ -40,10 +25,6 @@ namespace UnityEngine.SceneManagement
                 .Where(g => !g.IsDestroyed && g.transform.parent == null && g.SceneHandle == sceneHandle)
                 .ToArray();
         }
-
-        public static bool operator ==(Scene lhs, Scene rhs) => lhs._handle == rhs._handle;
-
-        public static bool operator !=(Scene lhs, Scene rhs) => lhs._handle != rhs._handle;
 
         public bool Equals(Scene other) => _handle == other._handle;
 

@@ -4,13 +4,13 @@ namespace UnityEngine.SceneManagement
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using UnityEngine.Events;
 
     /// <summary>
     /// A scene is a builder that creates its root objects in code (registered by the host with
-    /// <see cref="RegisterScene"/>). Loading runs the builder with Awake held back, fills the blank
-    /// serialized references of the new objects, runs Awake/OnEnable in execution order and fires
-    /// <see cref="sceneLoaded"/>. A load asked for during a frame happens at the end of that frame.
+    /// <see cref="RegisterScene"/>). Loading destroys the root objects not kept with DontDestroyOnLoad,
+    /// runs the builder with Awake held back, fills the blank serialized references of the new objects
+    /// and runs Awake/OnEnable in execution order. A load asked for during a frame happens at the end
+    /// of that frame.
     /// </summary>
     public static class SceneManager
     {
@@ -19,7 +19,7 @@ namespace UnityEngine.SceneManagement
 
         private static readonly Dictionary<string, Action> _builders = new Dictionary<string, Action>();
         private static readonly Dictionary<int, string> _sceneNames = new Dictionary<int, string> { { DontDestroyOnLoadHandle, "DontDestroyOnLoad" } };
-        private static readonly List<(string name, LoadSceneMode mode)> _pending = new List<(string name, LoadSceneMode mode)>();
+        private static readonly List<string> _pending = new List<string>();
         private static int _nextHandle = 1;
         private static int _activeHandle;
 
@@ -29,8 +29,6 @@ namespace UnityEngine.SceneManagement
             _activeHandle = 0;
             CurrentHandle = 0;
         }
-
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         /// <summary>The scene that newly created objects join: the one loading, else the active one.</summary>
         internal static int CurrentHandle { get; private set; }
@@ -47,21 +45,16 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName)
         {
-            LoadScene(sceneName, LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
-        {
             if (!_builders.ContainsKey(sceneName))
             {
                 throw new ArgumentException("Scene '" + sceneName + "' couldn't be loaded because it has not been registered.");
             }
             if (EngineHost.InFrame || EngineHost.DeferAwake)
             {
-                _pending.Add((sceneName, mode));
+                _pending.Add(sceneName);
                 return;
             }
-            Load(sceneName, mode);
+            Load(sceneName);
         }
 
         internal static string GetSceneName(int handle)
@@ -73,29 +66,22 @@ namespace UnityEngine.SceneManagement
         {
             while (_pending.Count > 0)
             {
-                (string name, LoadSceneMode mode) next = _pending[0];
+                string next = _pending[0];
                 _pending.RemoveAt(0);
-                Load(next.name, next.mode);
+                Load(next);
             }
         }
 
-        private static void Load(string sceneName, LoadSceneMode mode)
+        private static void Load(string sceneName)
         {
-            if (mode == LoadSceneMode.Single)
+            foreach (GameObject root in EngineHost.AllGameObjects.Where(g => g.transform.parent == null && g.SceneHandle != DontDestroyOnLoadHandle && !g.IsAsset).ToList())
             {
-                foreach (GameObject root in EngineHost.AllGameObjects.Where(g => g.transform.parent == null && g.SceneHandle != DontDestroyOnLoadHandle && !g.IsAsset).ToList())
-                {
-                    EngineHost.DestroyNow(root);
-                }
+                EngineHost.DestroyNow(root);
             }
             int handle = _nextHandle++;
             _sceneNames[handle] = sceneName;
-            if (mode == LoadSceneMode.Single || _activeHandle == 0)
-            {
-                _activeHandle = handle;
-            }
+            _activeHandle = handle;
             HashSet<GameObject> before = new HashSet<GameObject>(EngineHost.AllGameObjects);
-            int previousHandle = CurrentHandle;
             CurrentHandle = handle;
             EngineHost.DeferAwake = true;
             try
@@ -105,11 +91,9 @@ namespace UnityEngine.SceneManagement
             finally
             {
                 EngineHost.DeferAwake = false;
-                CurrentHandle = mode == LoadSceneMode.Single ? handle : previousHandle;
             }
             BlankReferences.Fill(EngineHost.AllGameObjects.Where(g => !before.Contains(g)).ToList());
             EngineHost.AwakePending();
-            sceneLoaded?.Invoke(new Scene(handle), mode);
             if (!EngineHost.InFrame)
             {
                 LoadPendingScene();

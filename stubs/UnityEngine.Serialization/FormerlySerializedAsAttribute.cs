@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's FormerlySerializedAs attribute: names a field's old serialized name; holds it.
+// Stand-in for UnityEngine's FormerlySerializedAs attribute: names a field's old serialized name (no old data is read here).
 namespace UnityEngine.Serialization
 {
     using System;
@@ -8,9 +8,6 @@ namespace UnityEngine.Serialization
     {
         public FormerlySerializedAsAttribute(string oldName)
         {
-            this.oldName = oldName;
         }
-
-        public string oldName { get; }
     }
 }

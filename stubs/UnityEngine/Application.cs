@@ -20,11 +20,6 @@ namespace UnityEngine
             get { return false; }
         }
 
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
         public static string version
         {
             get { return "1.0.0"; }

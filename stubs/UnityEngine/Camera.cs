@@ -38,12 +38,6 @@ namespace UnityEngine
                 camera.y - position.y);
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            Vector3 ground = ScreenToGround(position);
-            return new Vector3(ground.x, transform.position.y - position.z, ground.z);
-        }
-
         private Vector3 ScreenToGround(Vector3 position)
         {
             Vector3 camera = transform.position;

@@ -1,9 +1,6 @@
 // Stand-in for UnityEngine's Component: a part of a GameObject that forwards the component look-ups.
 namespace UnityEngine
 {
-    using System;
-    using System.Collections.Generic;
-
     public class Component : Object
     {
         private GameObject _gameObject;
@@ -34,12 +31,6 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return _gameObject.tag; }
-            set { _gameObject.tag = value; }
-        }
-
         internal void AttachTo(GameObject owner)
         {
             _gameObject = owner;
@@ -55,24 +46,9 @@ namespace UnityEngine
             return _gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return _gameObject.GetComponent(type);
-        }
-
         public bool TryGetComponent<T>(out T component)
         {
             return _gameObject.TryGetComponent(out component);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return _gameObject.GetComponents<T>();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            _gameObject.GetComponents(results);
         }
 
         public T GetComponentInChildren<T>()
@@ -95,11 +71,6 @@ namespace UnityEngine
             return _gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            _gameObject.GetComponentsInChildren(includeInactive, results);
-        }
-
         public T GetComponentInParent<T>()
         {
             return _gameObject.GetComponentInParent<T>();
@@ -108,16 +79,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>(bool includeInactive)
         {
             return _gameObject.GetComponentInParent<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            return _gameObject.GetComponentsInParent<T>();
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            return _gameObject.GetComponentsInParent<T>(includeInactive);
         }
     }
 }

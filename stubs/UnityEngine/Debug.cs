@@ -10,17 +10,7 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Console.WriteLine(message);
-        }
-
         public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + message);
-        }
-
-        public static void LogWarning(object message, Object context)
         {
             Console.WriteLine("Warning: " + message);
         }
@@ -30,17 +20,7 @@ namespace UnityEngine
             Console.Error.WriteLine("Error: " + message);
         }
 
-        public static void LogError(object message, Object context)
-        {
-            Console.Error.WriteLine("Error: " + message);
-        }
-
         public static void LogException(Exception exception)
-        {
-            Console.Error.WriteLine("Exception: " + exception);
-        }
-
-        public static void LogException(Exception exception, Object context)
         {
             Console.Error.WriteLine("Exception: " + exception);
         }

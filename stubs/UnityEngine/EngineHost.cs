@@ -6,26 +6,25 @@
 //          Application.persistentDataPath (= dataFolder), Application.temporaryCachePath (= dataFolder/Cache)
 //          and PlayerPrefs (dataFolder/PlayerPrefs.json) live; resets the clock and QuitRequested.
 //   void   EngineHost.RunFrame(float deltaTime)        - one frame: advances Time, calls Start on behaviours
-//          that have not started, Update, due MonoBehaviour.Invoke calls, resumes coroutines, LateUpdate, end-of-frame coroutines, then
-//          destroys what Object.Destroy queued, then performs a SceneManager.LoadScene asked for during the frame.
+//          that have not started, Update, due MonoBehaviour.Invoke calls, LateUpdate, then destroys what Object.Destroy
+//          queued, then performs a SceneManager.LoadScene asked for during the frame.
 //   bool   EngineHost.QuitRequested                    - true once Application.Quit() was called.
 //   string EngineHost.DataFolder                       - the folder given to Initialize.
 //   GameObject EngineHost.CreatePrefab(name, types)    - a prefab asset carrying the given components.
 // Scenes: SceneManager.RegisterScene(string name, System.Action builder) registers a builder that creates the
-// scene's root objects in code; SceneManager.LoadScene(name[, mode]) runs it (immediately when called outside
+// scene's root objects in code; SceneManager.LoadScene(name) runs it (immediately when called outside
 // RunFrame, at the end of the current frame when called inside it). While a builder runs, Awake/OnEnable are held
 // back; afterwards the blank serialized references are filled and Awake/OnEnable run ordered by
-// [DefaultExecutionOrder] (lower first, then creation order), then SceneManager.sceneLoaded fires.
-// Objects created before the first LoadScene belong to no scene: a single-mode load destroys them unless
+// [DefaultExecutionOrder] (lower first, then creation order).
+// Objects created before the first LoadScene belong to no scene: a load destroys them unless
 // Object.DontDestroyOnLoad was called on them.
 // Camera (see Camera.cs): Camera.main is the enabled camera tagged "MainCamera" (else the first enabled camera); it
 // looks straight down at y=0, screen centre (960, 540) = camera x/z, 16 pixels per world unit, screen x ~ world x,
 // screen y ~ world z. Screen is 1920x1080.
-// Exceptions thrown by messages (Awake, Update...) and coroutines are logged with Debug.LogException, as Unity does.
+// Exceptions thrown by messages (Awake, Update...) are logged with Debug.LogException, as Unity does.
 namespace UnityEngine
 {
     using System;
-    using System.Collections;
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
@@ -100,7 +99,6 @@ namespace UnityEngine
                     }
                 }
                 ProcessInvokeQueue();
-                CoroutineRunner.Step(false);
                 foreach (MonoBehaviour behaviour in SortedBehaviours())
                 {
                     if (behaviour.Started && !behaviour.IsDestroyed && behaviour.isActiveAndEnabled)
@@ -108,7 +106,6 @@ namespace UnityEngine
                         Invoke(behaviour, GetMessages(behaviour.GetType()).LateUpdate);
                     }
                 }
-                CoroutineRunner.Step(true);
                 ProcessDestroyQueue();
             }
             finally
@@ -155,12 +152,9 @@ namespace UnityEngine
             }
             foreach (RequireComponent require in addRequired ? componentType.GetCustomAttributes<RequireComponent>(true) : Enumerable.Empty<RequireComponent>())
             {
-                foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                if (require.m_Type0 != null && gameObject.GetComponent(require.m_Type0) == null)
                 {
-                    if (required != null && gameObject.GetComponent(required) == null)
-                    {
-                        AttachComponent(gameObject, required, true, true);
-                    }
+                    AttachComponent(gameObject, require.m_Type0, true, true);
                 }
             }
             Component component = (Component)Activator.CreateInstance(componentType, true);
@@ -264,7 +258,6 @@ namespace UnityEngine
                 else if (behaviour.EnabledCalled)
                 {
                     behaviour.EnabledCalled = false;
-                    CoroutineRunner.StopAll(behaviour);
                     Invoke(behaviour, GetMessages(behaviour.GetType()).OnDisable);
                 }
             }
@@ -339,7 +332,6 @@ namespace UnityEngine
                 {
                     if (component is MonoBehaviour behaviour && !behaviour.IsDestroyed)
                     {
-                        CoroutineRunner.StopAll(behaviour);
                         if (behaviour.Awoken)
                         {
                             Invoke(behaviour, GetMessages(behaviour.GetType()).OnDestroy);
@@ -365,7 +357,6 @@ namespace UnityEngine
         {
             if (component is MonoBehaviour behaviour)
             {
-                CoroutineRunner.StopAll(behaviour);
                 if (behaviour.EnabledCalled)
                 {
                     behaviour.EnabledCalled = false;
@@ -446,11 +437,7 @@ namespace UnityEngine
             }
             try
             {
-                object result = method.Invoke(target, null);
-                if (result is IEnumerator routine && target is MonoBehaviour behaviour)
-                {
-                    behaviour.StartCoroutine(routine);
-                }
+                method.Invoke(target, null);
             }
             catch (TargetInvocationException exception)
             {

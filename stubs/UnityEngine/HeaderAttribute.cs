@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Header attribute: an inspector caption; holds its text.
+// Stand-in for UnityEngine's Header attribute: an inspector caption (no inspector here).
 namespace UnityEngine
 {
     using System;
@@ -6,11 +6,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 }

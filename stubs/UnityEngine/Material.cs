@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Material: holds its shader, colour and main texture; renders nothing.
+// Stand-in for UnityEngine's Material: holds its colour and main texture; renders nothing.
 namespace UnityEngine
 {
     public class Material : Object
@@ -10,18 +10,7 @@ namespace UnityEngine
 
         public Material(Shader shader)
         {
-            this.shader = shader;
         }
-
-        public Material(Material source)
-        {
-            shader = source.shader;
-            color = source.color;
-            mainTexture = source.mainTexture;
-            name = source.name;
-        }
-
-        public Shader shader { get; set; }
 
         public Color color { get; set; } = Color.white;
 

@@ -2,7 +2,6 @@
 namespace UnityEngine
 {
     using System;
-    using System.Collections.Generic;
     using System.Linq;
 
     /// <summary>
@@ -21,11 +20,6 @@ namespace UnityEngine
         {
             get { return _name ?? string.Empty; }
             set { _name = value; }
-        }
-
-        public int GetInstanceID()
-        {
-            return _instanceId;
         }
 
         public override int GetHashCode()
@@ -61,11 +55,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b)
         {
             return !(a == b);
-        }
-
-        public static implicit operator bool(Object obj)
-        {
-            return !ReferenceEquals(obj, null) && !obj.IsDestroyed;
         }
 
         public static void Destroy(Object obj)
@@ -115,24 +104,9 @@ namespace UnityEngine
             return (T)ObjectCloner.Clone(original, parent, instantiateInWorldSpace, null, null);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)ObjectCloner.Clone(original, null, false, position, rotation);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             return (T)ObjectCloner.Clone(original, parent, false, position, rotation);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return ObjectCloner.Clone(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return ObjectCloner.Clone(original, parent, false, null, null);
         }
 
         public static T FindObjectOfType<T>() where T : Object

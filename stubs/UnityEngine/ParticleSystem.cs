@@ -30,13 +30,7 @@ namespace UnityEngine
         {
             public MinMaxGradient(Color min, Color max)
             {
-                colorMin = min;
-                colorMax = max;
             }
-
-            public Color colorMin { get; set; }
-
-            public Color colorMax { get; set; }
         }
     }
 }

@@ -24,16 +24,6 @@ namespace UnityEngine
             Set(key, (long)value);
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return _values.TryGetValue(key, out object value) && value is double number ? (float)number : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, (double)value);
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return _values.TryGetValue(key, out object value) && value is string text ? text : defaultValue;
@@ -42,17 +32,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             Set(key, value);
-        }
-
-        public static bool HasKey(string key)
-        {
-            return _values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            _values.Remove(key);
-            Save();
         }
 
         public static void Save()

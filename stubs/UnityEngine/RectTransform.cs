@@ -3,10 +3,6 @@ namespace UnityEngine
 {
     public sealed class RectTransform : Transform
     {
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition { get; set; }
@@ -33,11 +29,6 @@ namespace UnityEngine
                 sizeDelta += offset;
                 anchoredPosition += Vector2.Scale(offset, pivot);
             }
-        }
-
-        public Rect rect
-        {
-            get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); }
         }
     }
 }

@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         private readonly Dictionary<int, object> _propertyValues = new Dictionary<int, object>();
 
-        public bool enabled { get; set; } = true;
-
         public Material material { get; set; }
 
         public void GetPropertyBlock(MaterialPropertyBlock properties)

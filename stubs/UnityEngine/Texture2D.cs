@@ -26,12 +26,12 @@ namespace UnityEngine
             _pixels = new Color[width * height];
         }
 
-        public override int width
+        public int width
         {
             get { return _width; }
         }
 
-        public override int height
+        public int height
         {
             get { return _height; }
         }

@@ -1,12 +1,8 @@
 // Stand-in for UnityEngine's Time: the clock that EngineHost.RunFrame advances by a fixed step.
 namespace UnityEngine
 {
-    using System.Diagnostics;
-
     public static class Time
     {
-        private static readonly Stopwatch _stopwatch = Stopwatch.StartNew();
-
         public static float deltaTime { get; private set; }
 
         public static float unscaledDeltaTime { get; private set; }
@@ -14,11 +10,6 @@ namespace UnityEngine
         public static float time { get; private set; }
 
         public static int frameCount { get; private set; }
-
-        public static float realtimeSinceStartup
-        {
-            get { return (float)_stopwatch.Elapsed.TotalSeconds; }
-        }
 
         internal static void Reset()
         {

@@ -51,12 +51,6 @@ namespace UnityEngine
             set { localRotation = _parent != null ? Quaternion.Inverse(_parent.rotation) * value : value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return _parent != null ? Vector3.Scale(_parent.lossyScale, localScale) : localScale; }
@@ -108,29 +102,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return Children[index];
-        }
-
-        public Transform Find(string path)
-        {
-            Transform current = this;
-            foreach (string part in path.Split('/'))
-            {
-                Transform found = null;
-                foreach (Transform child in current.Children)
-                {
-                    if (child.name == part)
-                    {
-                        found = child;
-                        break;
-                    }
-                }
-                if (found == null)
-                {
-                    return null;
-                }
-                current = found;
-            }
-            return current;
         }
 
         public bool IsChildOf(Transform other)

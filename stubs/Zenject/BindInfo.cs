@@ -61,7 +61,6 @@ namespace Zenject
         internal enum ScopeTypes
         {
             Unset,
-            Transient,
             Single,
             Cached,
         }

@@ -71,15 +71,9 @@ namespace Zenject
             return Bind<TContract>().FromInstance(instance);
         }
 
-        public MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract> BindMemoryPool<TItemContract, TPoolConcrete>()
-            where TPoolConcrete : IMemoryPool
-        {
-            return BindPool<TItemContract>(typeof(TPoolConcrete), typeof(TPoolConcrete));
-        }
-
         /// <summary>
         /// Binds a pool of <typeparamref name="TPoolConcrete"/> under <typeparamref name="TPoolContract"/>.
-        /// The pool's items are made on demand (plus WithInitialSize up front) whatever
+        /// The pool's items are made on demand whatever
         /// <paramref name="batchInitialization"/> says.
         /// </summary>
         public MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract> BindMemoryPoolCustomInterface<TItemContract, TPoolConcrete, TPoolContract>(bool batchInitialization = true)
@@ -99,7 +93,7 @@ namespace Zenject
                 {
                     throw new ZenjectException($"Pool type '{PrettyName(poolType)}' must derive from MemoryPool of '{PrettyName(typeof(TItemContract))}'.");
                 }
-                pool.Construct(() => container.CreatePoolItem<TItemContract>(binder.Prefab, binder.Parent), binder.InitialSize);
+                pool.Construct(() => container.CreatePoolItem<TItemContract>(binder.Prefab, binder.Parent));
                 return pool;
             };
             return binder;
@@ -144,7 +138,7 @@ namespace Zenject
 
         public bool HasBinding<TContract>()
         {
-            var context = new InjectContext(typeof(TContract), null, null, true, null);
+            var context = new InjectContext(typeof(TContract), null, null, null);
             for (DiContainer container = this; container != null; container = container._parent)
             {
                 if (container.FindMatch(context) != null)
@@ -162,29 +156,19 @@ namespace Zenject
 
         public object Resolve(Type contractType)
         {
-            return ResolveRequired(new InjectContext(contractType, null, null, false, null));
-        }
-
-        public TContract ResolveId<TContract>(object identifier)
-        {
-            return (TContract)ResolveRequired(new InjectContext(typeof(TContract), identifier, null, false, null));
-        }
-
-        public TContract TryResolve<TContract>() where TContract : class
-        {
-            return TryResolve(new InjectContext(typeof(TContract), null, null, true, null), out object value) ? (TContract)value : null;
+            return ResolveRequired(new InjectContext(contractType, null, null, null));
         }
 
         /// <summary>Every match in this container and its parents (this container's first), in binding order.</summary>
         public List<TContract> ResolveAll<TContract>()
         {
-            return ResolveAllInternal(new InjectContext(typeof(TContract), null, null, true, null), false).Cast<TContract>().ToList();
+            return ResolveAllInternal(new InjectContext(typeof(TContract), null, null, null), false).Cast<TContract>().ToList();
         }
 
         /// <summary>The matches of this container only, in binding order, each object once: what the context's kernel runs.</summary>
         internal List<TContract> ResolveLocal<TContract>(Type requestingType)
         {
-            return ResolveAllInternal(new InjectContext(typeof(TContract), null, requestingType, true, null), true)
+            return ResolveAllInternal(new InjectContext(typeof(TContract), null, requestingType, null), true)
                 .Distinct(ReferenceEqualityComparer.Instance)
                 .Cast<TContract>()
                 .ToList();
@@ -317,12 +301,6 @@ namespace Zenject
             return InstantiateInternal(concreteType, null, null);
         }
 
-        /// <summary>Builds <paramref name="concreteType"/>; each of <paramref name="extraArgs"/> fills the first constructor parameter or [Inject] member of its type.</summary>
-        public object Instantiate(Type concreteType, IEnumerable<object> extraArgs)
-        {
-            return InstantiateInternal(concreteType, extraArgs, null);
-        }
-
         public GameObject InstantiatePrefab(Object prefab)
         {
             return InstantiatePrefab(prefab, null);
@@ -345,14 +323,6 @@ namespace Zenject
             {
                 throw new ZenjectException($"Prefab '{prefab.name}' has no component '{PrettyName(typeof(T))}'.");
             }
-            return component;
-        }
-
-        /// <summary>Adds a <typeparamref name="T"/> to <paramref name="gameObject"/> and injects it.</summary>
-        public T InstantiateComponent<T>(GameObject gameObject) where T : Component
-        {
-            T component = gameObject.AddComponent<T>();
-            Inject(component);
             return component;
         }
 
@@ -574,7 +544,7 @@ namespace Zenject
                 }
             }
 
-            var context = new InjectContext(member.MemberType, member.Id, objectType, member.Optional, member.Name);
+            var context = new InjectContext(member.MemberType, member.Id, objectType, member.Name);
             if (TryResolve(context, out object value))
             {
                 found = true;
@@ -586,7 +556,7 @@ namespace Zenject
             {
                 Type elementType = member.MemberType.GetGenericArguments()[0];
                 var list = (System.Collections.IList)Activator.CreateInstance(member.MemberType);
-                foreach (object item in ResolveAllInternal(new InjectContext(elementType, member.Id, objectType, true, member.Name), false))
+                foreach (object item in ResolveAllInternal(new InjectContext(elementType, member.Id, objectType, member.Name), false))
                 {
                     list.Add(item);
                 }

@@ -1,6 +1,4 @@
 // Replacement for Zenject's GameObjectContext: a sub-container for one GameObject's hierarchy, installed when its parent context injects it.
-using UnityEngine;
-
 namespace Zenject
 {
     /// <summary>

@@ -1,16 +1,15 @@
-// Replacement for Zenject's InjectContext: one request to the container (the type, its id, the requesting class, optional or not).
+// Replacement for Zenject's InjectContext: one request to the container (the type, its id, the requesting class).
 using System;
 
 namespace Zenject
 {
     internal sealed class InjectContext
     {
-        public InjectContext(Type memberType, object identifier, Type objectType, bool optional, string memberName)
+        public InjectContext(Type memberType, object identifier, Type objectType, string memberName)
         {
             MemberType = memberType;
             Identifier = identifier;
             ObjectType = objectType;
-            Optional = optional;
             MemberName = memberName;
         }
 
@@ -20,8 +19,6 @@ namespace Zenject
 
         /// <summary>The class being built or injected, or null for a direct Resolve.</summary>
         public Type ObjectType { get; }
-
-        public bool Optional { get; }
 
         public string MemberName { get; }
     }

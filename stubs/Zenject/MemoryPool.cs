@@ -1,4 +1,4 @@
-// Replacement for Zenject's MemoryPool (no parameter and one parameter): Spawn reuses or makes an item, then Reinitialize.
+// Replacement for Zenject's MemoryPool (no parameter): Spawn reuses or makes an item, then Reinitialize.
 namespace Zenject
 {
     public class MemoryPool<TValue> : MemoryPoolBase<TValue>
@@ -11,20 +11,6 @@ namespace Zenject
         }
 
         protected virtual void Reinitialize(TValue item)
-        {
-        }
-    }
-
-    public class MemoryPool<TParam1, TValue> : MemoryPoolBase<TValue>
-    {
-        public TValue Spawn(TParam1 param)
-        {
-            TValue item = GetInternal();
-            Reinitialize(param, item);
-            return item;
-        }
-
-        protected virtual void Reinitialize(TParam1 p1, TValue item)
         {
         }
     }

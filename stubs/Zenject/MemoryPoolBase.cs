@@ -9,14 +9,10 @@ namespace Zenject
         private readonly Stack<TContract> _inactiveItems = new Stack<TContract>();
         private Func<TContract> _factory;
 
-        /// <summary>Called by the pool's binding: how new items are made and how many are made up front.</summary>
-        internal void Construct(Func<TContract> factory, int initialSize)
+        /// <summary>Called by the pool's binding: how new items are made.</summary>
+        internal void Construct(Func<TContract> factory)
         {
             _factory = factory;
-            for (int i = 0; i < initialSize; i++)
-            {
-                _inactiveItems.Push(AllocNew());
-            }
         }
 
         public void Despawn(TContract item)

@@ -1,4 +1,4 @@
-// Replacement for Zenject's memory pool binder: initial size, items from a prefab under a transform, condition, NonLazy.
+// Replacement for Zenject's memory pool binder: items from a prefab under a transform, condition, NonLazy.
 using UnityEngine;
 
 namespace Zenject
@@ -9,17 +9,9 @@ namespace Zenject
         {
         }
 
-        internal int InitialSize { get; private set; }
-
         internal Object Prefab { get; private set; }
 
         internal Transform Parent { get; private set; }
-
-        public MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract> WithInitialSize(int size)
-        {
-            InitialSize = size;
-            return this;
-        }
 
         /// <summary>Each new item is a clone of <paramref name="prefab"/>, injected, and its <typeparamref name="TItemContract"/> component is the item.</summary>
         public MemoryPoolIdInitialSizeMaxSizeBinder<TItemContract> FromComponentInNewPrefab(Object prefab)

@@ -52,13 +52,6 @@ namespace Zenject
             return this;
         }
 
-        /// <summary>A new instance for every request.</summary>
-        public ScopeConcreteIdArgConditionCopyNonLazyBinder AsTransient()
-        {
-            BindInfo.Scope = BindInfo.ScopeTypes.Transient;
-            return this;
-        }
-
         /// <summary>Values handed to the constructor and [Inject] members before the container resolves them, matched by type.</summary>
         public ScopeConcreteIdArgConditionCopyNonLazyBinder WithArguments(params object[] arguments)
         {

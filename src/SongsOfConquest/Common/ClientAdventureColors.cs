@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace SongsOfConquest.Common
 {
@@ -10,6 +8,5 @@ namespace SongsOfConquest.Common
 	[Serializable]
 	public class ClientAdventureColors : UnityEngine.ScriptableObject
 	{
-		public UnityEngine.Color Highlight = UnityEngine.Color.yellow;
 	}
 }

@@ -1,8 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using SongsOfConquest.Common.Gamestate.Unit;
-using SongsOfConquest.Common.Details;
 
 namespace SongsOfConquest.Common
 {

@@ -3,7 +3,6 @@ namespace Bitwave.Platform
 {
     public enum ActivityName
     {
-        None,
         LevelEditor,
     }
 }

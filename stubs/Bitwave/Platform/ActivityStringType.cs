@@ -3,7 +3,6 @@ namespace Bitwave.Platform
 {
     public enum ActivityStringType
     {
-        Plain,
         Localized,
     }
 }

@@ -1,5 +1,4 @@
 // Replacement for the maker's platform layer file system interface.
-using System.IO;
 using System.Threading;
 using Cysharp.Threading.Tasks;
 

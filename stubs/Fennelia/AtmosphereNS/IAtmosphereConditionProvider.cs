@@ -1,8 +1,7 @@
-// Replacement for the maker's framework source of an atmosphere condition.
+// Replacement for the maker's framework source of an atmosphere condition: a marker (nothing here reads the condition).
 namespace Fennelia.AtmosphereNS
 {
     public interface IAtmosphereConditionProvider
     {
-        AtmosphereCondition Condition { get; set; }
     }
 }

@@ -1,13 +1,7 @@
-// Replacement for the maker's framework atmosphere zone: a circle in the world with its condition.
-using Unity.Mathematics;
-
+// Replacement for the maker's framework atmosphere zone: marks an object the atmosphere system keeps (nothing here reads its zone).
 namespace Fennelia.AtmosphereNS
 {
     public interface IAtmosphereNode
     {
-        AtmosphereCondition Condition { get; set; }
-        float3 Position { get; }
-        float Radius { get; }
-        float BlendDistance { get; }
     }
 }

@@ -3,7 +3,6 @@ namespace Fennelia.Cartography
 {
     public class CartographyBrush
     {
-        public string name;
         /// <summary>Hidden brushes are offered only with the experimental content profile.</summary>
         public bool hidden;
     }

@@ -3,7 +3,6 @@ namespace Fennelia.Cartography
 {
     public class CartographyDecoration
     {
-        public string Name { get; set; }
         public bool ShowInEditor { get; set; }
     }
 }

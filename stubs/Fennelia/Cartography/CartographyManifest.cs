@@ -27,7 +27,7 @@ namespace Fennelia.Cartography
 
         private static CartographyBrush ToBrush(CartographyData.Brush brush)
         {
-            return new CartographyBrush { name = brush.name, hidden = brush.hidden };
+            return new CartographyBrush { hidden = brush.hidden };
         }
 
         private class ThemeManifest : ICartographyThemeManifest
@@ -49,7 +49,6 @@ namespace Fennelia.Cartography
                 CartographyData.Brush brush = CartographyData.GetBrush(_data.decorations, index);
                 return new CartographyDecoration
                 {
-                    Name = brush.name,
                     ShowInEditor = !brush.hidden && !_theme.hiddenDecorations.Contains(index),
                 };
             }

@@ -3,7 +3,6 @@ namespace Fennelia.Cartography
 {
     public class CustomTypeVisual
     {
-        public string Name;
         public string SpecialEffectKey;
     }
 }

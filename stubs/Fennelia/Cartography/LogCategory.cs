@@ -3,7 +3,6 @@ namespace Fennelia.Cartography
 {
     public enum LogCategory
     {
-        General,
         Faulty,
     }
 }

@@ -1,17 +1,15 @@
-// Replacement for the maker's framework result of an asynchronous job: success flag, value and message.
+// Replacement for the maker's framework result of an asynchronous job: success flag and value.
 namespace Fennelia.Utilities
 {
     public class AsyncResponse<T>
     {
         public bool Success { get; }
         public T Value { get; }
-        public string Message { get; }
 
         public AsyncResponse(bool success, T value, string message = "")
         {
             Success = success;
             Value = value;
-            Message = message;
         }
     }
 }

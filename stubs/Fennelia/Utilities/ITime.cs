@@ -3,9 +3,6 @@ namespace Fennelia.Utilities
 {
     public interface ITime
     {
-        float Time { get; }
         float DeltaTime { get; }
-        float UnscaledDeltaTime { get; }
-        int FrameCount { get; }
     }
 }

@@ -10,7 +10,6 @@ namespace Fennelia.Utilities
         private readonly bool _canGrow;
         private readonly Action<T> _onTake;
         private readonly Action<T> _onRecycle;
-        private readonly Action<T> _onDestroy;
         private readonly Stack<T> _inactive = new Stack<T>();
         private readonly List<T> _active = new List<T>();
 
@@ -22,7 +21,6 @@ namespace Fennelia.Utilities
             _canGrow = canGrow;
             _onTake = onTake;
             _onRecycle = onRecycle;
-            _onDestroy = onDestroy;
             for (int i = 0; i < initialCount; i++)
             {
                 T item = _create();

@@ -33,7 +33,7 @@ namespace Zenject.Internal
 
         private static InjectTypeInfo Analyze(Type type)
         {
-            var info = new InjectTypeInfo { Type = type };
+            var info = new InjectTypeInfo();
 
             info.Constructor = FindConstructor(type);
             info.ConstructorParameters = info.Constructor == null
@@ -166,7 +166,6 @@ namespace Zenject.Internal
         /// <summary>What the container needs to build and fill one type.</summary>
         internal sealed class InjectTypeInfo
         {
-            public Type Type;
             public ConstructorInfo Constructor;
             public InjectableMember[] ConstructorParameters;
             public InjectableMember[] Members;

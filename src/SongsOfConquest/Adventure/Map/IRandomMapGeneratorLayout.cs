@@ -1,5 +1,3 @@
-using SongsOfConquest.Common.Map;
-
 namespace SongsOfConquest.Adventure.Map
 {
     /// <summary>

@@ -31,13 +31,9 @@ namespace SongsOfConquest.Client.InputManagement
 
         bool IsKeyDown(object owner, string action);
 
-        bool IsKeyDown(object owner, Key key);
-
         bool IsKeyUp(object owner, string action);
 
         bool IsKeyUp(object owner, Key key);
-
-        bool IsKeyHeld(object owner, string action);
 
         bool IsKeyHeld(object owner, Key key);
 

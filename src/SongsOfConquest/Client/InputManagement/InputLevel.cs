@@ -13,7 +13,6 @@ namespace SongsOfConquest.Client.InputManagement
         Window = 3,
         WINDOW_LAYERS = 4,
         Menu = 5,
-        MenuOverlay = 6,
         Dialog = 7,
     }
 }

@@ -63,11 +63,6 @@ namespace SongsOfConquest.Client.InputManagement
             return _pollers.ContainsKey(owner) && IsInPhase(action, InputPhase.Down);
         }
 
-        public bool IsKeyDown(object owner, Key key)
-        {
-            return _pollers.ContainsKey(owner) && IsInPhase(key, InputPhase.Down);
-        }
-
         public bool IsKeyUp(object owner, string action)
         {
             return _pollers.ContainsKey(owner) && IsInPhase(action, InputPhase.Up);
@@ -76,11 +71,6 @@ namespace SongsOfConquest.Client.InputManagement
         public bool IsKeyUp(object owner, Key key)
         {
             return _pollers.ContainsKey(owner) && IsInPhase(key, InputPhase.Up);
-        }
-
-        public bool IsKeyHeld(object owner, string action)
-        {
-            return _pollers.ContainsKey(owner) && IsInPhase(action, InputPhase.Held);
         }
 
         public bool IsKeyHeld(object owner, Key key)

@@ -6,8 +6,6 @@ namespace SongsOfConquest.Client.MapGenerators
     public enum TileType : byte
     {
         None = 0,
-        Land1 = 1,
-        Land2 = 2,
         Land3 = 3,
         Ground1 = 4
     }

@@ -1,6 +1,5 @@
 namespace SongsOfConquest.Client.UI
 {
-    using System;
     using Fennelia.Utilities;
     using UnityEngine;
 

@@ -13,8 +13,6 @@ namespace SongsOfConquest.Client.UI
 
         Action OnDropdownValueChanged { get; set; }
 
-        Action<int> OnDropdownIndexChanged { get; set; }
-
         void SetDropdownOptions(List<UITextMeshDropdown.Option> options);
     }
 }

@@ -13,13 +13,9 @@ namespace SongsOfConquest.Client.UI
 
         bool Interactable { get; set; }
 
-        string Name { get; set; }
-
         Transform MonoTransform { get; }
 
         IUITransform Parent { get; set; }
-
-        Vector3 Position { get; set; }
 
         Vector2 Size { get; set; }
 
@@ -28,8 +24,6 @@ namespace SongsOfConquest.Client.UI
         void SetDetails(IDetails details);
 
         void SetTooltip(string text);
-
-        void MakeLastSibling();
 
         void Destroy();
     }

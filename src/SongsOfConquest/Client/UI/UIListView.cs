@@ -31,8 +31,6 @@ namespace SongsOfConquest.Client.UI
 
         public UIButton ExpandButton { get; private set; }
 
-        public IReadOnlyList<UIListViewEntry> Entries => _entries;
-
         public override bool Interactable
         {
             get => base.Interactable;

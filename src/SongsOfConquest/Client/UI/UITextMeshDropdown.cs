@@ -7,8 +7,8 @@ namespace SongsOfConquest.Client.UI
 
     /// <summary>
     /// A labelled choice among options. Setting <see cref="DropdownValue"/> (as choosing an option
-    /// does) keeps it within the options and calls <see cref="OnDropdownValueChanged"/> and
-    /// <see cref="OnDropdownIndexChanged"/> when it changed.
+    /// does) keeps it within the options and calls <see cref="OnDropdownValueChanged"/> when it
+    /// changed.
     /// </summary>
     public class UITextMeshDropdown : UITransform, IUITextMeshDropdown
     {
@@ -18,8 +18,6 @@ namespace SongsOfConquest.Client.UI
         public string Text { get; set; } = string.Empty;
 
         public Action OnDropdownValueChanged { get; set; }
-
-        public Action<int> OnDropdownIndexChanged { get; set; }
 
         public IReadOnlyList<Option> Options => _options;
 
@@ -36,7 +34,6 @@ namespace SongsOfConquest.Client.UI
 
                 _value = clamped;
                 OnDropdownValueChanged?.Invoke();
-                OnDropdownIndexChanged?.Invoke(_value);
             }
         }
 

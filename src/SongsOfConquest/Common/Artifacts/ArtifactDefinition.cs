@@ -1,9 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using SongsOfConquest.Common.Entities.Adventure;
-using SongsOfConquest.Common.Details;
-using UnityEngine;
 
 namespace SongsOfConquest.Common.Artifacts
 {

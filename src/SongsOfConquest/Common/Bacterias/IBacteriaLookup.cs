@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using SongsOfConquest.Common.Details;
 
 namespace SongsOfConquest.Common.Bacterias
@@ -10,7 +7,6 @@ namespace SongsOfConquest.Common.Bacterias
 	/// </summary>
 	public interface IBacteriaLookup
 	{
-		string GetLocalizationNameKey(BacteriaTypes type);
 		IDetails GetDetails(BacteriaTypes type, BacteriaDurationType durationType, int duration, params object[] context);
 	}
 }

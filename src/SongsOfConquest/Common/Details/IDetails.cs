@@ -8,10 +8,6 @@ namespace SongsOfConquest.Common.Details
     /// </summary>
     public interface IDetails
     {
-        DetailsFrame Frame { get; }
-
-        bool IsSecondary { get; set; }
-
         void Draw(IDetailsDrawer drawer, ILocalizationHandler loc);
     }
 }

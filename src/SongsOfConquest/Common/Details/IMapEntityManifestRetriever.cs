@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using SongsOfConquest.Common.Entities;
 using SongsOfConquest.Common.Economy;
 
@@ -12,7 +10,6 @@ namespace SongsOfConquest.Common.Details
 	public interface IMapEntityManifestRetriever
 	{
 		IMapEntityManifest Adventure { get; }
-		IMapEntityManifest Battle { get; }
 		IMapEntityBlueprint GetAdventureBlueprint(AdventureMapEntities entity);
 		IMapEntityBlueprint GetBattleBlueprint(BattleMapEntities entity);
 		BlueprintDetails GetAdventureDetailsFromBlueprint(ushort id, TeamResourcesState resources, List<ResearchTypes> research, List<BuildingRequirementBuilding> buildings, bool isOwned);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using SongsOfConquest.Common.Entities;
 using SongsOfConquest.Common.Economy;
 

@@ -16,10 +16,6 @@ namespace SongsOfConquest.Common.Details
 
         public string TextKey { get; set; }
 
-        public DetailsFrame Frame => DetailsFrame.View;
-
-        public bool IsSecondary { get; set; }
-
         public virtual void Draw(IDetailsDrawer drawer, ILocalizationHandler loc)
         {
             var title = !string.IsNullOrEmpty(TitleKey) ? loc.GetText(TitleKey) : Title;

@@ -13,10 +13,6 @@ namespace SongsOfConquest.Common.Details
         /// <summary>The hotkey text, appended as given.</summary>
         public string Hotkey { get; set; }
 
-        public DetailsFrame Frame => DetailsFrame.View;
-
-        public bool IsSecondary { get; set; }
-
         public void Draw(IDetailsDrawer drawer, ILocalizationHandler loc)
         {
             drawer.AddText(loc.GetText(TextKey) + Hotkey, FontType.Paragraph, HorizontalAlignment.Left, VerticalAlignment.Middle, FontColor.Text);

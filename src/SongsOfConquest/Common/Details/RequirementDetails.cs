@@ -1,8 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using SongsOfConquest.Common.Entities;
-using SongsOfConquest.Common.Economy;
 
 namespace SongsOfConquest.Common.Details
 {

@@ -21,7 +21,5 @@ namespace SongsOfConquest.Common.Dialogue
 		private List<DialoguePersona> Personas => _personas ??= ContentJson.Load<PersonaData>("Personas.json").Personas;
 
 		public DialoguePersona GetDefinition(ushort id) => Personas.FirstOrDefault(x => x.Id == id) ?? new DialoguePersona { Id = id, NameKey = $"Personas/{id}/Name" };
-
-		public IEnumerable<DialoguePersona> GetAll() => Personas;
 	}
 }

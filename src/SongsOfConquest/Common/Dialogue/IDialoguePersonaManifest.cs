@@ -1,7 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-
 namespace SongsOfConquest.Common.Dialogue
 {
 	/// <summary>
@@ -10,6 +6,5 @@ namespace SongsOfConquest.Common.Dialogue
 	public interface IDialoguePersonaManifest
 	{
 		DialoguePersona GetDefinition(ushort id);
-		IEnumerable<DialoguePersona> GetAll();
 	}
 }

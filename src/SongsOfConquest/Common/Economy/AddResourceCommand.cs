@@ -1,7 +1,4 @@
 // Stand-in for the adventure game server's command that adds resources to a team: the request holds its values; the stand-in session runs nothing.
-using System;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace SongsOfConquest.Common.Economy
 {

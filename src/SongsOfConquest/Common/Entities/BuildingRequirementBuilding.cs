@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace SongsOfConquest.Common.Entities
 {
@@ -10,6 +8,5 @@ namespace SongsOfConquest.Common.Entities
 	[Serializable]
 	public class BuildingRequirementBuilding
 	{
-		public AdventureMapEntities Building;
 	}
 }

@@ -1,8 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using SongsOfConquest.Common.Map;
-using UnityEngine;
 
 namespace SongsOfConquest.Common.Entities
 {
@@ -12,6 +8,5 @@ namespace SongsOfConquest.Common.Entities
 	[Serializable]
 	public class ColorCollection
 	{
-		public TeamColor Primary;
 	}
 }

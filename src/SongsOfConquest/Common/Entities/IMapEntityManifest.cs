@@ -13,8 +13,6 @@ namespace SongsOfConquest.Common.Entities
 
 		IMapEntityBlueprint GetBlueprint(ushort id);
 
-		IEnumerable<IMapEntityBlueprint> GetAll();
-
 		List<IMapEntityBlueprint> GetAllBlueprints(MapEntityCategory category);
 
 		/// <summary>

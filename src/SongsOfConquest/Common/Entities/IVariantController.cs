@@ -1,7 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-
 namespace SongsOfConquest.Common.Entities
 {
 	/// <summary>
@@ -9,6 +5,5 @@ namespace SongsOfConquest.Common.Entities
 	/// </summary>
 	public interface IVariantController
 	{
-		void SetVariant(int variant);
 	}
 }

@@ -1,9 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using SongsOfConquest.Common.Map;
-using UnityEngine;
-
 namespace SongsOfConquest.Common.Entities
 {
 	public enum MapEntityCategory

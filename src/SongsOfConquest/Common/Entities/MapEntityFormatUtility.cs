@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using SongsOfConquest.Common.Map;
-using SongsOfConquest.Common.Entities.Adventure;
 
 namespace SongsOfConquest.Common.Entities
 {

@@ -54,8 +54,6 @@ namespace SongsOfConquest.Common.Entities
 			return blueprint;
 		}
 
-		public IEnumerable<IMapEntityBlueprint> GetAll() => _blueprints.Values;
-
 		public List<IMapEntityBlueprint> GetAllBlueprints(MapEntityCategory category) => _blueprints.Values.Where(x => x.Category == category).ToList();
 
 		public IEnumerable<IMapEntityBlueprint> GetAllBlueprints(MapEntityEditorCategory category, IGameConfig gameConfig, ContentProfileType contentProfile)

@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using SongsOfConquest.Common.Map;
-using UnityEngine;
 
 namespace SongsOfConquest.Common.Entities
 {

@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using SongsOfConquest.Client.Settings;
 
 namespace SongsOfConquest.Common.Gamestate
 {
@@ -25,10 +22,6 @@ namespace SongsOfConquest.Common.Gamestate
 		{
 			FactionIndex = type.GetFactionIndex();
 		}
-
-		public bool IsRandom => FactionIndex == RandomIndex;
-
-		public bool IsNone => FactionIndex == NoneIndex;
 
 		public FactionTypes GetAsType() => FactionIndex.GetFactionTypeFromIndex();
 

@@ -1,7 +1,4 @@
 // Stand-in contract of the adventure game session's commander state (the session Play starts does not run).
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using SongsOfConquest.Common.Gamestate.Commander;
 
 namespace SongsOfConquest.Common.Gamestate

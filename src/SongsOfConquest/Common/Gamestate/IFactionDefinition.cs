@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using SongsOfConquest.Client.Settings;
-using SongsOfConquest.Common.Gamestate.Unit;
 
 namespace SongsOfConquest.Common.Gamestate
 {

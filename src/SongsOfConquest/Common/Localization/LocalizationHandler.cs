@@ -5,6 +5,7 @@ namespace SongsOfConquest.Common.Localization
     using System.Globalization;
     using System.IO;
     using System.Linq;
+    using System.Text.RegularExpressions;
     using Newtonsoft.Json;
     using UnityEngine;
 
@@ -83,7 +84,7 @@ namespace SongsOfConquest.Common.Localization
             }
             catch (FormatException)
             {
-                return text;
+                return args.Length == 1 ? FillNamed(text, args[0]) : text;
             }
         }
 
@@ -126,6 +127,16 @@ namespace SongsOfConquest.Common.Localization
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// Fills the named placeholders of a text whose caller passes one object, e.g.
+        /// <c>new { type = name }</c> for "Type: {type}"; an unknown name stays as written.
+        /// </summary>
+        private static string FillNamed(string text, object values)
+        {
+            return Regex.Replace(text, @"\{(\w+)\}",
+                match => values?.GetType().GetProperty(match.Groups[1].Value)?.GetValue(values)?.ToString() ?? match.Value);
         }
 
         private void Select(LanguageFile file)

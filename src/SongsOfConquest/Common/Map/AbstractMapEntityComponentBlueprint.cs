@@ -64,17 +64,4 @@ namespace SongsOfConquest.Common.Map
 
 		public override object CreateStaticData() => ContentJson.Clone(StaticData) ?? new TStatic();
 	}
-
-	/// <summary>
-	/// A component blueprint with default overridable data and static data.
-	/// </summary>
-	[Serializable]
-	public abstract class AbstractMapEntityComponentBlueprint<TData, TStatic> : AbstractMapEntityComponentBlueprint<TData>
-		where TData : class, IMapEntityComponentOverridableData, new()
-		where TStatic : class, new()
-	{
-		public TStatic StaticData = new TStatic();
-
-		public override object CreateStaticData() => ContentJson.Clone(StaticData) ?? new TStatic();
-	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SongsOfConquest.Common.Adventure;
-using SongsOfConquest.Common.Entities;
 using UnityEngine;
 
 namespace SongsOfConquest.Common.Map

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using SongsOfConquest.Common.Economy;
-using SongsOfConquest.Common.Entities;
-using SongsOfConquest.Common.Gamestate;
 
 namespace SongsOfConquest.Common.Map
 {

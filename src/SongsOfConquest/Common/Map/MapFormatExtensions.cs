@@ -1,5 +1,4 @@
 using System;
-using SongsOfConquest.Common.Entities;
 using UnityEngine;
 
 namespace SongsOfConquest.Common.Map

@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using SongsOfConquest.Common.Details;
 
 namespace SongsOfConquest.Common.Research
@@ -12,6 +9,5 @@ namespace SongsOfConquest.Common.Research
 	{
 		ResearchDefinition GetDefinition(ResearchTypes type);
 		IDetails GetDetails(ResearchTypes type);
-		IEnumerable<ResearchDefinition> GetAll();
 	}
 }

@@ -25,7 +25,5 @@ namespace SongsOfConquest.Common.Research
 		/// The research's name and description; none for a type the data does not hold.
 		/// </summary>
 		public IDetails GetDetails(ResearchTypes type) => _research.Any(x => x.ResearchType == type) ? new PlainTextDetails { TitleKey = GetDefinition(type).NameKey, TextKey = $"Research/{type}/Description" } : null;
-
-		public IEnumerable<ResearchDefinition> GetAll() => _research;
 	}
 }

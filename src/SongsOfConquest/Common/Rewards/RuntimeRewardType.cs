@@ -1,9 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using SongsOfConquest.Common.Entities.Adventure;
-using SongsOfConquest.Common.Gamestate;
-
 namespace SongsOfConquest.Common.Rewards
 {
 	public enum RuntimeRewardType

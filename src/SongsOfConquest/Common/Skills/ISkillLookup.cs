@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using SongsOfConquest.Common.Details;
 
 namespace SongsOfConquest.Common.Skills
@@ -10,7 +7,6 @@ namespace SongsOfConquest.Common.Skills
 	/// </summary>
 	public interface ISkillLookup
 	{
-		string GetLocalizationNameKey(SkillReference skill);
 		IDetails GetDetails(SkillReference skill, object stats);
 	}
 }

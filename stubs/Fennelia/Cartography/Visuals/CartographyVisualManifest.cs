@@ -1,7 +1,6 @@
 // Replacement for the maker's framework cartography visuals: themes and custom types from the shipped cartography data.
 using System;
 using System.Linq;
-using Fennelia.Cartography;
 using SongsOfConquest.Client.Settings;
 
 namespace Fennelia.Cartography.Visuals
@@ -14,7 +13,7 @@ namespace Fennelia.Cartography.Visuals
         public CartographyVisualManifest(CartographyData data)
         {
             AllThemes = data.themes.Select(theme => (IThemeVisualManifest)new ThemeVisual(theme)).ToArray();
-            CustomTypes = data.customTypes.Select(type => new CustomTypeVisual { Name = type.name, SpecialEffectKey = type.specialEffectKey ?? string.Empty }).ToArray();
+            CustomTypes = data.customTypes.Select(type => new CustomTypeVisual { SpecialEffectKey = type.specialEffectKey ?? string.Empty }).ToArray();
         }
 
         public IThemeVisualManifest GetTheme(int index)

@@ -1,11 +1,8 @@
 // Replacement for the maker's framework window contract.
-using System;
-
 namespace Fennelia.UI.Menu
 {
     public interface IWindow
     {
-        Action OnClosed { get; set; }
         /// <summary>Opened by the window manager when the window is registered.</summary>
         bool ShowFromStart { get; }
         WindowType Type { get; }

@@ -2,7 +2,6 @@ namespace SongsOfConquest.Client.Menu.ListMenu
 {
     using System;
     using System.Collections.Generic;
-    using System.Linq;
     using SongsOfConquest.Client.Menu.Utils;
     using SongsOfConquest.Client.UI;
     using UnityEngine;
@@ -90,12 +89,6 @@ namespace SongsOfConquest.Client.Menu.ListMenu
             }
 
             return dropdown;
-        }
-
-        public IUITextMeshDropdown CreateTextMeshDropdown(IUITransform parent, List<string> options, int value)
-        {
-            return CreateTextMeshDropdown(parent, string.Empty, string.Empty,
-                options.Select(x => new UITextMeshDropdown.Option(x)).ToList(), value, null);
         }
 
         public IUITextMeshInputField CreateTextMeshInputField(IUITransform parent, string text, string tooltip, string value, Action<IUITextMeshInputField> callback)

@@ -23,9 +23,6 @@ namespace SongsOfConquest.Client.Menu.Utils
 
         IUITextMeshDropdown CreateTextMeshDropdown(IUITransform parent, string text, string tooltip, List<UITextMeshDropdown.Option> options, int value, Action<int> callback);
 
-        /// <summary>A dropdown without label whose options are the given texts.</summary>
-        IUITextMeshDropdown CreateTextMeshDropdown(IUITransform parent, List<string> options, int value);
-
         IUITextMeshInputField CreateTextMeshInputField(IUITransform parent, string text, string tooltip, string value, Action<IUITextMeshInputField> callback);
 
         IUITransform CreateDivider(IUITransform parent, float height = 16f);

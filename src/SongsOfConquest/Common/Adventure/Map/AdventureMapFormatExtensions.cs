@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using SongsOfConquest.Common.Details;
 using SongsOfConquest.Common.Entities;
 using SongsOfConquest.Common.Entities.Adventure;
-using SongsOfConquest.Common.Gamestate;
 using SongsOfConquest.Common.Map;
 
 namespace SongsOfConquest.Common.Adventure.Map

@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using SongsOfConquest.Common.Gamestate.Facade;
 
 namespace SongsOfConquest.Common.Battle.Facade

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SongsOfConquest.Common.Economy;
 
 namespace SongsOfConquest.Common.Economy.Cost
 {

@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using Fennelia.Utilities;
-using SongsOfConquest.Client.Settings;
 using UnityEngine;
 
 namespace SongsOfConquest.Common.Entities.Adventure
@@ -18,7 +15,6 @@ namespace SongsOfConquest.Common.Entities.Adventure
 		public int DefinitionFactionIndex { get; set; }
 		public bool SelectableInTheLevelEditor { get; set; } = true;
 		public bool IsHidden { get; set; }
-		public ContentProfileType ContentProfile { get; set; } = ContentProfileType.Released;
 		public string Class { get; set; }
 		public Vector2 PortraitPivotOffset { get; set; }
 

@@ -1,9 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using SongsOfConquest.Common.Map;
-using SongsOfConquest.Common.Dialogue;
-using UnityEngine;
 
 namespace SongsOfConquest.Common.Entities.Adventure
 {

@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using Fennelia.Utilities;
-using SongsOfConquest.Client.Settings;
 using UnityEngine;
 
 namespace SongsOfConquest.Common.Entities.Adventure
@@ -16,7 +12,6 @@ namespace SongsOfConquest.Common.Entities.Adventure
 		string NameKey { get; }
 		int DefinitionFactionIndex { get; }
 		bool SelectableInTheLevelEditor { get; }
-		ContentProfileType ContentProfile { get; }
 		/// <summary>The commander's class; lists sort commanders by it.</summary>
 		string Class { get; }
 		/// <summary>Where a small portrait is centred, relative to the portrait's pivot.</summary>

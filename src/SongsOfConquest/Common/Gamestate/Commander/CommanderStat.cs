@@ -1,7 +1,5 @@
 // Stand-in for the adventure game session's commander stat: holds its value.
 using System;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace SongsOfConquest.Common.Gamestate.Commander
 {

@@ -1,8 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using SongsOfConquest.Common.Entities.Adventure;
-
 namespace SongsOfConquest.Common.Gamestate.Facade
 {
 	/// <summary>

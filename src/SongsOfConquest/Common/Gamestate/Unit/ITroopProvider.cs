@@ -1,7 +1,5 @@
 // Stand-in contract of the adventure game session's troop list (the session Play starts does not run).
-using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace SongsOfConquest.Common.Gamestate.Unit
 {

@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using SongsOfConquest.Client.Settings;
 
 namespace SongsOfConquest.Common.Gamestate.Unit

@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using SongsOfConquest.Common.Entities.Adventure;
 
 namespace SongsOfConquest.Common.Gamestate.Unit
 {

@@ -1,7 +1,5 @@
 // Stand-in for the adventure game session's troop stats: holds values.
 using System;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace SongsOfConquest.Common.Gamestate.Unit
 {

@@ -1,12 +1,9 @@
 namespace SongsOfConquest.Client.Adventure.AsyncOperations.Utils
 {
-    using Fennelia.Networking;
-
     /// <summary>
     /// Runs on a newly started adventure game before it is played, to change its state.
     /// </summary>
     public interface IAdventureGamePostProcessor
     {
-        void Process(IGame game);
     }
 }

@@ -26,9 +26,6 @@ namespace SongsOfConquest.Client.Adventure.Menu.Lobby
 
         public Action<QuickPlaySettings.AiMode, int> OnChangeQuickPlayAIMode { get; set; }
 
-        /// <summary>The choice buttons shown now.</summary>
-        public IReadOnlyList<UIButton> Buttons => _buttons;
-
         /// <summary>
         /// Lists the colours: the ones other players use can't be chosen, unowned ones are left out.
         /// </summary>

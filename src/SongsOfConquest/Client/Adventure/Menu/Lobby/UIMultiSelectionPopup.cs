@@ -14,8 +14,6 @@ namespace SongsOfConquest.Client.Adventure.Menu.Lobby
 
         public Action OnClosed { get; set; }
 
-        public IReadOnlyList<UIToggle> Toggles => _toggles;
-
         public void Add(string text, string tooltip, bool value, bool interactable, Action<bool> onChanged)
         {
             EnsureCloseButton();

@@ -8,6 +8,5 @@ namespace SongsOfConquest.Client.View.Menu.Cursor
         Default,
         Normal,
         DarkMode,
-        SelectMapEntity,
     }
 }

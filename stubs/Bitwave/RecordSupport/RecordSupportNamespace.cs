@@ -1,7 +1,0 @@
-// Stand-in for the maker's recording-support namespace; its caller imports it and calls nothing in it.
-namespace Bitwave.RecordSupport
-{
-    internal static class RecordSupportNamespace
-    {
-    }
-}

@@ -1,9 +1,0 @@
-// Stand-in for UnityEngine's LoadSceneMode: replace the loaded scenes or add to them.
-namespace UnityEngine.SceneManagement
-{
-    public enum LoadSceneMode
-    {
-        Single = 0,
-        Additive = 1
-    }
-}

@@ -1,7 +1,0 @@
-// Stand-in for UnityEngine's WaitForEndOfFrame: resumes a coroutine after LateUpdate of the frame.
-namespace UnityEngine
-{
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-}

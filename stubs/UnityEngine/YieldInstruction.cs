@@ -1,7 +1,0 @@
-// Stand-in for UnityEngine's YieldInstruction: the base of what a coroutine may yield.
-namespace UnityEngine
-{
-    public class YieldInstruction
-    {
-    }
-}

@@ -62,7 +62,7 @@ namespace SongsOfConquest.LevelEditor
             _settings.RandomSeedInput.OnInputFieldChanged += HandleRandomSeedChanged;
             // The seed field only accepts integers, which keeps InputFieldValueInt readable in
             // HandleRandomSeedChanged.
-            _settings.RandomSeedInput.SetContentType(InputFieldContentType.IntegerNumber);
+            _settings.RandomSeedInput.SetContentType(InputFieldContentType.Integer);
             SetupContext();
         }
 

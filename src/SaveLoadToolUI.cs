@@ -151,7 +151,7 @@ namespace SongsOfConquest.LevelEditor
                           _settings.SaveDisclaimer.Active = false;
 
                           // if there was an error, the save was not succesfull -> this can happen if for example we couldn't write the file since it is open in windows (or excel)
-                          if (error != FileErrorCodes.Success)
+                          if (error != FileErrorCodes.None)
                           {
                               // Open save tool, to allow the user to enter a different name. To avoid accidental overwrites, we don't attempt to save and close again, so the player will have the
                               // chance to see what is wrong.

@@ -31,12 +31,10 @@ namespace LevelEditorStart
 
             while (!EngineHost.QuitRequested)
             {
-                while (lines.TryDequeue(out string line))
+                // One line a frame, so a line typed after a scene change runs once the new scene has started.
+                if (lines.TryDequeue(out string line) && line.Trim().Length > 0)
                 {
-                    if (line.Trim().Length > 0)
-                    {
-                        QuantumConsole.Submit(line);
-                    }
+                    QuantumConsole.Submit(line);
                 }
                 LevelEditorHost.RunFrame();
                 // Closed input ends the program once the queued lines have run.

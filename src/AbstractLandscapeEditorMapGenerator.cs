@@ -35,11 +35,7 @@ namespace SongsOfConquest.LevelEditor
 		protected IEnumerator GenerateGroundFromNoise(MapFormat mapFormat, MapGeneratorBase noise)
 		{
 			Vector2Int size = mapFormat.Metadata.Size;
-			int tileCount = size.x * size.y;
 			MapFormat.MapContents contents = mapFormat.Contents;
-			contents.Types ??= new byte[tileCount];
-			contents.Elevations ??= new byte[tileCount];
-			contents.Water ??= new byte[tileCount];
 
 			for (int x = 0; x < size.x; x++)
 			{

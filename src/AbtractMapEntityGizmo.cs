@@ -57,11 +57,10 @@ namespace SongsOfConquest.LevelEditor
 			float3 sum = float3.zero;
 			foreach (Vector2Int point in distinctPoints)
 			{
-				sum += Converter.PointToWorld(new int2(position.x + point.x, position.y + point.y));
+				sum += Converter.PointToWorld((position + point).ToInt2());
 			}
 
-			float3 center = sum * (1f / distinctPoints.Length);
-			transform.position = new Vector3(center.x, center.y, center.z);
+			transform.position = sum * (1f / distinctPoints.Length);
 		}
 
 		/// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Fennelia.Cartography;
 using SongsOfConquest.Common.Entities;
-using Unity.Mathematics;
 using UnityEngine;
 
 namespace SongsOfConquest.LevelEditor
@@ -58,8 +57,7 @@ namespace SongsOfConquest.LevelEditor
 				Entity.Position = position;
 			}
 
-			float3 world = converter.PointToWorld(new int2(position.x, position.y));
-			PlaceView(new Vector3(world.x, world.y, world.z));
+			PlaceView(converter.PointToWorld(position.ToInt2()));
 		}
 
 		/// <summary>

@@ -43,7 +43,8 @@ namespace SongsOfConquest.LevelEditor
 			var randomMapSettings = settings as RandomMapGeneratorSettings;
 			Random.InitState(unchecked((int)(randomMapSettings?.RandomSeed ?? 0u)));
 
-			MapFormat mapFormat = CreateLand(size);
+			// The areas are laid out on the same flat land an empty map has.
+			MapFormat mapFormat = new EmptyAdventureEditorMapGenerator().GenerateSync(size, settings);
 
 			var mapCache = new RandomMapGeneratorMapCache(mapFormat, _cartographyManifest, _converter);
 			try
@@ -57,22 +58,6 @@ namespace SongsOfConquest.LevelEditor
 			finally
 			{
 				mapCache.Dispose();
-			}
-
-			return mapFormat;
-		}
-
-		private static MapFormat CreateLand(Vector2Int size)
-		{
-			var mapFormat = new MapFormat(size.x, size.y);
-			mapFormat.Metadata.Name = "new map";
-			mapFormat.Metadata.PathName = "new_map";
-
-			int tileCount = size.x * size.y;
-			for (int i = 0; i < tileCount; i++)
-			{
-				mapFormat.Contents.Types[i] = (byte)TileType.Land3;
-				mapFormat.Contents.Elevations[i] = 2;
 			}
 
 			return mapFormat;

@@ -11,13 +11,14 @@ namespace LevelEditorStart
 {
     public static class Program
     {
+        private static volatile bool _inputClosed;
+
         public static int Main(string[] args)
         {
             string dataFolder = Path.GetFullPath(args.Length > 0 ? args[0] : "userdata");
             LevelEditorHost.Boot(dataFolder);
 
             ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
-            bool inputClosed = false;
             Thread reader = new Thread(() =>
             {
                 string line;
@@ -25,20 +26,20 @@ namespace LevelEditorStart
                 {
                     lines.Enqueue(line);
                 }
-                inputClosed = true;
+                _inputClosed = true;
             }) { IsBackground = true };
             reader.Start();
 
             while (!EngineHost.QuitRequested)
             {
                 // One line a frame, so a line typed after a scene change runs once the new scene has started.
-                if (lines.TryDequeue(out string line) && line.Trim().Length > 0)
+                if (lines.TryDequeue(out string line))
                 {
                     QuantumConsole.Submit(line);
                 }
                 LevelEditorHost.RunFrame();
                 // Closed input ends the program once the queued lines have run.
-                if (inputClosed && lines.IsEmpty)
+                if (_inputClosed && lines.IsEmpty)
                 {
                     Application.Quit();
                 }

@@ -25,6 +25,11 @@ namespace SongsOfConquest
 			NullValueHandling = NullValueHandling.Include,
 		};
 
+		/// <summary>
+		/// A serializer with these settings, for reading parts of a JSON document.
+		/// </summary>
+		public static readonly JsonSerializer Serializer = JsonSerializer.Create(Settings);
+
 		public static string DataFolder => Path.Combine(AppContext.BaseDirectory, "Data");
 
 		public static T Load<T>(string fileName) where T : new()
@@ -39,6 +44,12 @@ namespace SongsOfConquest
 			return JsonConvert.DeserializeObject<T>(File.ReadAllText(path), Settings) ?? new T();
 		}
 
+		/// <summary>
+		/// The class named in a content entry: the non-abstract TBase of this assembly with that
+		/// name, or null when there is none.
+		/// </summary>
+		public static Type FindType<TBase>(string name) => TypesOf<TBase>.All.FirstOrDefault(x => x.Name == name);
+
 		public static T Clone<T>(T value)
 		{
 			if (value == null)
@@ -47,6 +58,11 @@ namespace SongsOfConquest
 			}
 
 			return (T)JsonConvert.DeserializeObject(JsonConvert.SerializeObject(value, Settings), value.GetType(), Settings);
+		}
+
+		private static class TypesOf<TBase>
+		{
+			public static readonly Type[] All = typeof(ContentJson).Assembly.GetTypes().Where(x => !x.IsAbstract && typeof(TBase).IsAssignableFrom(x)).ToArray();
 		}
 
 		private class ContentContractResolver : DefaultContractResolver

@@ -174,17 +174,7 @@ namespace UnityEngine
         /// <summary>Wakes the behaviours of newly instantiated objects, in execution order, then hierarchy order.</summary>
         internal static void AwakeNew(List<GameObject> created)
         {
-            List<MonoBehaviour> behaviours = created
-                .SelectMany(g => g.Components.OfType<MonoBehaviour>())
-                .OrderBy(b => GetExecutionOrder(b.GetType()))
-                .ToList();
-            foreach (MonoBehaviour behaviour in behaviours)
-            {
-                if (!behaviour.Awoken && !behaviour.IsDestroyed && behaviour.gameObject.activeInHierarchy)
-                {
-                    AwakeAndEnable(behaviour);
-                }
-            }
+            AwakeInOrder(created.SelectMany(g => g.Components.OfType<MonoBehaviour>()));
         }
 
         private static Component ReplaceTransform(GameObject gameObject, Type transformType)
@@ -216,7 +206,12 @@ namespace UnityEngine
         /// <summary>Runs the awake pass over the behaviours that have not woken, in execution order.</summary>
         internal static void AwakePending()
         {
-            foreach (MonoBehaviour behaviour in SortedBehaviours())
+            AwakeInOrder(_behaviours);
+        }
+
+        private static void AwakeInOrder(IEnumerable<MonoBehaviour> behaviours)
+        {
+            foreach (MonoBehaviour behaviour in behaviours.OrderBy(b => GetExecutionOrder(b.GetType())).ToList())
             {
                 if (!behaviour.Awoken && !behaviour.IsDestroyed && behaviour.gameObject.activeInHierarchy)
                 {
@@ -249,16 +244,14 @@ namespace UnityEngine
                             AwakeAndEnable(behaviour);
                         }
                     }
-                    else if (behaviour.enabled && !behaviour.EnabledCalled)
+                    else if (behaviour.enabled)
                     {
-                        behaviour.EnabledCalled = true;
-                        Invoke(behaviour, GetMessages(behaviour.GetType()).OnEnable);
+                        SetEnabledCalled(behaviour, true);
                     }
                 }
-                else if (behaviour.EnabledCalled)
+                else
                 {
-                    behaviour.EnabledCalled = false;
-                    Invoke(behaviour, GetMessages(behaviour.GetType()).OnDisable);
+                    SetEnabledCalled(behaviour, false);
                 }
             }
         }
@@ -269,16 +262,19 @@ namespace UnityEngine
             {
                 return;
             }
-            if (behaviour.enabled && !behaviour.EnabledCalled)
+            SetEnabledCalled(behaviour, behaviour.enabled);
+        }
+
+        /// <summary>Sends OnEnable or OnDisable when the behaviour's enabled message state changes to <paramref name="value"/>.</summary>
+        private static void SetEnabledCalled(MonoBehaviour behaviour, bool value)
+        {
+            if (behaviour.EnabledCalled == value)
             {
-                behaviour.EnabledCalled = true;
-                Invoke(behaviour, GetMessages(behaviour.GetType()).OnEnable);
+                return;
             }
-            else if (!behaviour.enabled && behaviour.EnabledCalled)
-            {
-                behaviour.EnabledCalled = false;
-                Invoke(behaviour, GetMessages(behaviour.GetType()).OnDisable);
-            }
+            behaviour.EnabledCalled = value;
+            MessageSet messages = GetMessages(behaviour.GetType());
+            Invoke(behaviour, value ? messages.OnEnable : messages.OnDisable);
         }
 
         internal static void QueueDestroy(Object target, float delay)
@@ -357,11 +353,7 @@ namespace UnityEngine
         {
             if (component is MonoBehaviour behaviour)
             {
-                if (behaviour.EnabledCalled)
-                {
-                    behaviour.EnabledCalled = false;
-                    Invoke(behaviour, GetMessages(behaviour.GetType()).OnDisable);
-                }
+                SetEnabledCalled(behaviour, false);
                 if (behaviour.Awoken)
                 {
                     Invoke(behaviour, GetMessages(behaviour.GetType()).OnDestroy);
@@ -404,13 +396,11 @@ namespace UnityEngine
 
         private static void AwakeAndEnable(MonoBehaviour behaviour)
         {
-            MessageSet messages = GetMessages(behaviour.GetType());
             behaviour.Awoken = true;
-            Invoke(behaviour, messages.Awake);
-            if (behaviour.enabled && !behaviour.EnabledCalled && !behaviour.IsDestroyed && behaviour.gameObject.activeInHierarchy)
+            Invoke(behaviour, GetMessages(behaviour.GetType()).Awake);
+            if (behaviour.enabled && !behaviour.IsDestroyed && behaviour.gameObject.activeInHierarchy)
             {
-                behaviour.EnabledCalled = true;
-                Invoke(behaviour, messages.OnEnable);
+                SetEnabledCalled(behaviour, true);
             }
         }
 

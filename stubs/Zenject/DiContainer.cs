@@ -138,15 +138,7 @@ namespace Zenject
 
         public bool HasBinding<TContract>()
         {
-            var context = new InjectContext(typeof(TContract), null, null, null);
-            for (DiContainer container = this; container != null; container = container._parent)
-            {
-                if (container.FindMatch(context) != null)
-                {
-                    return true;
-                }
-            }
-            return false;
+            return FindMatchInChain(new InjectContext(typeof(TContract), null, null, null), out _) != null;
         }
 
         public TContract Resolve<TContract>()
@@ -185,17 +177,23 @@ namespace Zenject
 
         private bool TryResolve(InjectContext context, out object value)
         {
-            for (DiContainer container = this; container != null; container = container._parent)
+            BindInfo match = FindMatchInChain(context, out DiContainer owner);
+            value = match != null ? owner.GetInstance(match) : null;
+            return match != null;
+        }
+
+        /// <summary>The match of the nearest container (this one, then its parents) that has one.</summary>
+        private BindInfo FindMatchInChain(InjectContext context, out DiContainer owner)
+        {
+            for (owner = this; owner != null; owner = owner._parent)
             {
-                BindInfo match = container.FindMatch(context);
+                BindInfo match = owner.FindMatch(context);
                 if (match != null)
                 {
-                    value = container.GetInstance(match);
-                    return true;
+                    return match;
                 }
             }
-            value = null;
-            return false;
+            return null;
         }
 
         private BindInfo FindMatch(InjectContext context)
@@ -466,11 +464,7 @@ namespace Zenject
             _constructorStack.Add(concreteType);
             try
             {
-                object[] values = new object[info.ConstructorParameters.Length];
-                for (int i = 0; i < values.Length; i++)
-                {
-                    values[i] = ResolveMember(info.ConstructorParameters[i], concreteType, args, out _);
-                }
+                object[] values = ResolveParameters(info.ConstructorParameters, concreteType, args);
                 instance = Invoke(() => info.Constructor.Invoke(values));
             }
             finally
@@ -516,11 +510,7 @@ namespace Zenject
 
                 foreach (ReflectionTypeAnalyzer.InjectMethod method in info.Methods)
                 {
-                    object[] values = new object[method.Parameters.Length];
-                    for (int i = 0; i < values.Length; i++)
-                    {
-                        values[i] = ResolveMember(method.Parameters[i], objectType, args, out _);
-                    }
+                    object[] values = ResolveParameters(method.Parameters, objectType, args);
                     Invoke(() => method.Method.Invoke(instance, values));
                 }
             }
@@ -528,6 +518,16 @@ namespace Zenject
             {
                 _buildStack.RemoveAt(_buildStack.Count - 1);
             }
+        }
+
+        private object[] ResolveParameters(ReflectionTypeAnalyzer.InjectableMember[] parameters, Type objectType, List<object> args)
+        {
+            object[] values = new object[parameters.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                values[i] = ResolveMember(parameters[i], objectType, args, out _);
+            }
+            return values;
         }
 
         /// <summary>An extra argument of the member's type first, else the container; a missing optional member gives its default.</summary>

@@ -21,7 +21,7 @@ namespace Fennelia.Cartography
 
         public float3 PointToWorld(int2 point)
         {
-            return new float3((point.x + 0.5f) * TileSize, 0f, (point.y + 0.5f) * TileSize);
+            return PointToWorld(new float2(point.x, point.y));
         }
 
         public float3 PointToWorld(float2 point)
@@ -75,16 +75,7 @@ namespace Fennelia.Cartography
             point = new int2(Mathf.FloorToInt(hit.x / TileSize), Mathf.FloorToInt(hit.z / TileSize));
 
             MapFormat map = _mapProvider?.GetMap();
-            if (map != null)
-            {
-                Vector2Int size = map.Metadata.Size;
-                if (point.x < 0 || point.y < 0 || point.x >= size.x || point.y >= size.y)
-                {
-                    return false;
-                }
-            }
-
-            return true;
+            return map == null || map.IsPointWithinMap(new Vector2Int(point.x, point.y));
         }
     }
 }

@@ -51,20 +51,14 @@ namespace Fennelia.Utilities
             return item;
         }
 
-        private void Recycle(T item)
+        public void RecycleAll()
         {
-            if (_active.Remove(item))
+            T[] items = _active.ToArray();
+            _active.Clear();
+            foreach (T item in items)
             {
                 _onRecycle?.Invoke(item);
                 _inactive.Push(item);
-            }
-        }
-
-        public void RecycleAll()
-        {
-            foreach (T item in _active.ToArray())
-            {
-                Recycle(item);
             }
         }
 

@@ -127,9 +127,11 @@ namespace SongsOfConquest.Client.InputManagement
                     .Select(x => x.Callback.Callback));
             }
 
-            if (AllKeys.Any(key => Control(key)?.wasPressedThisFrame == true))
+            // The keys are looked at only when some callback wants any key.
+            var anyKeyCallbacks = snapshot.Where(x => x.Callback.Action == null).Select(x => x.Callback.Callback).ToList();
+            if (anyKeyCallbacks.Count > 0 && AllKeys.Any(key => Control(key)?.wasPressedThisFrame == true))
             {
-                toInvoke.AddRange(snapshot.Where(x => x.Callback.Action == null).Select(x => x.Callback.Callback));
+                toInvoke.AddRange(anyKeyCallbacks);
             }
 
             foreach (var action in toInvoke)

@@ -18,9 +18,13 @@ namespace SongsOfConquest.Client.Settings
 
         public ClientSettings()
         {
-            _data = Read() ?? new Data();
+            _data = Read();
+            if (_data == null)
+            {
+                _data = new Data();
+                Write();
+            }
             _data.Debug ??= new DebugSettings();
-            Write();
         }
 
         public DebugSettings Debug => _data.Debug;
@@ -45,7 +49,7 @@ namespace SongsOfConquest.Client.Settings
 
         private static string FilePath => Path.Combine(Application.persistentDataPath, FileName);
 
-        private static JsonSerializerSettings JsonSettings => new JsonSerializerSettings
+        private static readonly JsonSerializerSettings JsonSettings = new JsonSerializerSettings
         {
             Formatting = Formatting.Indented,
             Converters = { new StringEnumConverter() },

@@ -26,7 +26,7 @@ namespace SongsOfConquest.Client.UI
             get => _value;
             set
             {
-                var clamped = _options.Count == 0 ? 0 : Mathf.Clamp(value, 0, _options.Count - 1);
+                var clamped = Clamp(value);
                 if (clamped == _value)
                 {
                     return;
@@ -39,7 +39,7 @@ namespace SongsOfConquest.Client.UI
 
         internal void SetValueWithoutNotify(int value)
         {
-            _value = _options.Count == 0 ? 0 : Mathf.Clamp(value, 0, _options.Count - 1);
+            _value = Clamp(value);
         }
 
         public void SetDropdownOptions(List<Option> options)
@@ -50,7 +50,13 @@ namespace SongsOfConquest.Client.UI
                 _options.AddRange(options);
             }
 
-            _value = _options.Count == 0 ? 0 : Mathf.Clamp(_value, 0, _options.Count - 1);
+            _value = Clamp(_value);
+        }
+
+        /// <summary>Keeps a value within the options; 0 when there are none.</summary>
+        private int Clamp(int value)
+        {
+            return _options.Count == 0 ? 0 : Mathf.Clamp(value, 0, _options.Count - 1);
         }
 
         /// <summary>

@@ -39,14 +39,8 @@ namespace SongsOfConquest.Common.Details
                     continue;
                 }
 
-                var blueprint = manifestRetriever.Adventure.GetBlueprint(format.Id);
-                var claimable = blueprint?.GetComponentBlueprint<ClaimableComponent>();
-                if (claimable == null)
-                {
-                    continue;
-                }
-
-                if (claimable.CreateOverridableData() is ClaimableComponentOverridableData data)
+                var data = manifestRetriever.Adventure.GetBlueprint(format.Id).TryCreateOverridableData<ClaimableComponent, ClaimableComponentOverridableData>();
+                if (data != null)
                 {
                     format.PopulateOverridableData(objectSerializer, data);
                     if (data.StartingTeam != null && data.StartingTeam.Team != StartingTeamType.None)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SongsOfConquest.Common.GameActions;
@@ -35,8 +34,7 @@ namespace SongsOfConquest.Common.Entities
 
 				JObject entry = JObject.Load(reader);
 				string typeName = entry.Value<string>("Type");
-				Type type = typeof(IActionProvider).Assembly.GetTypes()
-					.FirstOrDefault(x => !x.IsAbstract && typeof(IActionProvider).IsAssignableFrom(x) && x.Name == typeName);
+				Type type = ContentJson.FindType<IActionProvider>(typeName);
 
 				if (type == null)
 				{

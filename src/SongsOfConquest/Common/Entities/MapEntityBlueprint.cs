@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SongsOfConquest.Client.Settings;
 using SongsOfConquest.Common.Adventure;
@@ -55,13 +54,12 @@ namespace SongsOfConquest.Common.Entities
 
 		private IMapEntityComponentBlueprint[] BuildComponents()
 		{
-			var serializer = JsonSerializer.Create(ContentJson.Settings);
 			var components = new List<IMapEntityComponentBlueprint>();
 
 			foreach (JObject entry in Components ?? new List<JObject>())
 			{
 				string typeName = entry.Value<string>("Type");
-				Type type = ComponentTypes.FirstOrDefault(x => x.Name == typeName);
+				Type type = ContentJson.FindType<IMapEntityComponentBlueprint>(typeName);
 
 				if (type == null)
 				{
@@ -71,16 +69,10 @@ namespace SongsOfConquest.Common.Entities
 
 				var copy = (JObject)entry.DeepClone();
 				copy.Remove("Type");
-				components.Add((IMapEntityComponentBlueprint)copy.ToObject(type, serializer));
+				components.Add((IMapEntityComponentBlueprint)copy.ToObject(type, ContentJson.Serializer));
 			}
 
 			return components.ToArray();
 		}
-
-		private static Type[] _componentTypes;
-
-		private static Type[] ComponentTypes => _componentTypes ??= typeof(MapEntityBlueprint).Assembly.GetTypes()
-			.Where(x => !x.IsAbstract && typeof(IMapEntityComponentBlueprint).IsAssignableFrom(x))
-			.ToArray();
 	}
 }

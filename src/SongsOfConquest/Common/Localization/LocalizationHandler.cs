@@ -59,7 +59,7 @@ namespace SongsOfConquest.Common.Localization
         }
 
         /// <summary>The shipped strings folder beside the program.</summary>
-        public static string DefaultFolder => Path.Combine(AppContext.BaseDirectory, "Data", "Localization");
+        public static string DefaultFolder => Path.Combine(ContentJson.DataFolder, "Localization");
 
         public Language CurrentLanguage { get; private set; }
 

@@ -133,7 +133,6 @@ namespace SongsOfConquest.Client.Menu.ListMenu
 
         private T Create<T>(string name, IUITransform parent) where T : UITransform
         {
-            _created.RemoveAll(x => x == null);
             var element = UIElementBuilder.Create<T>(name, parent);
             _created.Add(element);
             return element;

@@ -31,23 +31,15 @@ namespace SongsOfConquest.Common.Adventure.Map
 
             foreach (MapEntityFormat format in map.Contents.MapEntities)
             {
+                if (!manifestRetriever.Adventure.ContainsBlueprint(format.Id))
+                {
+                    continue;
+                }
+
                 IMapEntityBlueprint blueprint = manifestRetriever.GetAdventureBlueprint((AdventureMapEntities)format.Id);
 
-                if (blueprint == null)
-                {
-                    continue;
-                }
-
-                CommanderSpawnpointComponent spawnpoint = blueprint.GetComponentBlueprint<CommanderSpawnpointComponent>();
-                ClaimableComponent claimable = blueprint.GetComponentBlueprint<ClaimableComponent>();
-
-                if (spawnpoint == null || claimable == null)
-                {
-                    continue;
-                }
-
-                var spawnpointData = spawnpoint.CreateOverridableData() as CommanderSpawnpointComponentOverridableData;
-                var claimableData = claimable.CreateOverridableData() as ClaimableComponentOverridableData;
+                var spawnpointData = blueprint.TryCreateOverridableData<CommanderSpawnpointComponent, CommanderSpawnpointComponentOverridableData>();
+                var claimableData = blueprint.TryCreateOverridableData<ClaimableComponent, ClaimableComponentOverridableData>();
 
                 if (spawnpointData == null || claimableData == null)
                 {

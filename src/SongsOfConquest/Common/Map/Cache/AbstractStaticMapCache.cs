@@ -11,17 +11,13 @@ namespace SongsOfConquest.Common.Map.Cache
     /// </summary>
     public abstract class AbstractStaticMapCache : IResetableCache, IDisposable
     {
-        private readonly ICartographyManifest _manifest;
-        private readonly ICartographyConverter _converter;
         private readonly TravelCostCache _travelCost;
 
-        private Vector2Int _size;
-
+        /// <summary>
+        /// The travel costs follow the live map's size, so the manifest, size and converter are not kept.
+        /// </summary>
         protected AbstractStaticMapCache(ICartographyManifest manifest, Vector2Int size, ICartographyConverter converter)
         {
-            _manifest = manifest;
-            _converter = converter;
-            _size = size;
             _travelCost = new TravelCostCache(this);
         }
 
@@ -32,7 +28,6 @@ namespace SongsOfConquest.Common.Map.Cache
 
         public void SetMapSize(Vector2Int size)
         {
-            _size = size;
             _travelCost.Clear();
         }
 

@@ -17,6 +17,8 @@ namespace LevelEditorStart
         {
             string dataFolder = Path.GetFullPath(args.Length > 0 ? args[0] : "userdata");
             LevelEditorHost.Boot(dataFolder);
+            // The start menu starts (its buttons get their handlers) on the first frame, before any line runs.
+            LevelEditorHost.RunFrame();
 
             ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
             Thread reader = new Thread(() =>

@@ -1,7 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Fennelia.Cartography;
 using Fennelia.Utilities;
+using SongsOfConquest.Adventure.Map;
 using SongsOfConquest.Client.MapGenerators;
 using SongsOfConquest.Common.Map;
 using UnityEngine;
@@ -10,10 +12,10 @@ using Random = UnityEngine.Random;
 namespace SongsOfConquest.LevelEditor
 {
 	/// <summary>
-	/// The RandomMap generator: a flat land map on which areas are laid out, two towns on the left
-	/// and right, two settlements above and below and a treasure area in the middle, each nudged by
-	/// the seed. Every area is a fan of triangles around its centre and places its own entities
-	/// through the random-map cache, so nothing is placed on blocked tiles.
+	/// The RandomMap generator: a flat land map on which the chosen layout's areas are laid out,
+	/// those of the layout and then those of its sub-layout, each nudged by the seed. Every area is
+	/// a fan of triangles around its centre and places its own entities through the random-map
+	/// cache, so nothing is placed on blocked tiles.
 	/// </summary>
 	public class RandomMapAdventureEditorMapGenerator : IEditorMapGenerator
 	{
@@ -22,14 +24,16 @@ namespace SongsOfConquest.LevelEditor
 		private readonly IMapEntityLevelEditorFacade _mapEntityFacade;
 		private readonly ICartographyManifest _cartographyManifest;
 		private readonly ICartographyConverter _converter;
+		private readonly IRandomMapGeneratorLayoutManifest _layoutManifest;
 
 		public LevelEditorMapGeneratorType Type => LevelEditorMapGeneratorType.RandomMap;
 
-		public RandomMapAdventureEditorMapGenerator(IMapEntityLevelEditorFacade mapEntityFacade, ICartographyManifest cartographyManifest, ICartographyConverter converter)
+		public RandomMapAdventureEditorMapGenerator(IMapEntityLevelEditorFacade mapEntityFacade, ICartographyManifest cartographyManifest, ICartographyConverter converter, IRandomMapGeneratorLayoutManifest layoutManifest)
 		{
 			_mapEntityFacade = mapEntityFacade;
 			_cartographyManifest = cartographyManifest;
 			_converter = converter;
+			_layoutManifest = layoutManifest;
 		}
 
 		public Async<AsyncResponse<MapFormat>> Generate(Vector2Int size, ILevelEditorMapGeneratorSettings settings)
@@ -43,13 +47,27 @@ namespace SongsOfConquest.LevelEditor
 			var randomMapSettings = settings as RandomMapGeneratorSettings;
 			Random.InitState(unchecked((int)(randomMapSettings?.RandomSeed ?? 0u)));
 
+			// The chosen layout (the first one when none is chosen) with the chosen sub-layout; -1,
+			// or one the layout does not have, is picked by the seed.
+			IRandomMapGeneratorLayout layout = _layoutManifest.GetAll().FirstOrDefault(x => x.identifier == randomMapSettings?.LayoutIdentifier) ?? _layoutManifest.GetAll().First();
+			var layoutAreas = new List<RandomMapGeneratorLayoutArea>(layout.areas);
+			if (layout.layouts.Length > 0)
+			{
+				int sublayout = randomMapSettings?.Sublayout ?? -1;
+				if (sublayout < 0 || sublayout >= layout.layouts.Length)
+				{
+					sublayout = Random.Range(0, layout.layouts.Length);
+				}
+				layoutAreas.AddRange(layout.layouts[sublayout].areas);
+			}
+
 			// The areas are laid out on the same flat land an empty map has.
 			MapFormat mapFormat = new EmptyAdventureEditorMapGenerator().GenerateSync(size, settings);
 
 			var mapCache = new RandomMapGeneratorMapCache(mapFormat, _cartographyManifest, _converter);
 			try
 			{
-				foreach (IRandomMapGeneratorArea area in CreateAreas(size))
+				foreach (IRandomMapGeneratorArea area in CreateAreas(size, layoutAreas))
 				{
 					IEnumerator placement = area.PlaceObjects(_mapEntityFacade, mapCache, mapFormat);
 					while (placement.MoveNext()) {}
@@ -64,25 +82,23 @@ namespace SongsOfConquest.LevelEditor
 		}
 
 		/// <summary>
-		/// Centres are placed on fractions of the map size and moved up to a tenth of the radius at
-		/// random; the radius is an eighth of the shorter side, at least 3 tiles.
+		/// Centres are placed on the layout's fractions of the map size and moved up to a tenth of the
+		/// radius at random; the radius is an eighth of the shorter side, at least 3 tiles.
 		/// </summary>
-		private static List<IRandomMapGeneratorArea> CreateAreas(Vector2Int size)
+		private static List<IRandomMapGeneratorArea> CreateAreas(Vector2Int size, List<RandomMapGeneratorLayoutArea> layoutAreas)
 		{
 			int radius = Mathf.Max(3, Mathf.Min(size.x, size.y) / 8);
 
-			var areas = new List<(AbstractRandomMapGeneratorArea area, Vector2 relativeCenter)>
-			{
-				(new RandomMapGeneratorTownArea(radius), new Vector2(0.25f, 0.5f)),
-				(new RandomMapGeneratorTownArea(radius), new Vector2(0.75f, 0.5f)),
-				(new RandomMapGeneratorSettlementArea(radius), new Vector2(0.5f, 0.2f)),
-				(new RandomMapGeneratorSettlementArea(radius), new Vector2(0.5f, 0.8f)),
-				(new RandomMapGeneratorTreasureArea(radius), new Vector2(0.5f, 0.5f)),
-			};
-
 			var result = new List<IRandomMapGeneratorArea>();
-			foreach ((AbstractRandomMapGeneratorArea area, Vector2 relativeCenter) in areas)
+			foreach (RandomMapGeneratorLayoutArea layoutArea in layoutAreas)
 			{
+				AbstractRandomMapGeneratorArea area = layoutArea.Type switch
+				{
+					RandomMapGeneratorAreaType.Town => new RandomMapGeneratorTownArea(radius),
+					RandomMapGeneratorAreaType.Settlement => new RandomMapGeneratorSettlementArea(radius),
+					_ => new RandomMapGeneratorTreasureArea(radius),
+				};
+				Vector2 relativeCenter = layoutArea.Center;
 				int jitter = Mathf.Max(1, radius / 10);
 				area.Center = new Vector2Int(
 					Mathf.Clamp(Mathf.RoundToInt(relativeCenter.x * (size.x - 1)) + Random.Range(-jitter, jitter + 1), 0, size.x - 1),

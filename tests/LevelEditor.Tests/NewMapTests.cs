@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using SongsOfConquest.Client.UI;
+using SongsOfConquest.Common.Entities;
 using SongsOfConquest.Common.Map;
 using SongsOfConquest.LevelEditor;
 using UnityEngine;
@@ -16,7 +17,7 @@ namespace LevelEditor.Tests
         }
 
         /// <summary>Opens the new map window from the header, fills it in and confirms.</summary>
-        private static NewWindow CreateMap(EditorSession session, string name, LevelEditorMapGeneratorType generator, string seed = null)
+        private static NewWindow CreateMap(EditorSession session, string name, LevelEditorMapGeneratorType generator, string seed = null, int layout = 0)
         {
             session.Click("_btnNew");
             NewWindow window = UnityEngine.Object.FindObjectOfType<NewWindow>(true);
@@ -27,6 +28,10 @@ namespace LevelEditor.Tests
             if (seed != null)
             {
                 Field<UITextMeshInputField>(window, "RandomSeedInput").InputFieldValue = seed;
+            }
+            if (layout != 0)
+            {
+                Field<UITextMeshDropdown>(window, "RandomGeneratorLayoutDropdown").DropdownValue = layout;
             }
             session.Click("ConfirmButton");
             session.Frames(5);
@@ -77,6 +82,22 @@ namespace LevelEditor.Tests
 
             Assert.Equal(first, same);
             Assert.NotEqual(first, facade.Serialization.GetMap().Contents.WaterArray);
+        }
+
+        [Fact]
+        public void TheLayoutDecidesTheRandomMapsTowns()
+        {
+            using var session = new EditorSession();
+            session.EnterEditor();
+            ILevelEditorFacade facade = session.Resolve<ILevelEditorFacade>();
+
+            foreach ((int layout, int towns) in new[] { (0, 2), (1, 4) })
+            {
+                CreateMap(session, "layout" + layout, LevelEditorMapGeneratorType.RandomMap, "2024", layout);
+                Assert.Equal(towns, facade.MapEntities.All.Count(x => x.Blueprint.Category == MapEntityCategory.Town));
+                // No two entities stack on one tile, so the load's clean-up leaves the editor and the map alike.
+                Assert.Equal(facade.Serialization.GetMap().Contents.MapEntities.Count, facade.MapEntities.All.Count);
+            }
         }
 
         [Fact]

@@ -11,12 +11,14 @@ namespace SongsOfConquest.Adventure.Map
         public string Identifier;
         public string Name;
         public string Blueprint;
+        public RandomMapGeneratorLayoutArea[] Areas = Array.Empty<RandomMapGeneratorLayoutArea>();
         public RandomMapGeneratorLayoutContainer[] Layouts = Array.Empty<RandomMapGeneratorLayoutContainer>();
         public AdventureWinCondition[] WinConditions = Array.Empty<AdventureWinCondition>();
 
         public string identifier => Identifier;
         public string name => Name;
         public string blueprint => Blueprint;
+        public RandomMapGeneratorLayoutArea[] areas => Areas;
         public RandomMapGeneratorLayoutContainer[] layouts => Layouts;
         public AdventureWinCondition[] winConditions => WinConditions;
     }

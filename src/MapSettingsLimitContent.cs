@@ -173,6 +173,8 @@ namespace SongsOfConquest.LevelEditor
                     {
                         _forcedFactionDropDownValueMapper.Add((FactionTypes)System.Enum.Parse(typeof(FactionTypes), type));
                     }
+                    // Keeps only the factions the dropdown shows, so the two share their indices.
+                    _forcedFactionDropDownValueMapper.RemoveAll(type => !IsShownFaction(type));
                 }
 
                 if(_aiDifficultyDownValueMapper is null)
@@ -206,9 +208,7 @@ namespace SongsOfConquest.LevelEditor
                     forcedFaction ? (FactionTypes)forcedFactionReference.FactionIndex : FactionTypes.WildHorde,
                     true,
                     HandleFactionTypeDropDownChange,
-                    type => type.IsSpecificFaction()
-                            && type != FactionTypes.Invalid
-                            && _clientSettings.Debug.ContentProfile.IsIncludedInProfile(_factionLookup.GetFaction(type.GetFactionIndex()).ContentProfile));
+                    IsShownFaction);
                 _factionTypeDropdown.Active = forcedFaction;
 
                 var teamColor = _forcedTeamColors.TryGetValue(_teamId, out var forcedColor) ? forcedColor : TeamColor.Blue;
@@ -232,6 +232,13 @@ namespace SongsOfConquest.LevelEditor
 
                 var partnershipValue = _forcedPartnerships.TryGetValue(_teamId, out var partnership) ? partnership : ForcedPartnershipSetting.Undefined;
                 mapSettingsMenu.AddEnumDropdown("Adventure/MapFormat/ForcedPartnership", string.Empty, partnershipValue, true, HandleForcedPartnershipDropdownChange);
+            }
+
+            private bool IsShownFaction(FactionTypes type)
+            {
+                return type.IsSpecificFaction()
+                       && type != FactionTypes.Invalid
+                       && _clientSettings.Debug.ContentProfile.IsIncludedInProfile(_factionLookup.GetFaction(type.GetFactionIndex()).ContentProfile);
             }
 
             private void ToggleForcedFaction(bool force)

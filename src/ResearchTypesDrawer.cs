@@ -94,8 +94,12 @@ namespace SongsOfConquest.LevelEditor
 			IUITransform layoutParent = menuFactory.CreateVerticalLayout(_container.Parent);
 
 			ResearchWrapper containerValue = (ResearchWrapper)_container.GetValue();
-			// First throws if no faction has the stored research. This includes InvalidResearch,
-			// the value of a new ResearchWrapper.
+			// A research no faction has, such as InvalidResearch (the value of a new
+			// ResearchWrapper), is replaced by the first faction's first research.
+			if (!_researchPerFaction.Values.Any(list => list.Any(ri => ri.Type == containerValue.ResearchType)))
+			{
+				_container.SetValue(containerValue = new ResearchWrapper(_researchPerFaction.Values.First()[0].Type));
+			}
 			FactionTypes selectedFaction = _researchPerFaction.First(kvp => kvp.Value.Any(ri => ri.Type == containerValue.ResearchType)).Key;
 			_factionDropdown = menuFactory.CreateTextMeshDropdown(
 				layoutParent,

@@ -130,6 +130,7 @@ namespace SongsOfConquest.LevelEditor.LanguageBrowser
         public void Pad()
         {
             _mode = Mode.Pad;
+            _size = 0;
 
             _container.DestroyAllChildren();
             _factory.Clear();
@@ -146,6 +147,8 @@ namespace SongsOfConquest.LevelEditor.LanguageBrowser
             _mode = Mode.Crop;
 
             SongsOfConquest.Common.Map.MapFormat map = _facade.Serialization.GetMap();
+            _size = map.Metadata.Size.x;
+            _x = _y = 0;
             _container.DestroyAllChildren();
             _titleText.Text = _localization.GetText("LevelEditor/Window/Crop");
             CreateText("LevelEditor/Window/Crop/Description");

@@ -1,4 +1,5 @@
 using System.Linq;
+using SongsOfConquest;
 using SongsOfConquest.Client.UI;
 using SongsOfConquest.Common.Economy;
 using SongsOfConquest.LevelEditor;
@@ -48,6 +49,11 @@ namespace LevelEditor.Tests
             SelectTab(session, "Limitations");
             Type(session, "InputField: Player 1: commander level limit", "10");
             Type(session, "InputField: Player 2: commander level limit", "0");
+            // The faction dropdown shows Wild Horde until one is picked.
+            session.Find<UIToggle>("Toggle: Force faction", Window()).ToggleValue = true;
+            SelectTab(session, "Banned Research");
+            session.Find<UIButton>("Add", Window()).Click();
+            SelectTab(session, "Resources");
             bool randomEvents = !map.Metadata.RandomEventsEnabled;
 
             ClickButton(session, "ConfirmButton");
@@ -59,6 +65,8 @@ namespace LevelEditor.Tests
             // Only positive limits are stored.
             var limit = Assert.Single(map.Metadata.CommanderLevelLimits);
             Assert.Equal((0, 10), (limit.Team, limit.Limit));
+            Assert.Equal((int)FactionTypes.WildHorde, Assert.Single(map.Metadata.ForcedFactions).Faction.FactionIndex);
+            Assert.NotEqual(ResearchTypes.InvalidResearch, Assert.Single(map.Metadata.BannedResearch).Research);
         }
 
         [Fact]

@@ -36,6 +36,15 @@ namespace LevelEditor.Tests
             session.Click("_applyButton");
             Assert.Equal(Vector2Int.one * 20, facade.Serialization.GetMap().Metadata.Size);
             Assert.Equal(2, facade.Render.GetTypeAt(new Vector2Int(4, 2)));
+
+            // Each opening starts from what its controls show: pad 0, then crop the full size at X 2, Y 0.
+            session.Click("Item: Pad");
+            session.Click("_applyButton");
+            Assert.Equal(Vector2Int.one * 20, facade.Serialization.GetMap().Metadata.Size);
+            session.Click("Item: Crop");
+            window.GetComponentsInChildren<UITextMeshInputField>()[0].InputFieldValue = "2";
+            session.Click("_applyButton");
+            Assert.Equal(new Vector2Int(18, 20), facade.Serialization.GetMap().Metadata.Size);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace LevelEditor.Tests
     {
         private static readonly Vector2Int Painted = new Vector2Int(5, 5);
 
-        private static string MapFile(EditorSession session, string name) => Path.Combine(session.DataFolder, "Maps", "Adventure", name + ".json");
+        private static string MapFile(EditorSession session, string name) => Path.Combine(session.DataFolder, "Levels", "Adventure", name + ".json");
 
         /// <summary>Paints a tile and places an entity, then saves through the header's Save As button.</summary>
         private static ILevelEditorFacade PaintAndSaveAs(EditorSession session, string name)

@@ -13,11 +13,11 @@ namespace SongsOfConquest.Server.Adventure.Map.Provider
 {
     /// <summary>
     /// Keeps the user's maps as files under the persistent data folder:
-    /// Maps/&lt;LevelType&gt;/&lt;name&gt;.json, with the minimap as &lt;name&gt;.png beside it.
+    /// Levels/&lt;LevelType&gt;/&lt;name&gt;.json, with the minimap as &lt;name&gt;.png beside it.
     /// </summary>
     public class LocalLevelSerializer : ILocalLevelSerializer
     {
-        private const string MapsFolder = "Maps";
+        private const string MapsFolder = "Levels";
 
         private readonly IMapCompatibilityManager _mapCompatibilityManager;
 

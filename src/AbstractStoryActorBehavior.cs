@@ -39,10 +39,10 @@ namespace SongsOfConquest.LevelEditor
 			switch (Type)
 			{
 				case StoryActorType.Commander:
-					actor = Wielder;
+					actor = string.IsNullOrEmpty(Wielder.Name) ? null : Wielder;
 					break;
 				case StoryActorType.Prisoner:
-					actor = Troop;
+					actor = Troop.Size > 0 ? Troop : null;
 					break;
 				default:
 					actor = Type;

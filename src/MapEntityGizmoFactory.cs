@@ -30,6 +30,7 @@ namespace SongsOfConquest.LevelEditor
 				if (_gizmoParent == null)
 				{
 					_gizmoParent = new GameObject("All Gizmos");
+					_container.Inject(_gizmoParent.AddComponent<GizmoParentVisibility>());
 				}
 				return _gizmoParent;
 			}

@@ -93,9 +93,9 @@ namespace SongsOfConquest.LevelEditor
                 if (!entity.Blueprint.TryGetComponentBlueprint(out TeleportNodeComponent node))
                     continue;
 
-                // The entity's override wins over the blueprint's default name.
+                // The entity's override, while it is on, wins over the blueprint's default name.
                 var data = (TeleportNodeComponentOverridableData)node.CreateOverridableData();
-                string name = entity.GetFieldValue(data.GetType().AssemblyQualifiedName, nameof(data.Name), objectSerializer)?.ToString() ?? data.Name;
+                string name = (entity.GetFieldOverridden(data.GetType().AssemblyQualifiedName, nameof(data.Name)) ? entity.GetFieldValue(data.GetType().AssemblyQualifiedName, nameof(data.Name), objectSerializer)?.ToString() : null) ?? data.Name;
                 if (string.IsNullOrEmpty(name) || values.Contains(name))
                     continue;
 

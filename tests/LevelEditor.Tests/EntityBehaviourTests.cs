@@ -15,6 +15,7 @@ namespace LevelEditor.Tests
     public class EntityBehaviourTests
     {
         private const ushort GoldPile = 69;
+        private const ushort Castle = 54;
         private const ushort ArtifactPickup = 218;
         private const ushort RandomArtifactMinor = 221;
         private const ushort HostileCamp = 150;
@@ -133,6 +134,21 @@ namespace LevelEditor.Tests
             dropdown.DropdownValue = Option(session, dropdown, typeof(TeamColor), nameof(TeamColor.Green));
             session.Frames(1);
             Assert.Equal((int)TeamColor.Green, node.Color);
+        }
+
+        [Fact]
+        public void CastleShowsTheTownOfTheFactionForcedInThePropertyPanel()
+        {
+            using var session = new EditorSession();
+            session.EnterEditor();
+            var tile = new Vector2Int(60, 60);
+            var view = Place(session, Castle, tile);
+            Assert.Equal(new[] { "ArleonTown(Clone)" }, Shown(view));
+
+            var dropdown = OverrideField<UITextMeshDropdown>(session, tile, "Forced Faction");
+            dropdown.DropdownValue = Option(session, dropdown, typeof(SongsOfConquest.FactionTypes), nameof(SongsOfConquest.FactionTypes.Rana));
+            session.Frames(1);
+            Assert.Equal(new[] { "RanaTown(Clone)" }, Shown(view));
         }
 
         [Fact]

@@ -1,7 +1,10 @@
 using System.Linq;
+using SongsOfConquest;
 using SongsOfConquest.Client.Settings;
 using SongsOfConquest.Client.UI;
+using SongsOfConquest.Common.Entities.Adventure;
 using SongsOfConquest.Common.Localization;
+using SongsOfConquest.Common.Map;
 using SongsOfConquest.LevelEditor;
 using SongsOfConquest.LevelEditor.Gizmos;
 using TMPro;
@@ -13,6 +16,7 @@ namespace LevelEditor.Tests
     public class GizmoTests
     {
         private const ushort HostileCamp = 150;
+        private const ushort Castle = 54;
 
         [Fact]
         public void GizmoMenuToggleHidesThePlacedHostilesArmyValue()
@@ -28,6 +32,15 @@ namespace LevelEditor.Tests
             var gizmo = Object.FindObjectsOfType<HostileGizmo>().Single();
             var label = gizmo.GetComponentsInChildren<TextMeshPro>(true).Single();
             Assert.True(label.gameObject.activeSelf);
+
+            // A castle with an initial marketplace previews it on its build site.
+            var castle = facade.MapEntities.Create(new Vector2Int(40, 40), Castle);
+            Assert.True(castle.TryCreateOverridableDataForComponent<HasBuildSitesComponent, HasBuildSitesComponentOverridableData>(session.Resolve<IObjectSerializer>(), out var sites));
+            sites.InitialBuildingReferences.Add(new BuildSiteReference { IsAgnostic = true, ConversionBuilding = ConvertTownBuildingType.Marketplace, IsEmpty = false });
+            castle.Format.OverrideDataWithComponent(session.Resolve<IObjectSerializer>(), sites);
+            facade.MapEntities.Add(castle);
+            session.Frames(2);
+            Assert.Single(Object.FindObjectsOfType<HasBuildSitesGizmo>().Single().transform.Cast<Transform>());
 
             // The gizmo button opens the foldout with one toggle per gizmo type and the master toggle.
             session.Click("GizmoButton");
@@ -47,6 +60,8 @@ namespace LevelEditor.Tests
             toggles.Single(x => x.Text == all).ToggleValue = false;
             Assert.False(session.Resolve<IClientSettings>().LevelEditorShowGizmos);
             Assert.False(armyValueToggle.Interactable);
+            session.Frames(1);
+            Assert.False(gizmo.gameObject.activeInHierarchy);
 
             // A second click closes the foldout and drops its per-type toggles.
             session.Click("GizmoButton");

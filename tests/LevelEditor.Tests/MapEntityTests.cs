@@ -64,6 +64,17 @@ namespace LevelEditor.Tests
             session.Drag(true, new Vector2Int(64, 63));
             Assert.Empty(facade.MapEntities.All);
             Assert.Empty(HierarchyButtons());
+
+            // An entity without a footprint holds its own tile: placed once, selected and erased there.
+            ClickToolPanelButton(session, "LevelEditor/Category/Vision");
+            ClickToolPanelButton(session, "MapEntities/Atmosphere/Name");
+            session.Drag(false, new Vector2Int(50, 50));
+            var atmosphere = Assert.Single(facade.MapEntities.All);
+            session.Drag(false, new Vector2Int(50, 50));
+            Assert.Same(atmosphere, cameraTool.SelectedEntity);
+            session.Click("DrawMapEntitiesButton");
+            session.Drag(true, new Vector2Int(50, 50));
+            Assert.Empty(facade.MapEntities.All);
         }
     }
 }

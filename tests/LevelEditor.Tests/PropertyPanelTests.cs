@@ -116,6 +116,9 @@ namespace LevelEditor.Tests
             session.Frames(1);
             army.AddButton.Click();
             Assert.Single(Army(session, source));
+            // An edit inside the entry reaches the entity.
+            army.GetComponentsInChildren<UISlider>(true).Single().SliderValue = 3;
+            Assert.Equal(3, Army(session, source).Single().Size);
 
             // Pasting asks first: No leaves the other spawnpoint as it was; Yes gives it the copied army on its own tile.
             session.Click("CopyToClipboardButton");

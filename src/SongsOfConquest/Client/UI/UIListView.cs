@@ -92,6 +92,7 @@ namespace SongsOfConquest.Client.UI
         {
             var entry = UIElementBuilder.Create<UIListViewEntry>($"Entry {index}", _content);
             entry.Build(index, _list[index], _getEntryName);
+            entry.OnValueChanged = () => OnValueUpdated?.Invoke();
             entry.RemoveButton.OnClicked += () => RemoveEntry(entry);
             entry.MoveUpButton.OnClicked += () => MoveEntry(entry, -1);
             entry.MoveDownButton.OnClicked += () => MoveEntry(entry, 1);

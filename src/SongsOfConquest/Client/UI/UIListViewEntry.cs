@@ -23,10 +23,14 @@ namespace SongsOfConquest.Client.UI
 
         public UIButton MoveDownButton { get; private set; }
 
-        /// <summary>Shows the entry's new value in its title.</summary>
+        /// <summary>Raised when the entry reports a new value; the list view reports the list as updated.</summary>
+        internal Action OnValueChanged;
+
+        /// <summary>Shows the entry's new value in its title and reports it.</summary>
         public void ReportValueChanged(object value)
         {
             Title.Text = _getName != null ? _getName(value) : value?.ToString() ?? string.Empty;
+            OnValueChanged?.Invoke();
         }
 
         internal void Build(int index, object value, Func<object, string> getName)

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using SongsOfConquest.Common.Map;
 using UnityEngine;
 
@@ -23,25 +24,22 @@ namespace SongsOfConquest.Common.Entities
 		public int VariantCount;
 
 		/// <summary>
-		/// The prefabs as the blueprint data describes them, built when first asked for.
+		/// The prefabs as the blueprint data describes them, built when the manifest loads them.
 		/// </summary>
 		public PrefabDescription DefaultPrefab;
 		public PrefabDescription EditorPrefab;
 
 		public bool HasVariants() => VariantCount > 1;
 
+		[OnDeserialized]
+		private void BuildPrefabs(StreamingContext context)
+		{
+			_defaultPrefab = DefaultPrefab?.Build(Name);
+			_editorPrefab = EditorPrefab?.Build(Name + " (editor)");
+		}
+
 		public GameObject GetPrefab(ViewType type)
 		{
-			if (_defaultPrefab == null && DefaultPrefab != null)
-			{
-				_defaultPrefab = DefaultPrefab.Build(Name);
-			}
-
-			if (type == ViewType.Editor && _editorPrefab == null && EditorPrefab != null)
-			{
-				_editorPrefab = EditorPrefab.Build(Name + " (editor)");
-			}
-
 			GameObject prefab = type == ViewType.Editor && _editorPrefab != null ? _editorPrefab : _defaultPrefab;
 
 			if (prefab == null)

@@ -70,7 +70,9 @@ namespace SongsOfConquest.Common.Map.Cache
 
         public void AddMapEntityInteractionPoints(IEnumerable<Vector2Int> localPoints, Vector2Int position, int id, MapEntityCategory category)
         {
-            AddPoints(_interactionIds, localPoints, position, id);
+            // Added after the blocking points: an entity with neither holds its own tile as its interaction point.
+            bool holdsNoTile = localPoints?.Any() != true && (!_pointsById.TryGetValue(id, out List<Vector2Int> points) || points.Count == 0);
+            AddPoints(_interactionIds, holdsNoTile ? new[] { Vector2Int.zero } : localPoints, position, id);
         }
 
         public void RemoveMapEntity(int id)

@@ -62,7 +62,7 @@ namespace SongsOfConquest.LevelEditor
             _settings.RandomSeedInput.OnInputFieldChanged += HandleRandomSeedChanged;
             // The seed field only accepts integers, which keeps InputFieldValueInt readable in
             // HandleRandomSeedChanged.
-            _settings.RandomSeedInput.SetContentType(InputFieldContentType.Integer);
+            _settings.RandomSeedInput.SetContentType(InputFieldContentType.IntegerNumber);
             SetupContext();
         }
 
@@ -166,13 +166,13 @@ namespace SongsOfConquest.LevelEditor
             if (_mapGeneratorSettings is WorldMapGeneratorSettings worldGenerator)
             {
                 var randomSeed = UnityEngine.Random.Range(0, 10000000);
-                worldGenerator.RandomSeed = randomSeed;
+                worldGenerator.RandomSeed = (uint)randomSeed;
                 _settings.RandomSeedInput.InputFieldValueInt = randomSeed;
             }
             else if (_mapGeneratorSettings is RandomMapGeneratorSettings randomMapGenerator)
             {
                 var randomSeed = UnityEngine.Random.Range(0, 10000000);
-                randomMapGenerator.RandomSeed = randomSeed;
+                randomMapGenerator.RandomSeed = (uint)randomSeed;
                 _settings.RandomSeedInput.InputFieldValueInt = randomSeed;
             }
         }
@@ -289,11 +289,11 @@ namespace SongsOfConquest.LevelEditor
         {
             if (_mapGeneratorSettings is WorldMapGeneratorSettings worldGeneratorSettings)
             {
-                worldGeneratorSettings.RandomSeed = input.InputFieldValueInt;
+                worldGeneratorSettings.RandomSeed = (uint)input.InputFieldValueInt;
             }
             else if (_mapGeneratorSettings is RandomMapGeneratorSettings randomGeneratorSettings)
             {
-                randomGeneratorSettings.RandomSeed = input.InputFieldValueInt;
+                randomGeneratorSettings.RandomSeed = (uint)input.InputFieldValueInt;
             }
         }
 

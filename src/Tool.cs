@@ -26,10 +26,12 @@ namespace SongsOfConquest.LevelEditor
 	public enum Tool
 	{
 		None,
+		New = 1,
 		DrawTile = 8,
 		DrawHeight = 9,
 		DrawDecoration = 10,
 		DrawEffect = 11,
+		SelectMapEntity = 12,
 		DrawMapEntity = 13,
 		DrawTheme = 14,
 		DrawRoad = 16,

@@ -3,7 +3,7 @@ using Zenject;
 namespace SongsOfConquest.LevelEditor.MapFilters
 {
 	/// <summary>
-	/// Binds the map filters and the manager that turns them on and off.
+	/// Binds the map filters; nothing in this version turns one on.
 	/// </summary>
 	public static class MapFilterInstaller
 	{
@@ -12,7 +12,6 @@ namespace SongsOfConquest.LevelEditor.MapFilters
 			container.Bind<IMapFilter>().To<GridMapFilter>().AsSingle();
 			container.Bind<IMapFilter>().To<HeightMapFilter>().AsSingle();
 			container.Bind<IMapFilter>().To<OutOfBoundsFilter>().AsSingle();
-			container.BindInterfacesAndSelfTo<MapFilterManager>().AsSingle();
 		}
 	}
 }

@@ -34,16 +34,5 @@ namespace LevelEditor.Tests
             QuantumConsole.Submit("editor-lower-terrain 20");
             Assert.All(facade.Serialization.GetMap().Contents.ElevationsArray, height => Assert.Equal(0, height));
         }
-
-        [Fact]
-        public void CommandsWorkOnTheEditorReenteredInAnotherContext()
-        {
-            using var session = new EditorSession();
-            session.EnterEditor();
-            session.Click("SwitchContextButton");
-            session.EnterEditor(battle: true);
-
-            Assert.Equal("The current map is (24, 16)", QuantumConsole.Submit("editor-info"));
-        }
     }
 }

@@ -24,7 +24,6 @@ namespace LevelEditor.Tests
         private const ushort TeamBanner = 230;
         private const ushort FactionDwelling = 440;
         private const ushort BattleSpawnpointDefault = 1;
-        private const ushort BattleSpawnpointDefending = 2;
         private const ushort BattleCrate = 13;
 
         private static string ActiveVariant(LevelEditorMapEntityViewHandler handler)
@@ -116,7 +115,9 @@ namespace LevelEditor.Tests
             session.Click("DrawThemeButton");
             string theme1 = "Button: " + session.Resolve<ILocalizationHandler>().TryGetText("LevelEditor/Themes/1", "LevelEditor/Themes/1 (Unlocalized)");
             Object.FindObjectsOfType<MapEditorSubToolButton>().First(x => x.Active && x.name == theme1).Click();
-            session.Drag(false, tile);
+            // A stroke across the building, not a click on it: a click would select it and the
+            // panel's write-back would redraw it whether or not it follows the ground.
+            session.Drag(false, tile + Vector2Int.left, tile, tile + Vector2Int.right);
             Assert.Equal(new[] { "LothCrypt(Clone)" }, Shown(view));
         }
 
@@ -187,12 +188,13 @@ namespace LevelEditor.Tests
         {
             using var session = new EditorSession();
             session.EnterEditor(battle: true);
-            Sprite Icon(Transform view) => view.GetComponentInChildren<SpriteRenderer>().sprite;
-            var attacker = Icon(Place(session, BattleSpawnpointDefault, new Vector2Int(4, 6)));
-            var defender = Icon(Place(session, BattleSpawnpointDefending, new Vector2Int(8, 6)));
-            Assert.NotNull(attacker);
-            Assert.NotNull(defender);
-            Assert.NotSame(attacker, defender);
+            var spawnpoint = new Vector2Int(4, 6);
+            var icon = Place(session, BattleSpawnpointDefault, spawnpoint).GetComponentInChildren<SpriteRenderer>();
+            var attacker = icon.sprite;
+            var type = OverrideField<UITextMeshDropdown>(session, spawnpoint, "Type");
+            type.DropdownValue = Option(session, type, typeof(TroopSpawnPointType), nameof(TroopSpawnPointType.Defending));
+            session.Frames(1);
+            Assert.NotSame(attacker, icon.sprite);
 
             var tile = new Vector2Int(12, 6);
             var crate = Place(session, BattleCrate, tile).GetComponentInChildren<SpriteRenderer>();

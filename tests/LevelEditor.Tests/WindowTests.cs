@@ -87,7 +87,7 @@ namespace LevelEditor.Tests
         public void LanguageBrowserShowsTheTextsOfTheChosenLanguage()
         {
             // The language is chosen at start from the stored preference.
-            var first = new EditorSession();
+            using var first = new EditorSession();
             PlayerPrefs.SetString("Language", "de");
             PlayerPrefs.Save();
             using var session = new EditorSession(first.DataFolder);

@@ -5,6 +5,7 @@ namespace SongsOfConquest.Client.Adventure.Menu.Lobby
     using System.Linq;
     using SongsOfConquest.Client.UI;
     using SongsOfConquest.Common;
+    using SongsOfConquest.Common.Gamestate;
     using UnityEngine;
 
     /// <summary>
@@ -38,11 +39,11 @@ namespace SongsOfConquest.Client.Adventure.Menu.Lobby
                 () => OnChangeColor?.Invoke(color, teamId))));
         }
 
-        /// <summary>Lists the factions; 99 is the random faction.</summary>
+        /// <summary>Lists the factions, the random one by name.</summary>
         public void SetupAsFaction(Vector3 position, int teamId, List<int> factions, int currentFaction)
         {
             Open(position, factions.Select(faction => new Choice(
-                faction == 99 ? "Random" : faction.ToString(),
+                faction == FactionReference.RandomIndex ? "Random" : faction.ToString(),
                 true,
                 () => OnChangeFaction?.Invoke(faction, teamId))));
         }

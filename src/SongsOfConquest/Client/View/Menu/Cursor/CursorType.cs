@@ -8,5 +8,6 @@ namespace SongsOfConquest.Client.View.Menu.Cursor
         Default,
         Normal,
         DarkMode,
+        SelectMapEntity,
     }
 }

@@ -1,4 +1,6 @@
 // The start's console commands: the user's keyboard, mouse and widgets on a user interface that draws nothing.
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using Fennelia.UI.Menu;
 using QFSW.QC;
@@ -8,6 +10,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.InputSystem.Controls;
 using Zenject;
+using Object = UnityEngine.Object;
 
 namespace LevelEditorStart
 {
@@ -17,11 +20,11 @@ namespace LevelEditorStart
         [CommandDescription("Clicks the shown button with that name, or else showing that text, as the mouse would.")]
         public static string Click(string name)
         {
-            UIButton[] buttons = Shown<UIButton>();
-            UIButton button = buttons.FirstOrDefault(x => x.name == name) ?? buttons.FirstOrDefault(x => x.Text == name);
+            UITransform[] listed = Listed();
+            UIButton button = Reach(listed, name, x => x.name) as UIButton ?? Reach(listed, name, x => (x as UIButton)?.Text) as UIButton;
             if (button == null)
             {
-                return $"No shown button named or showing '{name}'. Shown buttons: {string.Join(", ", buttons.Select(x => x.name).Distinct())}";
+                return $"No shown button named or showing '{name}'. Shown buttons: {string.Join(", ", listed.OfType<UIButton>().Select(x => x.name).Distinct())}";
             }
             button.Click();
             return $"Clicked {name}";
@@ -36,7 +39,10 @@ namespace LevelEditorStart
                 Keyboard.current.SetKeyDown(held);
             }
             LevelEditorHost.RunFrame();
-            Keyboard.current.ReleaseAll();
+            foreach (Key held in new[] { key, second, third }.Where(x => x != Key.None))
+            {
+                Keyboard.current.SetKeyUp(held);
+            }
         }
 
         [Command("mouse")]
@@ -53,17 +59,27 @@ namespace LevelEditorStart
         /// tools paint or drag on the frames after it, the line's own frame first.
         /// </summary>
         [Command("press")]
-        [CommandDescription("Presses the left or right mouse button over the pointer's tile.")]
+        [CommandDescription("Presses the left or right mouse button over the pointer's tile, or holds the key until it is released.")]
         public static void Press(string button)
         {
+            if (!IsMouseButton(button))
+            {
+                Keyboard.current.SetKeyDown(Enum.Parse<Key>(button, true));
+                return;
+            }
             MouseButton(button).SetPressed(true);
             LevelEditorHost.RunFrame();
         }
 
         [Command("release")]
-        [CommandDescription("Lets go of the left or right mouse button.")]
+        [CommandDescription("Lets go of the left or right mouse button, or of the key.")]
         public static void Release(string button)
         {
+            if (!IsMouseButton(button))
+            {
+                Keyboard.current.SetKeyUp(Enum.Parse<Key>(button, true));
+                return;
+            }
             MouseButton(button).SetPressed(false);
         }
 
@@ -71,8 +87,13 @@ namespace LevelEditorStart
         [CommandDescription("Types into the shown input field, picks the dropdown option showing the value, or sets the toggle or slider with that name or label.")]
         public static string Set(string name, string value)
         {
-            UITransform widget = Shown<UITransform>().FirstOrDefault(x => (x is UITextMeshInputField || x is UITextMeshDropdown || x is UIToggle || x is UISlider)
-                                                                          && (x.name == name || Label(x) == name));
+            UITransform[] listed = Listed();
+            UITransform widget = new[] { Reach(listed, name, x => x.name), Reach(listed, name, Label) }
+                .FirstOrDefault(x => x is UITextMeshInputField || x is UITextMeshDropdown || x is UIToggle || x is UISlider);
+            if (widget != null && !widget.Interactable)
+            {
+                return $"{name} is shown but not interactable: a user can't change it.";
+            }
             switch (widget)
             {
                 case UITextMeshInputField field:
@@ -98,25 +119,25 @@ namespace LevelEditorStart
         [CommandDescription("Prints the shown texts, buttons and fields with their values, one a line.")]
         public static string Screen()
         {
-            return string.Join("\n", Shown<UITransform>().Select(Describe).Where(x => x != null));
+            return string.Join("\n", Numbered(Listed(), x => x.name).Select(x => Describe(x.Element, x.Key)));
         }
 
-        private static string Describe(UITransform element)
+        private static string Describe(UITransform element, string name)
         {
             switch (element)
             {
                 case UITextMesh text when text.Text.Length > 0:
-                    return $"text {text.name}: {text.Text.TrimEnd().Replace("\n", " / ")}";
+                    return $"text {name}: {text.Text.TrimEnd().Replace("\n", " / ")}";
                 case UIButton button:
-                    return $"button {button.name}: {button.Text}";
+                    return $"button {name}: {button.Text}";
                 case UITextMeshInputField field:
-                    return $"field {field.name} [{field.Text}]: {field.InputFieldValue}";
+                    return $"field {name} [{field.Text}]: {field.InputFieldValue}";
                 case UITextMeshDropdown dropdown:
-                    return $"dropdown {dropdown.name} [{dropdown.Text}]: {dropdown.Options.ElementAtOrDefault(dropdown.DropdownValue)?.Text}";
+                    return $"dropdown {name} [{dropdown.Text}]: {dropdown.Options.ElementAtOrDefault(dropdown.DropdownValue)?.Text}";
                 case UIToggle toggle:
-                    return $"toggle {toggle.name} [{toggle.Text}]: {toggle.ToggleValue}";
+                    return $"toggle {name} [{toggle.Text}]: {toggle.ToggleValue}";
                 case UISlider slider:
-                    return $"slider {slider.name} [{slider.Text}]: {slider.SliderValue}";
+                    return $"slider {name} [{slider.Text}]: {slider.SliderValue}";
                 default:
                     return null;
             }
@@ -128,23 +149,60 @@ namespace LevelEditorStart
             return (widget as UITextMeshInputField)?.Text ?? (widget as UITextMeshDropdown)?.Text ?? (widget as UIToggle)?.Text ?? (widget as UISlider)?.Text;
         }
 
+        /// <summary>The elements that screen lists, in the order it lists them.</summary>
+        private static UITransform[] Listed()
+        {
+            return Shown<UITransform>().Where(x => Describe(x, x.name) != null).ToArray();
+        }
+
+        /// <summary>Each element with the key it is reached by: the key for the first that has it, "key#N" for the N-th.</summary>
+        private static List<(T Element, string Key)> Numbered<T>(IEnumerable<T> elements, Func<T, string> key)
+        {
+            Dictionary<string, int> counts = new Dictionary<string, int>();
+            return elements.Select(x =>
+            {
+                string name = key(x) ?? string.Empty;
+                int count = counts[name] = counts.GetValueOrDefault(name) + 1;
+                return (x, count == 1 ? name : $"{name}#{count}");
+            }).ToList();
+        }
+
+        /// <summary>The listed element that the key (or "key#N") reaches.</summary>
+        private static UITransform Reach(IEnumerable<UITransform> listed, string name, Func<UITransform, string> key)
+        {
+            return Numbered(listed, key).FirstOrDefault(x => x.Key == name).Element;
+        }
+
         /// <summary>
         /// The active elements that no closed window holds: a window component above them, or a
-        /// window bound in the context object above them (as the editor's window register finds them).
+        /// window bound in the context object above them (as the editor's window register finds them),
+        /// in hierarchy order, children by their sibling index.
         /// </summary>
         private static T[] Shown<T>() where T : UITransform
         {
-            DiContainer scene = SceneContainer();
+            IWindow[] sceneWindows = Object.FindObjectsOfType<SceneContext>().SelectMany(x => x.Container.ResolveAll<IWindow>()).ToArray();
             Transform[] closed = Object.FindObjectsOfType<MonoBehaviour>()
                 .Where(x => x is IWindow window ? !window.IsOpen
-                    : x is GameObjectContext context && context.Container.ResolveAll<IWindow>().Except(scene.ResolveAll<IWindow>()).Any(w => !w.IsOpen))
+                    : x is GameObjectContext context && context.Container.ResolveAll<IWindow>().Except(sceneWindows).Any(w => !w.IsOpen))
                 .Select(x => x.transform).ToArray();
-            return Object.FindObjectsOfType<T>().Where(x => !closed.Any(x.transform.IsChildOf)).ToArray();
+            Dictionary<Transform, int> order = Object.FindObjectsOfType<Transform>(true).Where(x => x.parent == null).SelectMany(Hierarchy)
+                .Select((x, index) => (x, index)).ToDictionary(x => x.x, x => x.index);
+            return Object.FindObjectsOfType<T>().Where(x => !closed.Any(x.transform.IsChildOf)).OrderBy(x => order[x.transform]).ToArray();
+        }
+
+        private static IEnumerable<Transform> Hierarchy(Transform transform)
+        {
+            return new[] { transform }.Concat(transform.Cast<Transform>().SelectMany(Hierarchy));
         }
 
         private static DiContainer SceneContainer()
         {
             return Object.FindObjectsOfType<SceneContext>().Last().Container;
+        }
+
+        private static bool IsMouseButton(string button)
+        {
+            return button == "left" || button == "right";
         }
 
         private static ButtonControl MouseButton(string button)

@@ -118,6 +118,12 @@ namespace LevelEditorStart
                 AddWindow(root, window);
             }
 
+            // The New window's name warning holds its text, so hiding the warning hides the text.
+            NewWindow newWindow = root.GetComponentInChildren<NewWindow>(true);
+            UITransform nameWarning = AddChild<UITransform>(newWindow.transform, "NameWarning");
+            SetField(newWindow, "NameWarning", nameWarning);
+            SetField(newWindow, "NameWarningText", AddChild<UITextMesh>(nameWarning.transform, "NameWarningText"));
+
             // Windows whose rows are cloned from a hidden template row under the window. The
             // quick-play rows set their colour and faction controllers; that window is bound by its
             // interfaces (its Initialize builds the row pool).
@@ -146,11 +152,15 @@ namespace LevelEditorStart
             mirrorInstaller.Settings.MirrorButton = mirrorButton.GetComponent<MapEditorMirrorButtonHandler>();
             context.Installers.Add(mirrorInstaller);
 
-            // The gizmo menu: its button, the foldout of gizmo toggles and the toggle prefab are
-            // blank serialized references of its installer's settings.
+            // The gizmo menu: its button and the toggle prefab are blank serialized references of its
+            // installer's settings; the foldout of gizmo toggles is saved hidden until the menu opens.
             GameObject gizmoMenu = new GameObject("GizmoMenu", typeof(RectTransform));
             gizmoMenu.transform.SetParent(root.transform);
-            context.Installers.Add(gizmoMenu.AddComponent<GizmoMenuInstaller>());
+            GizmoMenuInstaller gizmoMenuInstaller = gizmoMenu.AddComponent<GizmoMenuInstaller>();
+            UITransform gizmoFoldout = AddChild<UITransform>(gizmoMenu.transform, "GizmoFoldoutTransform");
+            gizmoFoldout.Active = false;
+            SetField(gizmoMenuInstaller, "_settings", new GizmoMenu.Settings { GizmoFoldoutTransform = gizmoFoldout });
+            context.Installers.Add(gizmoMenuInstaller);
         }
 
         /// <summary>A UI window object: the window's component on a UI transform under the scene root.</summary>
@@ -186,6 +196,14 @@ namespace LevelEditorStart
                 row.AddComponent(component);
             }
             SetField(window, "_entryPrefab", row.GetComponent(components[0]));
+        }
+
+        /// <summary>An object that the scene holds under the parent, carrying the component.</summary>
+        private static T AddChild<T>(Transform parent, string name) where T : Component
+        {
+            GameObject child = new GameObject(name, typeof(RectTransform));
+            child.transform.SetParent(parent);
+            return child.AddComponent<T>();
         }
 
         /// <summary>Sets a serialized field the way a scene file's data would.</summary>

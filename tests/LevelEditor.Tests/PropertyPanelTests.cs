@@ -2,6 +2,7 @@ using System.Linq;
 using LevelEditor.UI;
 using SongsOfConquest.Client.UI;
 using SongsOfConquest.Common;
+using SongsOfConquest.Common.Entities;
 using SongsOfConquest.Common.Entities.Adventure;
 using SongsOfConquest.Common.Localization;
 using SongsOfConquest.Common.Map;
@@ -15,6 +16,7 @@ namespace LevelEditor.Tests
     {
         private const ushort CommanderSpawnpoint = 160;
         private const ushort Teleporter = 180;
+        private const ushort Castle = 54;
 
         /// <summary>The widget of the selected entity's property panel with the given name.</summary>
         private static T Widget<T>(string name) where T : Component
@@ -156,6 +158,38 @@ namespace LevelEditor.Tests
             target.DropdownValue = 1;
             Assert.True(south.TryCreateOverridableDataForComponent<TeleportNodeComponent, TeleportNodeComponentOverridableData>(session.Resolve<IObjectSerializer>(), out var data));
             Assert.Equal("North", data.Target.Identifier);
+        }
+
+        [Fact]
+        public void CastleKeepsItsLastGoodLevelAndItsBuildSitesOfferTheBuildingsOfTheirSize()
+        {
+            using var session = new EditorSession();
+            session.EnterEditor();
+            var facade = session.Resolve<ILevelEditorFacade>();
+            var castle = facade.MapEntities.Create(new Vector2Int(40, 40), Castle);
+            facade.MapEntities.Add(castle);
+            session.Click("CameraButton");
+            var serializer = session.Resolve<IObjectSerializer>();
+
+            // A cleared or half-typed number leaves the last good level in place.
+            SelectTab(session, castle.Position, nameof(LevelComponentOverridableData));
+            var level = Object.FindObjectOfType<MapEditorPropertiesPanelController>(true).GetComponentsInChildren<UITextMeshInputField>().Single(x => x.Text == "Level");
+            OverrideToggle(level).ToggleValue = true;
+            level.InputFieldValue = "4";
+            level.InputFieldValue = "";
+            level.InputFieldValue = "-";
+            Assert.True(castle.TryCreateOverridableDataForComponent<LevelComponent, LevelComponentOverridableData>(serializer, out var levelData));
+            Assert.Equal(4, levelData.Level);
+
+            // The medium site offers the conversion buildings that fit it and shows the starting Marketplace; a pick reaches the entity.
+            SelectTab(session, castle.Position, nameof(HasBuildSitesComponentOverridableData));
+            var site = Object.FindObjectOfType<MapEditorPropertiesPanelController>(true).GetComponentsInChildren<UITextMeshDropdown>(true).Single(x => x.Text == "Medium build site");
+            Assert.Equal(new[] { "Empty", "Dwelling 1", "Marketplace", "Large research building" }, site.Options.Select(x => x.Text));
+            Assert.Equal("Marketplace", site.Options[site.DropdownValue].Text);
+            OverrideToggle(site).ToggleValue = true;
+            site.DropdownValue = 1;
+            Assert.True(castle.TryCreateOverridableDataForComponent<HasBuildSitesComponent, HasBuildSitesComponentOverridableData>(serializer, out var sites));
+            Assert.Equal(ConvertTownBuildingType.Dwelling1, sites.InitialBuildingReferences[1].ConversionBuilding);
         }
     }
 }

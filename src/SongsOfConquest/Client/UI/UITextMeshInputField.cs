@@ -39,15 +39,14 @@ namespace SongsOfConquest.Client.UI
 
         public int InputFieldValueInt
         {
-            get => int.TryParse(_value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : 0;
+            get => int.Parse(_value, NumberStyles.Integer, CultureInfo.InvariantCulture);
             set => InputFieldValue = value.ToString(CultureInfo.InvariantCulture);
         }
 
         public uint InputFieldValueUint =>
             uint.TryParse(_value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : 0u;
 
-        public float InputFieldValueFloat =>
-            float.TryParse(_value, NumberStyles.Float, CultureInfo.InvariantCulture, out var result) ? result : 0f;
+        public float InputFieldValueFloat => float.Parse(_value, NumberStyles.Float, CultureInfo.InvariantCulture);
 
         public void SetTextWithoutNotify(string value)
         {

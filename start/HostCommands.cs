@@ -34,12 +34,13 @@ namespace LevelEditorStart
         [CommandDescription("Holds the keys (modifiers first) for a frame of their own, then lets go of them.")]
         public static void PressKeys(Key key, Key second = Key.None, Key third = Key.None)
         {
-            foreach (Key held in new[] { key, second, third }.Where(x => x != Key.None))
+            Key[] keys = new[] { key, second, third }.Where(x => x != Key.None).ToArray();
+            foreach (Key held in keys)
             {
                 Keyboard.current.SetKeyDown(held);
             }
             LevelEditorHost.RunFrame();
-            foreach (Key held in new[] { key, second, third }.Where(x => x != Key.None))
+            foreach (Key held in keys)
             {
                 Keyboard.current.SetKeyUp(held);
             }
@@ -152,7 +153,7 @@ namespace LevelEditorStart
         /// <summary>The elements that screen lists, in the order it lists them.</summary>
         private static UITransform[] Listed()
         {
-            return Shown<UITransform>().Where(x => Describe(x, x.name) != null).ToArray();
+            return Shown().Where(x => Describe(x, x.name) != null).ToArray();
         }
 
         /// <summary>Each element with the key it is reached by: the key for the first that has it, "key#N" for the N-th.</summary>
@@ -178,7 +179,7 @@ namespace LevelEditorStart
         /// window bound in the context object above them (as the editor's window register finds them),
         /// in hierarchy order, children by their sibling index.
         /// </summary>
-        private static T[] Shown<T>() where T : UITransform
+        private static UITransform[] Shown()
         {
             IWindow[] sceneWindows = Object.FindObjectsOfType<SceneContext>().SelectMany(x => x.Container.ResolveAll<IWindow>()).ToArray();
             Transform[] closed = Object.FindObjectsOfType<MonoBehaviour>()
@@ -187,7 +188,7 @@ namespace LevelEditorStart
                 .Select(x => x.transform).ToArray();
             Dictionary<Transform, int> order = Object.FindObjectsOfType<Transform>(true).Where(x => x.parent == null).SelectMany(Hierarchy)
                 .Select((x, index) => (x, index)).ToDictionary(x => x.x, x => x.index);
-            return Object.FindObjectsOfType<T>().Where(x => !closed.Any(x.transform.IsChildOf)).OrderBy(x => order[x.transform]).ToArray();
+            return Object.FindObjectsOfType<UITransform>().Where(x => !closed.Any(x.transform.IsChildOf)).OrderBy(x => order[x.transform]).ToArray();
         }
 
         private static IEnumerable<Transform> Hierarchy(Transform transform)

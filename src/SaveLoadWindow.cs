@@ -451,7 +451,7 @@ namespace SongsOfConquest.LevelEditor {
         return true;
       }
 
-      _inputField.Interactable = _currentMode == Mode.SaveAs && IsValidFilename(inputField.InputFieldValue);
+      _saveGameButton.Interactable = _currentMode == Mode.SaveAs && IsValidFilename(inputField.InputFieldValue);
 
       if (_currentMode == Mode.SaveAs) {
         _info.Text = _inputField.InputFieldValue;

@@ -32,7 +32,9 @@ namespace LevelEditor.Tests
         {
             session.Click("_btnSaveAs");
             var window = UnityEngine.Object.FindObjectOfType<SaveLoadWindow>(true);
-            session.Find<UITextMeshInputField>("_inputField", window).InputFieldValue = name;
+            var field = session.Find<UITextMeshInputField>("_inputField", window);
+            Assert.True(field.Interactable);
+            field.InputFieldValue = name;
             session.Click("_saveGameButton");
             session.Frames(3);
         }
@@ -55,6 +57,14 @@ namespace LevelEditor.Tests
                 .Load(new Bitwave.Platform.FileSystemPath(MapFile(session, "coast"))).GetAwaiter().GetResult();
             Assert.Equal(2, saved.Contents.MapEntities.Count);
             Assert.False(UnityEngine.Object.FindObjectOfType<SaveLoadWindow>(true).IsOpen);
+
+            // After a restart the window's list has picked "coast": Save As still takes a new name.
+            var coastWritten = File.GetLastWriteTimeUtc(MapFile(session, "coast"));
+            using var restarted = new EditorSession(session.DataFolder);
+            restarted.EnterEditor();
+            SaveAs(restarted, "bay");
+            Assert.True(File.Exists(MapFile(session, "bay")));
+            Assert.Equal(coastWritten, File.GetLastWriteTimeUtc(MapFile(session, "coast")));
         }
 
         [Fact]

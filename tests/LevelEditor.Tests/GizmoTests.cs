@@ -23,7 +23,6 @@ namespace LevelEditor.Tests
         {
             using var session = new EditorSession();
             session.EnterEditor();
-            session.Frames(10);
             var facade = session.Resolve<ILevelEditorFacade>();
             facade.MapEntities.Add(facade.MapEntities.Create(new Vector2Int(60, 60), HostileCamp));
             session.Frames(2);

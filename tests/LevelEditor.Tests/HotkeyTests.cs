@@ -11,7 +11,6 @@ namespace LevelEditor.Tests
         {
             var session = new EditorSession();
             session.EnterEditor();
-            session.Frames(10);
             return session;
         }
 

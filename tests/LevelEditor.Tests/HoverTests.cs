@@ -29,7 +29,6 @@ namespace LevelEditor.Tests
         {
             using var session = new EditorSession();
             session.EnterEditor();
-            session.Frames(10); // the tool panel sets its starting tool 0.1 s after entry
             // The first entity gets id 0, the id the highlight utility starts out holding as marked
             // (its own comment says a first call for id 0 deactivates the marker), so the town is
             // the second one.
@@ -60,7 +59,6 @@ namespace LevelEditor.Tests
         {
             using var session = new EditorSession();
             session.EnterEditor();
-            session.Frames(10); // the tool panel sets its starting tool 0.1 s after entry
             Place(session, new Vector2Int(60, 60), Town);
             session.PressKey(Key.Digit2);
             var facade = session.Resolve<ILevelEditorFacade>();

@@ -27,7 +27,6 @@ namespace LevelEditor.Tests
         {
             using var session = new EditorSession();
             session.EnterEditor();
-            session.Frames(10);
             var facade = session.Resolve<ILevelEditorFacade>();
             var toolbox = session.Resolve<IToolbox>();
             var cameraTool = session.Resolve<ICameraTool>();

@@ -178,7 +178,10 @@ namespace SongsOfConquest.LevelEditor
 										if (!isValueType && !fieldInfo.FieldType.IsEnum)
 										{
 											details.Texts.Add("[" + LocalizationHandler.GetText(prefabTextName) + "]");
-											AddDataFromReflection(details, value, false, prefix + "- ");
+											if (fieldInfo.GetValue(reflectionObject) != null)
+												AddDataFromReflection(details, value, false, prefix + "- ");
+											else
+												details.Texts.Add(prefix + "- " + value);
 											details.Texts.Add(string.Empty);
 										}
 									}

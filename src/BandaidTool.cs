@@ -193,8 +193,11 @@ namespace SongsOfConquest.LevelEditor
                 if(entity.Blueprint.AllowToBeDrawnOnTopOfDecorations == false) {
                     foreach (var offset in entity.GetLocalBlockingPoints()) {
                         var point = entity.Position + offset; 
-                        // Blocking points are assumed to lie inside the map. Only the entity
+                        // Blocking points outside the map are skipped. Only the entity
                         // origin was checked earlier.
+                        if (map.IsPointWithinMap(point) == false) {
+                            continue;
+                        }
                         var index = map.PointToIndex(point);
             
                         byte decoration = map.Contents.DecorationsArray[index];

@@ -41,9 +41,9 @@ namespace SongsOfConquest.LevelEditor
         protected override void HandleEnter()
         {
             // If the tool was disabled while inactive, entering leaves dragging off until Enable
-            // is called.
-            _isActive = _isEnabled;
-            _cameraController.EnableDragging = _isActive;
+            // is called, which then turns it on.
+            _isActive = true;
+            _cameraController.EnableDragging = _isActive && _isEnabled;
         }
 
         protected override void HandleExit()

@@ -344,7 +344,7 @@ namespace SongsOfConquest.LevelEditor
                 // The loop variable is copied so that each click handler captures its own index. A
                 // for loop has only one shared variable.
                 int currentIndex = i;
-                string text = _localization.GetText("LevelEditor/Type/" + currentIndex);
+                string text = "LevelEditor/Type/" + currentIndex;
                 UIButton button = (UIButton)Spawn(text, _settings.ObjectsContainer);
                 button.Interactable = drawTileTool.Value != currentIndex;
                 // The value is set before the tool is switched, so the tool already holds the
@@ -386,7 +386,7 @@ namespace SongsOfConquest.LevelEditor
             for (int i = 0; i <= toolMax; i++)
             {
                 int currentIndex = i;
-                string text = _localization.GetText("LevelEditor/CustomType/" + currentIndex);
+                string text = "LevelEditor/CustomType/" + currentIndex;
                 UIButton button = (UIButton)Spawn(text, _settings.ObjectsContainer);
                 button.Interactable = drawCustomTypeTool.Value != currentIndex;
                 button.OnClicked += () =>
@@ -454,7 +454,7 @@ namespace SongsOfConquest.LevelEditor
 
             for (int i = toolMin; i <= toolMax; i++)
             {
-                string name = _localization.GetText("LevelEditor/Decorations/" + text + "/" + i);
+                string name = "LevelEditor/Decorations/" + text + "/" + i;
                 int currentIndex = i;
                 UIButton button = (UIButton)Spawn(name, _settings.ObjectsContainer);
                 button.Interactable = drawDecorationTool.Value != currentIndex;
@@ -492,7 +492,7 @@ namespace SongsOfConquest.LevelEditor
 
             for (int i = min; i <= max; i++)
             {
-                string name = this._localization.GetText("LevelEditor/Effects/" + i);
+                string name = "LevelEditor/Effects/" + i;
                 int currentIndex = i;
                 UIButton button = (UIButton) this.Spawn(name, this._settings.ObjectsContainer);
                 button.Interactable = drawEffectTool.Value != currentIndex;
@@ -532,7 +532,7 @@ namespace SongsOfConquest.LevelEditor
 
             for (int i = min; i <= max; i++)
             {
-                string name = _localization.GetText(string.Format("LevelEditor/Roads/{0}", i));
+                string name = string.Format("LevelEditor/Roads/{0}", i);
                 int currentIndex = i;
                 var button = (UIButton)Spawn(name, _settings.ObjectsContainer);
                 button.Interactable = drawRoadTool.Value != currentIndex;
@@ -571,7 +571,7 @@ namespace SongsOfConquest.LevelEditor
 
             for (int i = min; i <= max; i++)
             {
-                string name = _localization.GetText(string.Format("LevelEditor/Bridges/{0}", i));
+                string name = string.Format("LevelEditor/Bridges/{0}", i);
                 int currentIndex = i;
                 var button = (UIButton)Spawn(name, _settings.ObjectsContainer);
                 button.Interactable = drawBridgeTool.Value != currentIndex;
@@ -610,7 +610,7 @@ namespace SongsOfConquest.LevelEditor
 
             for (int i = min; i <= max; i++)
             {
-                string name = _localization.GetText(string.Format("LevelEditor/Water/{0}", i));
+                string name = string.Format("LevelEditor/Water/{0}", i);
                 int currentIndex = i;
                 var button = (UIButton)Spawn(name, _settings.ObjectsContainer);
                 button.Interactable = drawWaterTool.Value != currentIndex;
@@ -649,7 +649,7 @@ namespace SongsOfConquest.LevelEditor
 
             for (int i = min; i <= max; i++)
             {
-                string name = _localization.GetText("LevelEditor/StandaloneDecorations/" + i);
+                string name = "LevelEditor/StandaloneDecorations/" + i;
                 int currentIndex = i;
                 var button = (UIButton)Spawn(name, _settings.ObjectsContainer);
                 button.Interactable = standaloneDecorationTool.Value != currentIndex;
@@ -688,7 +688,7 @@ namespace SongsOfConquest.LevelEditor
             for (int i = 0; i < _themes.Length; i++)
             {
                 var theme = _themes[i];
-                string name = _localization.GetText(theme.NameKey);
+                string name = theme.NameKey;
                 int currentIndex = i;
                 var button = (UIButton)Spawn(name, _settings.ObjectsContainer);
                 button.Interactable = drawThemeTool.Value != currentIndex;

@@ -119,9 +119,8 @@ namespace SongsOfConquest.LevelEditor
         }
 
         /// <summary>
-        /// Unlike the other builders, map is sized to every enum value and filled by enum position,
-        /// while options are appended only for kept types. Dropdown index and map index therefore
-        /// line up only when no type is skipped.
+        /// Unlike the other builders, map is sized to every enum value, but it is filled in option
+        /// order, so only the first entries (one per listed option) are meaningful.
         /// </summary>
         public static List<UITextMeshDropdown.Option> GetTroopUpgradeDropdownOptions(IFactionLookup factionLookup, IClientSettings clientSettings, TroopReference troopReference, IEnumLocalizer enumLocalizer, out TroopUpgradeType[] map, out int defaultDropdownValue)
         {
@@ -136,26 +135,25 @@ namespace SongsOfConquest.LevelEditor
             {
                 var type = troopUpgradeTypes[i];
 
-                // Types for which GetUnit reports an exact upgrade match, or no unit at all, are
+                // Types for which GetUnit reports no exact upgrade match, or no unit at all, are
                 // skipped.
                 var unitDef = factionLookup.GetUnit(troopReference.FactionIndex, troopReference.UnitIndex, type, out var foundExactUpgradeType);
 
-                if (unitDef == null || foundExactUpgradeType)
+                if (unitDef == null || !foundExactUpgradeType)
                     continue;
 
                 if (!clientSettings.Debug.ContentProfile.IsIncludedInProfile(unitDef.ContentProfile))
                     continue;
 
-                map[i] = type;
+                map[optionsList.Count] = type;
 
                 var translation = enumLocalizer.GetTranslation(typeof(TroopUpgradeType), type.ToString());
                 optionsList.Add(new UITextMeshDropdown.Option(translation.name, translation.tooltip, null, translation.tooltipDetails));
 
                 if (type == troopReference.UpgradeType)
                 {
-                    // This stores the enum position i, not the option count, so it matches the
-                    // dropdown only when no earlier type was skipped.
-                    defaultDropdownValue = i;
+                    // This stores the index of the option just added.
+                    defaultDropdownValue = optionsList.Count - 1;
                 }
             }
 

@@ -120,6 +120,11 @@ namespace LevelEditor.Tests
             // An edit inside the entry reaches the entity.
             army.GetComponentsInChildren<UISlider>(true).Single().SliderValue = 3;
             Assert.Equal(3, Army(session, source).Single().Size);
+            // The upgrade list offers the unit's own upgrades.
+            var upgrade = army.GetComponentsInChildren<UITextMeshDropdown>(true).Last();
+            Assert.Equal(2, upgrade.Options.Count);
+            upgrade.DropdownValue = 1;
+            Assert.Equal(TroopUpgradeType.Technology, Army(session, source).Single().UpgradeType);
 
             // Pasting asks first: No leaves the other spawnpoint as it was; Yes gives it the copied army on its own tile.
             session.Click("CopyToClipboardButton");

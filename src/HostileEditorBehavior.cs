@@ -51,9 +51,9 @@ namespace SongsOfConquest.LevelEditor
             }
             _entity.Format.PopulateOverridableData(_objectSerializer, _data);
 
-            // Takes the first slot with a size above zero; when all are empty FirstOrDefault
-            // yields the default troop, whose indices decide between icon and prefab.
-            var troop = new[] { _data.Troop1, _data.Troop2, _data.Troop3, _data.Troop4, _data.Troop5, _data.Troop6, _data.Troop7, _data.Troop8, _data.Troop9 }.DefaultIfEmpty(_data.Troop1).FirstOrDefault(x => x.Size>0);
+            // Takes the first slot with a size above zero; when all are empty the first slot
+            // is used, whose indices decide between icon and prefab.
+            var troop = new[] { _data.Troop1, _data.Troop2, _data.Troop3, _data.Troop4, _data.Troop5, _data.Troop6, _data.Troop7, _data.Troop8, _data.Troop9 }.Where(x => x.Size>0).DefaultIfEmpty(_data.Troop1).First();
 
             // An index of -1 means no unit is chosen, so the generic icon is shown in its place.
             if (troop.FactionIndex == -1 || troop.UnitIndex == -1)

@@ -271,7 +271,15 @@ namespace SongsOfConquest.LevelEditor
             {
                 // The selected entity is not outlined white, as it keeps its yellow selection
                 // outline.
-                if (_currentHighlightedObjectId != mapEntity.Id && _cameraTool.SelectedEntity != mapEntity)
+                if (_cameraTool.SelectedEntity == mapEntity)
+                {
+                    if (_currentHighlightedObjectId != -1)
+                    {
+                        _mapEntityHighlightUtility.ClearOutline(_currentHighlightedObjectId);
+                        _currentHighlightedObjectId = -1;
+                    }
+                }
+                else if (_currentHighlightedObjectId != mapEntity.Id)
                 {
                     _mapEntityHighlightUtility.ClearOutline(_currentHighlightedObjectId);
                     _currentHighlightedObjectId = mapEntity.Id;

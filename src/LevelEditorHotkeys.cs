@@ -186,9 +186,8 @@ namespace SongsOfConquest.LevelEditor
 
         private void UpdateValues()
         {
-            // X fires every frame while held, so the value keeps stepping; Z fires once on
-            // release.
-            if (_inputManager.IsKeyHeld(this, Key.X))
+            // X and Z each fire once on release, so one press steps the value once.
+            if (_inputManager.IsKeyUp(this, Key.X))
             {
                 OnNextValue?.Invoke();
             }

@@ -40,5 +40,24 @@ namespace LevelEditor.Tests
             session.PressKey(Key.Backspace);
             Assert.Equal(Tool.Camera, toolbox.Tool);
         }
+
+        [Fact]
+        public void XAndZStepTheToolsValueOncePerPress()
+        {
+            using EditorSession session = EnterAndSettle();
+            IDrawHeightTool height = session.Resolve<IDrawHeightTool>();
+            session.PressKey(Key.Digit5);
+            height.Value = 3;
+
+            // A user's press lasts several frames.
+            Keyboard.current.SetKeyDown(Key.X);
+            session.Frames(5);
+            Keyboard.current.ReleaseAll();
+            session.Frames(1);
+            Assert.Equal(4, height.Value);
+
+            session.PressKey(Key.Z);
+            Assert.Equal(3, height.Value);
+        }
     }
 }

@@ -195,9 +195,13 @@ namespace SongsOfConquest.LevelEditor
                     // Enqueue the neighbors to search.
                     foreach ( var offset in neighborOffsets )
                     {
-                        // Neighbours are queued with no bounds check, so the search keeps
-                        // expanding past the map edge as long as no copy succeeds.
-                        queue.Enqueue( point + offset );
+                        // Neighbours are queued only within the byte range of format coordinates,
+                        // so the search ends once every such tile has been tried.
+                        var next = point + offset;
+                        if ( next.x >= byte.MinValue && next.x <= byte.MaxValue && next.y >= byte.MinValue && next.y <= byte.MaxValue )
+                        {
+                            queue.Enqueue( next );
+                        }
                     }
                 }
                 visited.Add( point );

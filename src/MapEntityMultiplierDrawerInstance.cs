@@ -31,6 +31,8 @@ namespace SongsOfConquest.LevelEditor
             {
                 reference.overrideDefaultValue = value;
                 container.SetValue(reference, true);
+                if (_slider != null)
+                    _slider.Interactable = _container.IsActive && value;
             });
 
             // The slider range is taken from the multiplier's own MinValue and MaxValue.
@@ -41,8 +43,7 @@ namespace SongsOfConquest.LevelEditor
             });
 
             _toggle.Interactable = container.IsActive;
-            // Slider interactability is only set here and on container active changes. Flipping
-            // the toggle alone leaves it as it was.
+            // Slider interactability is set here, on toggle changes and on container active changes.
             _slider.Interactable = container.IsActive && reference.overrideDefaultValue;
 
             _container.OnActiveChanged += HandleContainerActiveChanged;

@@ -50,21 +50,24 @@ namespace SongsOfConquest.LevelEditor.MapFilters
             List<int> lineIndices = new List<int>();
             // The half-tile offset places the lines on tile edges instead of tile centres.
             Vector3 offset = new Vector3(-0.5f, 0, -0.5f);
-            // Each iteration adds four vertices, one column line and one row line, so index 4 * i
-            // addresses that iteration's first vertex. A width of 10 gives 11 iterations and 44
-            // vertices. Row lines use the X size for their count and Y position.
+            // Each iteration adds two vertices for one line, so index 2 * i addresses a column
+            // iteration's first vertex. A width of 10 gives 11 column lines and 22 vertices.
+            // Row lines use the Y size for their count and the X size for their length.
             for (int i = 0; i <= mapSizeX; i++)
             {
                 //column line
                 points.Add(new Vector3(i, 0, 0) + offset);
                 points.Add(new Vector3(i, 0, mapSizeY) + offset);
-                lineIndices.Add(4 * i);
-                lineIndices.Add(4 * i + 1);
+                lineIndices.Add(2 * i);
+                lineIndices.Add(2 * i + 1);
+            }
+            for (int i = 0; i <= mapSizeY; i++)
+            {
                 //row line
+                lineIndices.Add(points.Count);
                 points.Add(new Vector3(0, 0, i) + offset);
+                lineIndices.Add(points.Count);
                 points.Add(new Vector3(mapSizeX, 0, i) + offset);
-                lineIndices.Add(4 * i + 2);
-                lineIndices.Add(4 * i + 3);
             }
 
             mesh.vertices = points.ToArray();

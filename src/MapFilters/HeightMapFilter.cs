@@ -60,15 +60,15 @@ namespace SongsOfConquest.LevelEditor.MapFilters
             Texture2D texture = new Texture2D(width, height, TextureFormat.RGB24, false);
             texture.filterMode = FilterMode.Point;
 
-            // The outer loop runs over x and the inner over y, and the index is built from (y, x).
-            // The pixel order therefore follows the point indexing in the map format.
+            // The outer loop runs over y and the inner over x, and the index is built from (x, y).
+            // The pixel order therefore matches the row-major layout of the texture.
             List<Color> pixels = new List<Color>();
 
-            for (int x = 0; x < width; x++)
+            for (int y = 0; y < height; y++)
             {
-                for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
                 {
-                    float val = mapFormat.Contents.ElevationsArray[mapFormat.PointToIndex(new Vector2Int(y, x))];
+                    float val = mapFormat.Contents.ElevationsArray[mapFormat.PointToIndex(new Vector2Int(x, y))];
                     // Elevation 0 maps to brightness 0.2, and each step adds 0.1. Elevation 3
                     // gives 0.5, and values of 8 or more saturate at 1.
                     float lerpVal = Mathf.Clamp01(0.2f + (val * 0.1f));

@@ -59,13 +59,13 @@ namespace SongsOfConquest.LevelEditor.MapFilters
 
             List<Color> pixels = new List<Color>();
 
-            // The loop order and the (y, x) point match HeightMapFilter, so both overlays index
-            // texels the same way.
-            for (int x = 0; x < width; x++)
+            // Texels are written row by row, matching the texture's row-major layout, with the
+            // point given as (column, row).
+            for (int y = 0; y < height; y++)
             {
-                for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
                 {
-                    bool isOutOfBounds = DrawMapEntityTool.IsWithinFogSafeZone(new Vector2Int(y,x), width, height, _facade.CurrentContext);
+                    bool isOutOfBounds = DrawMapEntityTool.IsWithinFogSafeZone(new Vector2Int(x,y), width, height, _facade.CurrentContext);
                     pixels.Add(isOutOfBounds ? Color.red : Color.gray);
                 }
             }

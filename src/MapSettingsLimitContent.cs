@@ -137,6 +137,7 @@ namespace SongsOfConquest.LevelEditor
             private IUIToggle _forceAiModeToggle;
             private IUITextMeshDropdown _forceAiDifficultyDropdown;
             private IUITextMeshDropdown _teamColorDropdown;
+            private FactionTypes _selectedFactionType;
 
             public TeamLimitationWrapper(Dictionary<int, FactionReference> forcedFactions,
                                          Dictionary<int, TeamColor> forcedTeamColors,
@@ -173,8 +174,6 @@ namespace SongsOfConquest.LevelEditor
                     {
                         _forcedFactionDropDownValueMapper.Add((FactionTypes)System.Enum.Parse(typeof(FactionTypes), type));
                     }
-                    // Keeps only the factions the dropdown shows, so the two share their indices.
-                    _forcedFactionDropDownValueMapper.RemoveAll(type => !IsShownFaction(type));
                 }
 
                 if(_aiDifficultyDownValueMapper is null)
@@ -202,13 +201,16 @@ namespace SongsOfConquest.LevelEditor
                 var forcedFaction = _forcedFactions.TryGetValue(_teamId, out var forcedFactionReference);
                 mapSettingsMenu.AddToggle("Adventure/MapFormat/ForceFactionToggle", string.Empty, forcedFaction, value => ToggleForcedFaction(value));
 
+                _selectedFactionType = forcedFaction ? (FactionTypes)forcedFactionReference.FactionIndex : FactionTypes.WildHorde;
                 _factionTypeDropdown = mapSettingsMenu.AddEnumDropdown(
                     string.Empty,
                     string.Empty,
-                    forcedFaction ? (FactionTypes)forcedFactionReference.FactionIndex : FactionTypes.WildHorde,
+                    _selectedFactionType,
                     true,
                     HandleFactionTypeDropDownChange,
-                    IsShownFaction);
+                    type => type.IsSpecificFaction()
+                            && type != FactionTypes.Invalid
+                            && _clientSettings.Debug.ContentProfile.IsIncludedInProfile(_factionLookup.GetFaction(type.GetFactionIndex()).ContentProfile));
                 _factionTypeDropdown.Active = forcedFaction;
 
                 var teamColor = _forcedTeamColors.TryGetValue(_teamId, out var forcedColor) ? forcedColor : TeamColor.Blue;
@@ -234,20 +236,12 @@ namespace SongsOfConquest.LevelEditor
                 mapSettingsMenu.AddEnumDropdown("Adventure/MapFormat/ForcedPartnership", string.Empty, partnershipValue, true, HandleForcedPartnershipDropdownChange);
             }
 
-            private bool IsShownFaction(FactionTypes type)
-            {
-                return type.IsSpecificFaction()
-                       && type != FactionTypes.Invalid
-                       && _clientSettings.Debug.ContentProfile.IsIncludedInProfile(_factionLookup.GetFaction(type.GetFactionIndex()).ContentProfile);
-            }
-
             private void ToggleForcedFaction(bool force)
             {
                 if (force)
                 {
-                    // Stores the faction mapped from the current dropdown index. This relies on
-                    // the dropdown's indices matching the order of the static mapper list.
-                    _forcedFactions[_teamId] = new FactionReference(_forcedFactionDropDownValueMapper[_factionTypeDropdown.DropdownValue]);
+                    // Stores the faction currently selected in the dropdown.
+                    _forcedFactions[_teamId] = new FactionReference(_selectedFactionType);
                 }
                 else
                 {
@@ -259,6 +253,7 @@ namespace SongsOfConquest.LevelEditor
 
             private void HandleFactionTypeDropDownChange(FactionTypes value)
             {
+                _selectedFactionType = value;
                 _forcedFactions[_teamId] = new FactionReference(value);
             }
 

@@ -391,6 +391,9 @@ namespace SongsOfConquest.LevelEditor
             RandomGeneratorWinConditionToggleZero.Interactable = true;
             RandomGeneratorWinConditionToggleOne.Interactable = true;
             RandomGeneratorWinConditionToggleTwo.Interactable = true;
+            RandomGeneratorWinConditionToggleZero.SetToggleWithoutNotify(false);
+            RandomGeneratorWinConditionToggleOne.SetToggleWithoutNotify(false);
+            RandomGeneratorWinConditionToggleTwo.SetToggleWithoutNotify(false);
 
             // Indexing by DropdownValue assumes the layout dropdown was filled from
             // _currentRandomLayouts in the same order. SetupRandomMapGenerator keeps that true.
@@ -576,8 +579,8 @@ namespace SongsOfConquest.LevelEditor
             MapEditorProgressOverlay progress = _windowManger.Open<MapEditorProgressOverlay>();
             progress.SetText(_localization.GetText("LevelEditor/GeneratingDisclaimer"));
             // Waits one frame so the progress overlay can appear before generation starts. The
-            // error-code callback runs on every outcome, so the map settings below are copied over
-            // even after a name error.
+            // error-code callback runs on every outcome, and the map settings below are copied over
+            // only when no name error occurred.
             _taskProcessor.WaitForNextFrame(1).Wait(() => _tool.Apply(_mapGeneratorSettings).Wait(errorCode =>
             {
                 switch (errorCode)
@@ -588,13 +591,15 @@ namespace SongsOfConquest.LevelEditor
                         _windowManger.Open<NewWindow>();
                         NameWarning.Active = true;
                         NameWarningText.Text = _localization.GetText("LevelEditor/Tool/New/NameTaken");
-                        break;
+                        progress.Close();
+                        return;
                     
                     case FileErrorCodes.NameInvalid:
                         _windowManger.Open<NewWindow>();
                         NameWarning.Active = true;
                         NameWarningText.Text = _localization.GetText("LevelEditor/Tool/New/NameInvalid");
-                        break;
+                        progress.Close();
+                        return;
                 }
                 ApplyWinConditions();
                 ApplyAtmosphereConditions();

@@ -29,10 +29,7 @@ namespace LevelEditor.Tests
             {
                 Field<UITextMeshInputField>(window, "RandomSeedInput").InputFieldValue = seed;
             }
-            if (layout != 0)
-            {
-                Field<UITextMeshDropdown>(window, "RandomGeneratorLayoutDropdown").DropdownValue = layout;
-            }
+            Field<UITextMeshDropdown>(window, "RandomGeneratorLayoutDropdown").DropdownValue = layout;
             session.Click("ConfirmButton");
             session.Frames(5);
             return window;
@@ -91,10 +88,12 @@ namespace LevelEditor.Tests
             session.EnterEditor();
             ILevelEditorFacade facade = session.Resolve<ILevelEditorFacade>();
 
-            foreach ((int layout, int towns) in new[] { (0, 2), (1, 4) })
+            foreach ((int layout, int towns, int winConditions) in new[] { (1, 4, 3), (0, 2, 2) })
             {
                 CreateMap(session, "layout" + layout, LevelEditorMapGeneratorType.RandomMap, "2024", layout);
                 Assert.Equal(towns, facade.MapEntities.All.Count(x => x.Blueprint.Category == MapEntityCategory.Town));
+                // The layout's win conditions, none of the layout chosen before.
+                Assert.Equal(winConditions, facade.Serialization.GetMap().Metadata.WinConditions.Length);
                 // No two entities stack on one tile, so the load's clean-up leaves the editor and the map alike.
                 Assert.Equal(facade.Serialization.GetMap().Contents.MapEntities.Count, facade.MapEntities.All.Count);
             }
@@ -110,11 +109,13 @@ namespace LevelEditor.Tests
             session.Frames(5);
             facade.Serialization.NewEmptyLevel("current", MapSize.Medium);
 
-            NewWindow window = CreateMap(session, "taken", LevelEditorMapGeneratorType.Empty);
+            NewWindow window = CreateMap(session, "taken", LevelEditorMapGeneratorType.RandomMap);
 
             Assert.True(window.IsOpen);
             Assert.True(Field<UITransform>(window, "NameWarning").Active);
             Assert.Equal("current", facade.Serialization.GetMap().Metadata.PathName);
+            // No layout's win conditions reach the map that stays.
+            Assert.Empty(facade.Serialization.GetMap().Metadata.WinConditions);
         }
     }
 }

@@ -122,10 +122,18 @@ namespace SongsOfConquest.LevelEditor
             _btnCheats.OnClicked -= HandleCheatsClicked;
         }
 
+        private void OnDestroy()
+        {
+            if (_multiSelectionPopup != null)
+            {
+                _multiSelectionPopup.OnClosed -= Refresh;
+            }
+        }
+
         /// <summary>
         /// Expects a valid index into settings.Players, because every handler and Refresh index
-        /// with it directly. Each call adds another Refresh handler to the popup's OnClosed and
-        /// none is removed, so calling Setup again on the same row makes it refresh once per call.
+        /// with it directly. Each call moves the row's Refresh handler to the given popup's OnClosed,
+        /// so calling Setup again on the same row still makes it refresh once per close.
         /// </summary>
         public void Setup(int index, MapFormat map, QuickPlaySettings settings, IconDropdown iconDropdown, IUIMultiSelectionPopup multiSelectionPopup)
         {
@@ -133,6 +141,10 @@ namespace SongsOfConquest.LevelEditor
             _map = map;
             _settings = settings;
             _iconDropdown = iconDropdown;
+            if (_multiSelectionPopup != null)
+            {
+                _multiSelectionPopup.OnClosed -= Refresh;
+            }
             _multiSelectionPopup = multiSelectionPopup;
             // Cheat toggles write straight into the settings, so the row redraws when the popup
             // closes rather than on each toggle.

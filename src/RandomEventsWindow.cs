@@ -245,13 +245,13 @@ namespace SongsOfConquest.LevelEditor
         private void HandleMapLoaded(MapSerializationPayload payload)
         {
             _currentMap = _facade.Serialization.GetMap();
+            _selectedData = null;
             Refresh();
         }
 
         private void HandleRandomEventClicked(RandomEventDefinitionData data)
         {
-            // Selection is a fresh wrapper each click; it survives map loads even if the event is
-            // not in the new map.
+            // Selection is a fresh wrapper each click; a map load clears it.
             _selectedData = new RandomEventMapping { Event = data };
             Refresh();
         }

@@ -1,4 +1,5 @@
 using SongsOfConquest.Client.UI;
+using SongsOfConquest.Common.Map;
 using SongsOfConquest.LevelEditor;
 using Xunit;
 
@@ -29,6 +30,13 @@ namespace LevelEditor.Tests
             session.Click("DeleteEventButton");
             Assert.Empty(events);
             Assert.False(session.Find<UIButton>("EventButtonPrefab(Clone)", window).gameObject.activeSelf);
+
+            // A map that loads drops the selection, which belongs to the map before it.
+            session.Click("AddNewEventButton");
+            session.Click("EventButtonPrefab(Clone)");
+            session.Resolve<ILevelEditorFacade>().Serialization.NewEmptyLevel("other", MapSize.Small);
+            session.Frames(2);
+            Assert.False(session.Find<UIButton>("DeleteEventButton", window).gameObject.activeSelf);
         }
     }
 }

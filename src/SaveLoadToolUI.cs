@@ -390,11 +390,14 @@ namespace SongsOfConquest.LevelEditor
                     Debug.Log("Close me baby");
 
                 _settings.SaveDisclaimer.Active = false;
-            });
 
-            // The dialog closes at once, while the disclaimer stays up until the async save
-            // finishes.
-            Close();
+                // The dialog closes once the save succeeds; if it fails, the dialog stays open so
+                // the user can see the save did not happen and choose a different name.
+                if (error == FileErrorCodes.None)
+                {
+                    Close();
+                }
+            });
         }
 
         private void HandleLoadGameButtonClicked()

@@ -29,6 +29,17 @@ namespace SongsOfConquest.LevelEditor
             _outlineableParent.OnClearedOutline += HandleDeselected;
         }
 
+        private void OnDestroy()
+        {
+            if (_outlineableParent == null)
+            {
+                return;
+            }
+
+            _outlineableParent.OnSetOutline -= HandleSelected;
+            _outlineableParent.OnClearedOutline -= HandleDeselected;
+        }
+
         private void HandleSelected(Color color)
         {
             _renderer.material = _selectedMaterial;

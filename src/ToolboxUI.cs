@@ -114,10 +114,14 @@ namespace SongsOfConquest.LevelEditor
         {
             for (int i = 0; i < _allTools.Length; i++)
             {
-                ToolToButton(_allTools[i]).Interactable = true;
+                IUIButton button = ToolToButton(_allTools[i]);
+                if (button != null)
+                    button.Interactable = true;
             }
             
-            ToolToButton(tool).Interactable = false;
+            IUIButton activeButton = ToolToButton(tool);
+            if (activeButton != null)
+                activeButton.Interactable = false;
         }
 
         /// <summary>
@@ -140,6 +144,10 @@ namespace SongsOfConquest.LevelEditor
                 case Tool.DrawMapEntity: return _settings.DrawMapEntity;
                 case Tool.DrawTheme: return _settings.DrawThemeButton;
                 case Tool.DrawWater: return _settings.DrawWaterButton;
+                case Tool.None: return null;
+                case Tool.New: return null;
+                case Tool.SelectMapEntity: return _settings.SelectMapEntityButton;
+                case Tool.DrawBridge: return null;
                 default: throw new NotImplementedException("Missing button conversion for the " + tool.ToString() + " tool!");
             }
         }

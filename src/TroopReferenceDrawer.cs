@@ -149,9 +149,9 @@ namespace SongsOfConquest.LevelEditor
                 _localizationHandler.GetText("LevelEditor/TroopReferenceDrawer/Upgrade/Tooltip"),
                 new List<UITextMeshDropdown.Option>(), 0, x =>
                 {
-                    // The dropdown position is cast straight to the enum, so the options must be
-                    // listed in enum order starting at 0.
-                    troopReference.UpgradeType = (TroopUpgradeType) x;
+                    // _troopUpgrades is refilled by HandleUnitChanged and converts the dropdown
+                    // position into an upgrade type.
+                    troopReference.UpgradeType = _troopUpgrades[x];
                     _factionLookup.GetUnit(troopReference);
                     int maxSize = GetTroopMaxSize(troopReference);
                     // The size is clamped to the new upgrade's maximum. For example, a size of 20

@@ -71,22 +71,22 @@ namespace UnityEngine
 
         public static Vector3 operator *(Quaternion rotation, Vector3 point)
         {
-            float num1 = rotation.x * 2f;
-            float num2 = rotation.y * 2f;
-            float num3 = rotation.z * 2f;
-            float num4 = rotation.x * num1;
-            float num5 = rotation.y * num2;
-            float num6 = rotation.z * num3;
-            float num7 = rotation.x * num2;
-            float num8 = rotation.x * num3;
-            float num9 = rotation.y * num3;
-            float num10 = rotation.w * num1;
-            float num11 = rotation.w * num2;
-            float num12 = rotation.w * num3;
+            float twoX = rotation.x * 2f;
+            float twoY = rotation.y * 2f;
+            float twoZ = rotation.z * 2f;
+            float xx = rotation.x * twoX;
+            float yy = rotation.y * twoY;
+            float zz = rotation.z * twoZ;
+            float xy = rotation.x * twoY;
+            float xz = rotation.x * twoZ;
+            float yz = rotation.y * twoZ;
+            float wx = rotation.w * twoX;
+            float wy = rotation.w * twoY;
+            float wz = rotation.w * twoZ;
             return new Vector3(
-                (1f - (num5 + num6)) * point.x + (num7 - num12) * point.y + (num8 + num11) * point.z,
-                (num7 + num12) * point.x + (1f - (num4 + num6)) * point.y + (num9 - num10) * point.z,
-                (num8 - num11) * point.x + (num9 + num10) * point.y + (1f - (num4 + num5)) * point.z);
+                (1f - (yy + zz)) * point.x + (xy - wz) * point.y + (xz + wy) * point.z,
+                (xy + wz) * point.x + (1f - (xx + zz)) * point.y + (yz - wx) * point.z,
+                (xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
         }
 
         public bool Equals(Quaternion other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);

@@ -27,13 +27,11 @@ namespace SongsOfConquest.LevelEditor
 		{
 			var totalChanged = 0;
 			Vector2Int mapSize = _facade.Serialization.GetMap().Metadata.Size;
-            // The loop variable named y walks Size.x and is used as the x coordinate, so every
-            // point stays inside the map.
-            for (int y = 0; y < mapSize.x; y++)
+            for (int x = 0; x < mapSize.x; x++)
             {
-                for (int x = 0; x < mapSize.y; x++)
+                for (int y = 0; y < mapSize.y; y++)
                 {
-                    Vector2Int point = new Vector2Int(y, x);
+                    Vector2Int point = new Vector2Int(x, y);
 					byte terrain = _facade.Render.GetThemeAt(point);
 					byte decoration = _facade.Render.GetDecorationAt(point);
 					byte type = _facade.Render.GetTypeAt(point);
@@ -82,11 +80,11 @@ namespace SongsOfConquest.LevelEditor
 			int totalUpdated = 0;
 
 			Vector2Int mapSize = _facade.Serialization.GetMap().Metadata.Size;
-			for (int y = 0; y < mapSize.x; y++)
+			for (int x = 0; x < mapSize.x; x++)
 			{
-				for (int x = 0; x < mapSize.y; x++)
+				for (int y = 0; y < mapSize.y; y++)
 				{
-					Vector2Int point = new Vector2Int(y, x);
+					Vector2Int point = new Vector2Int(x, y);
 					byte terrain = _facade.Render.GetThemeAt(point);
 					byte decoration = _facade.Render.GetDecorationAt(point);
 					byte type = _facade.Render.GetTypeAt(point);

@@ -37,20 +37,19 @@ namespace SongsOfConquest.LevelEditor
         
         public void Create(IMenuFactoryCollection menuFactory)
         {
-            // Named for troops, but it holds the FactionReference being edited; the lambda below
-            // captures and changes this one instance.
-            FactionReference troopReference = (FactionReference)_container.GetValue();
+            // The lambda below captures and changes this one instance.
+            FactionReference factionReference = (FactionReference)_container.GetValue();
 
             _dropdown = menuFactory.CreateTextMeshDropdown(_container.Parent, _container.LocalizedName, 
                 _localizationHandler.GetText("LevelEditor/TroopReferenceDrawer/Faction/Tooltip"),
                 FieldDrawerUtils.GetFactionDropdownOptions(_factionLookup, _localizationHandler, 
-                    troopReference.FactionIndex, out int[] factionMap, out int factionindex, _container, _clientSettings), factionindex, 
+                    factionReference.FactionIndex, out int[] factionMap, out int factionindex, _container, _clientSettings), factionindex, 
                 x =>
                 {
                     // Dropdown index to faction index goes through factionMap, since options need
                     // not line up with faction indices.
-                    troopReference.FactionIndex = factionMap[x];
-                    _container.SetValue(troopReference);
+                    factionReference.FactionIndex = factionMap[x];
+                    _container.SetValue(factionReference);
                 });
             // Sets the initial interactable state; the subscription below only handles later
             // changes.

@@ -21,7 +21,6 @@ namespace SongsOfConquest.LevelEditor
     public class MapSettingsLimitContent : IMapSettingsToolUIContent
     {
         private readonly ILocalizationHandler _localizationHandler;
-        private readonly IEnumLocalizer _enumLocalizer;
         private readonly IClientSettings _clientSettings;
         private readonly IFactionLookup _factionLookup;
 
@@ -37,11 +36,10 @@ namespace SongsOfConquest.LevelEditor
 
         private IMapSettingsTool _tool;
 
-        public MapSettingsLimitContent(IMapSettingsTool tool, ILocalizationHandler localizationHandler, IEnumLocalizer enumLocalizer, IClientSettings clientSettings, IFactionLookup factionLookup)
+        public MapSettingsLimitContent(IMapSettingsTool tool, ILocalizationHandler localizationHandler, IClientSettings clientSettings, IFactionLookup factionLookup)
         {
             _tool = tool;
             _localizationHandler = localizationHandler;
-            _enumLocalizer = enumLocalizer;
             _clientSettings = clientSettings;
             _factionLookup = factionLookup;
         }
@@ -75,7 +73,7 @@ namespace SongsOfConquest.LevelEditor
                     _forcedFactions, _forcedTeamColors,
                     _forcedNames, _forcedAis, _forcedPartnerships,
                     _commanderLevelLimits, _commanderCountLimits, _commanderReviveLimits,
-                    i, _enumLocalizer, _clientSettings, _factionLookup);
+                    i, _clientSettings, _factionLookup);
 
                 teamLimitationWrapper.Draw(mapSettingsMenu);
 
@@ -112,10 +110,9 @@ namespace SongsOfConquest.LevelEditor
         private class TeamLimitationWrapper
         {
             /// <summary>
-            /// These lists are static, so they are filled on the first construction and reused by
+            /// This list is static, so it is filled on the first construction and reused by
             /// every later row and page.
             /// </summary>
-            private static List<FactionTypes> _forcedFactionDropDownValueMapper;
             private static List<AiDifficulty> _aiDifficultyDownValueMapper;
 
             private readonly int _teamId;
@@ -148,7 +145,6 @@ namespace SongsOfConquest.LevelEditor
                                          Dictionary<int, int> commanderCountLimits,
                                          Dictionary<int, int> commanderReviveLimits,
                                          int teamId,
-                                         IEnumLocalizer enumLocalizer,
                                          IClientSettings clientSettings,
                                          IFactionLookup factionLookup)
             {
@@ -163,18 +159,6 @@ namespace SongsOfConquest.LevelEditor
                 _teamId = teamId;
                 _clientSettings = clientSettings;
                 _factionLookup = factionLookup;
-
-                if (_forcedFactionDropDownValueMapper is null)
-                {
-                    _forcedFactionDropDownValueMapper = new List<FactionTypes>();
-                    // Factions are sorted by their localized name, so a dropdown index maps to a
-                    // faction through this list and not through the enum's numeric order. The
-                    // order is fixed by the language active when the list is first built.
-                    foreach (var type in System.Enum.GetNames(typeof(FactionTypes)).OrderBy(x => enumLocalizer.GetTranslation(typeof(FactionTypes), x).name).ToList())
-                    {
-                        _forcedFactionDropDownValueMapper.Add((FactionTypes)System.Enum.Parse(typeof(FactionTypes), type));
-                    }
-                }
 
                 if(_aiDifficultyDownValueMapper is null)
                 {

@@ -154,10 +154,8 @@ namespace LevelEditorStart
 
             // The gizmo menu: its button and the toggle prefab are blank serialized references of its
             // installer's settings; the foldout of gizmo toggles is saved hidden until the menu opens.
-            GameObject gizmoMenu = new GameObject("GizmoMenu", typeof(RectTransform));
-            gizmoMenu.transform.SetParent(root.transform);
-            GizmoMenuInstaller gizmoMenuInstaller = gizmoMenu.AddComponent<GizmoMenuInstaller>();
-            UITransform gizmoFoldout = AddChild<UITransform>(gizmoMenu.transform, "GizmoFoldoutTransform");
+            GizmoMenuInstaller gizmoMenuInstaller = AddChild<GizmoMenuInstaller>(root.transform, "GizmoMenu");
+            UITransform gizmoFoldout = AddChild<UITransform>(gizmoMenuInstaller.transform, "GizmoFoldoutTransform");
             gizmoFoldout.Active = false;
             SetField(gizmoMenuInstaller, "_settings", new GizmoMenu.Settings { GizmoFoldoutTransform = gizmoFoldout });
             context.Installers.Add(gizmoMenuInstaller);

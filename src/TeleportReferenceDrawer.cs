@@ -95,7 +95,8 @@ namespace SongsOfConquest.LevelEditor
 
                 // The entity's override, while it is on, wins over the blueprint's default name.
                 var data = (TeleportNodeComponentOverridableData)node.CreateOverridableData();
-                string name = (entity.GetFieldOverridden(data.GetType().AssemblyQualifiedName, nameof(data.Name)) ? entity.GetFieldValue(data.GetType().AssemblyQualifiedName, nameof(data.Name), objectSerializer)?.ToString() : null) ?? data.Name;
+                string component = data.GetType().AssemblyQualifiedName;
+                string name = (entity.GetFieldOverridden(component, nameof(data.Name)) ? entity.GetFieldValue(component, nameof(data.Name), objectSerializer)?.ToString() : null) ?? data.Name;
                 if (string.IsNullOrEmpty(name) || values.Contains(name))
                     continue;
 

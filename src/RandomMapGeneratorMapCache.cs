@@ -72,7 +72,7 @@ namespace SongsOfConquest.LevelEditor
 
             return _mapFormat.Contents.Water[index] != 0 ||
                    _mapFormat.Contents.Decorations[index] != 0 ||
-                   _mapFormat.Contents.Decorations[index] != 0 ||
+                   _mapFormat.Contents.StandaloneDecorations[index] != 0 ||
                    float.IsPositiveInfinity(GetMapEntityCacheCost(point));
         }
         

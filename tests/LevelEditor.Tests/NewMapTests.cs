@@ -117,5 +117,19 @@ namespace LevelEditor.Tests
             // No layout's win conditions reach the map that stays.
             Assert.Empty(facade.Serialization.GetMap().Metadata.WinConditions);
         }
+
+        [Fact]
+        public void TheRandomMapsEntitiesKeepOffStandaloneDecorations()
+        {
+            using var session = new EditorSession();
+            session.EnterEditor();
+            MapFormat map = new EmptyAdventureEditorMapGenerator().GenerateSync(Vector2Int.one * 16, null);
+            map.Contents.StandaloneDecorations[5 + 5 * 16] = 1;
+
+            var cache = new RandomMapGeneratorMapCache(map, session.Resolve<Fennelia.Cartography.ICartographyManifest>(), session.Resolve<Fennelia.Cartography.ICartographyConverter>());
+
+            Assert.True(cache.IsBlocked(new Vector2Int(5, 5)));
+            Assert.False(cache.IsBlocked(new Vector2Int(6, 5)));
+        }
     }
 }

@@ -114,6 +114,19 @@ namespace SongsOfConquest.LevelEditor
 				mapData.Add(new MapData(_facade.Serialization.GetLevelType(), file, map, ContentProfileType.Releasable, fileInfo.LastWriteTime));
 			}
 
+			// Built-in maps are listed under their content profile, with no known write time.
+			foreach (ContentProfileType contentProfile in _contentProfileTypes)
+			{
+				foreach (string internalMapName in _internalSerializer.List(_facade.Serialization.GetLevelType(), contentProfile))
+				{
+					MapFormat map = _internalSerializer.Load(_facade.Serialization.GetLevelType(), internalMapName);
+					if (map == null)
+						continue;
+
+					mapData.Add(new MapData(_facade.Serialization.GetLevelType(), internalMapName, map, contentProfile, DateTime.MinValue));
+				}
+			}
+
 			// Newest first; on equal write times internal maps come before files, then names sort
 			// case-insensitively. Example: two maps saved at the same second named "beta" and
 			// "Alpha" list as "Alpha", "beta".

@@ -133,6 +133,33 @@ namespace LevelEditor.Tests
         }
 
         [Fact]
+        public void ABuiltInMapIsListedUnderItsContentProfileAndSavesBackInPlace()
+        {
+            using var session = new EditorSession();
+            var facade = PaintAndSaveAs(session, "coast");
+            string file = Path.Combine(session.DataFolder, "InternalMaps", "Adventure", "Unfinished", "cove.json");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, File.ReadAllText(MapFile(session, "coast")).Replace("\"PathName\": \"coast\"", "\"PathName\": \"cove\""));
+
+            session.Click("_btnLoad");
+            var window = UnityEngine.Object.FindObjectOfType<SaveLoadWindow>(true);
+            session.Click("_unfinishedFilterButton");
+            var entry = window.GetComponentsInChildren<SaveLoadWindowEntry>().Single();
+            Assert.Equal("cove", entry.FileName);
+            session.Find<UIButton>("_button", entry).Click();
+            session.Click("_loadGameButton");
+            session.Frames(3);
+            Assert.True(facade.Serialization.IsCurrentLevelInternal);
+
+            facade.MapEntities.Add(facade.MapEntities.Create(new Vector2Int(20, 20), 150));
+            session.PressKey(Key.S, Key.LeftCtrl);
+            session.Frames(3);
+            var saved = session.Resolve<SongsOfConquest.Server.Adventure.Map.Provider.ILocalLevelSerializer>()
+                .Load(new Bitwave.Platform.FileSystemPath(file)).GetAwaiter().GetResult();
+            Assert.Equal(2, saved.Contents.MapEntities.Count);
+        }
+
+        [Fact]
         public void TheLoadListShowsNewestFirstAndSearchHidesOtherNames()
         {
             using var session = new EditorSession();

@@ -1,3 +1,4 @@
+using SongsOfConquest.Client.Settings;
 using SongsOfConquest.Common.Map;
 
 namespace SongsOfConquest.Server.Adventure.Map.Provider
@@ -16,5 +17,10 @@ namespace SongsOfConquest.Server.Adventure.Map.Provider
         /// Returns null when there is no such map.
         /// </summary>
         MapFormat Load(LevelType levelType, string pathName, bool ensureCompatibility = false);
+
+        /// <summary>
+        /// The path names of the built-in maps of one content profile.
+        /// </summary>
+        string[] List(LevelType levelType, ContentProfileType contentProfile);
     }
 }

@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Linq;
+using SongsOfConquest.Client.Settings;
 using SongsOfConquest.Common.Map;
 using UnityEngine;
 
@@ -6,7 +9,7 @@ namespace SongsOfConquest.Server.Adventure.Map.Provider
 {
     /// <summary>
     /// Keeps the built-in maps as files under the persistent data folder:
-    /// InternalMaps/&lt;LevelType&gt;/&lt;path name&gt;.json.
+    /// InternalMaps/&lt;LevelType&gt;/&lt;content profile&gt;/&lt;path name&gt;.json.
     /// </summary>
     public class InternalLevelSerializer : IInternalLevelSerializer
     {
@@ -45,9 +48,33 @@ namespace SongsOfConquest.Server.Adventure.Map.Provider
             return map;
         }
 
+        public string[] List(LevelType levelType, ContentProfileType contentProfile)
+        {
+            string folder = Path.Combine(GetFolder(levelType), contentProfile.ToString());
+
+            if (!Directory.Exists(folder))
+            {
+                return Array.Empty<string>();
+            }
+
+            return Directory.GetFiles(folder, "*" + MapFileFormat.MapExtension).Select(Path.GetFileNameWithoutExtension).ToArray();
+        }
+
+        private static string GetFolder(LevelType levelType)
+        {
+            return Path.Combine(Application.persistentDataPath, InternalMapsFolder, levelType.ToString());
+        }
+
+        /// <summary>
+        /// A map is found by its path name in whichever content profile's folder holds it; one
+        /// that none holds lies in the level type's folder.
+        /// </summary>
         private static string GetMapPath(LevelType levelType, string pathName)
         {
-            return Path.Combine(Application.persistentDataPath, InternalMapsFolder, levelType.ToString(), pathName + MapFileFormat.MapExtension);
+            string fileName = pathName + MapFileFormat.MapExtension;
+
+            return Enum.GetValues<ContentProfileType>().Select(profile => Path.Combine(GetFolder(levelType), profile.ToString(), fileName)).FirstOrDefault(File.Exists)
+                   ?? Path.Combine(GetFolder(levelType), fileName);
         }
     }
 }

@@ -71,10 +71,11 @@ namespace SongsOfConquest.Server.Adventure.Map.Provider
         /// </summary>
         private static string GetMapPath(LevelType levelType, string pathName)
         {
+            string folder = GetFolder(levelType);
             string fileName = pathName + MapFileFormat.MapExtension;
 
-            return Enum.GetValues<ContentProfileType>().Select(profile => Path.Combine(GetFolder(levelType), profile.ToString(), fileName)).FirstOrDefault(File.Exists)
-                   ?? Path.Combine(GetFolder(levelType), fileName);
+            return Enum.GetValues<ContentProfileType>().Select(profile => Path.Combine(folder, profile.ToString(), fileName)).FirstOrDefault(File.Exists)
+                   ?? Path.Combine(folder, fileName);
         }
     }
 }
